@@ -1,0 +1,9 @@
+namespace Veltafen.Network
+{
+    public class RequestSendHelper
+    {
+        public RequestSendHelper()
+        {
+        }
+    }
+}

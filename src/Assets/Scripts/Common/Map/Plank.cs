@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[AddComponentMenu("Game/Map/Plank")]
+[RequireComponent(typeof(SpriteBase))]
+public class MapPlank : MonoBehaviour {
+	[SerializeField] private int locationId;
+	
+	public void Hide() {
+		GetComponent<SpriteBase>().Hide(false);
+	}
+		
+	public void Show() {
+		GetComponent<SpriteBase>().Hide(true);
+	}
+	
+	public int GetLocationId() {
+		return locationId;
+	}
+}

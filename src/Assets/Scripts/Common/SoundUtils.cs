@@ -1,0 +1,7 @@
+using Veltafen.DataResources;
+using Veltafen;
+
+public class IdCountPair {
+	public string id;
+	public int count;
+};

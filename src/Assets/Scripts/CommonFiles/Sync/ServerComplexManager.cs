@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MIVIZA
+{
+	public class ServerComplexManager
+	{
+	}
+}

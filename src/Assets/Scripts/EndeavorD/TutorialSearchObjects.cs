@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TutorialSearchObject : MonoBehaviour 
+{
+	[SerializeField]
+	private int objectId;
+
+	public int GetObjectId()
+	{
+		return objectId;
+	}
+}

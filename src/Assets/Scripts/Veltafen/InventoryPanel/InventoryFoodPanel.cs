@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+
+using UnityEngine;
+using Veltafen.DataResources;
+using System.Linq;
+
+namespace Veltafen
+{
+	public class InventoryFoodListItemContainer:BaseInventoryListItemContainer<FoodData>
+	{
+		[Serializable]
+		public class Controls
+		{
+			public FoodInventoryView[] views;
+			List<FoodData> data;
+			IGameObject parent;
+			
+			public void Init(List<FoodData> items, IGameObject parent)
+			{
+				this.data = items;
+				this.parent= parent;
+				
+				for(int i =0;i<System.Math.Min(data.Count, views.Length); ++i)
+				{
+					this.views[i].Init(data[i]);
+				}
+				if(data.Count<views.Length)
+				{
+					for(int j = data.Count; j<views.Length; ++j)
+					{
+						views[j].ResetView();
+					}
+				}
+			}
+			public void Reset()
+			{
+				foreach(FoodInventoryView view in views)
+				{
+					view.ResetView();	
+				}
+			}
+		}
+		
+		public Controls controls;
+		
+		void OnDestroy()
+		{
+			controls.views = null;
+		}
+		
+		public override void Init(List<FoodData> data)
+		{
+			controls.Init(data, this);
+		}
+		public override void ResetView()
+		{
+			controls.Reset();
+		}
+	}
+}

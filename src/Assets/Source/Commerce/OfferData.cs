@@ -1,0 +1,11 @@
+using MIVIZA.Common;
+using MIVIZA.Common.Inspector;
+using UnityEngine;
+
+namespace MIVIZA
+{
+    public class OfferData
+    {
+        public UnityEngine.Events.UnityAction<int> addCredites;
+    }
+}

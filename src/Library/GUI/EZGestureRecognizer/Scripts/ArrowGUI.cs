@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Arrow type.
+/// </summary>
+public enum ArrowType
+{
+    Look,
+    Tap
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// I sprite packable.
+/// </summary>
+public interface ISpritePackable
+{
+    GameObject gameObject { get; }
+    TextureAnim[] States { get; set; }
+    SpriteRoot.ANCHOR_METHOD Anchor { get; }
+    Color Color { get; set; }
+    bool SupportsArbitraryAnimations { get; }
+}

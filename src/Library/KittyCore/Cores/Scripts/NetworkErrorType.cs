@@ -1,0 +1,4 @@
+public enum NetworkErrorType
+{
+    READ_BASE_INFO_ERROR=1,
+}

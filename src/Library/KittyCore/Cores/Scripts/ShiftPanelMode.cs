@@ -1,0 +1,5 @@
+public enum ShiftPanelMode
+{
+    Hidden,
+    Visible,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Game/Objects/Plan Background")]
+public class PlanBackground : Singleton<PlanBackground> {
+
+}

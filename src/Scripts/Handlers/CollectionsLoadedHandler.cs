@@ -1,0 +1,13 @@
+using System;
+
+
+public class CollectionsLoadedHandler : BaseHandler<Action>
+{
+	public void OnCollectionsLoaded()
+	{
+		if (action != null)
+		{
+			action();
+		}
+	}
+}

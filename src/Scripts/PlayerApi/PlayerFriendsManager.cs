@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Veltafen.DataResources;
+using Veltafen.Utils;
+
+namespace Veltafen.PlayerAPI {
+	public class FriendData {
+
+		public FriendData () {
+		}
+	}
+
+	public class PlayerFriendsManager {
+		
+		List <FriendData> friendDataList;
+		
+		public PlayerFriendsManager () {
+			friendDataList = new List<FriendData>();
+		}
+		public int GetFriendsCount () {
+			return Utils.Random.Next () % 40;
+		}
+		
+	}
+}

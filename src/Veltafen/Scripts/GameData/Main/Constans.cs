@@ -1,0 +1,13 @@
+namespace Veltafen
+{
+    namespace Data.Serialization.Json
+    {
+    }
+
+    public enum TypeSave
+    {
+        File,
+        PlayPrefs, 
+        SinglePrefs,
+    }
+}

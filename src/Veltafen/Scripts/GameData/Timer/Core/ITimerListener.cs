@@ -1,0 +1,9 @@
+using Veltafen.DataResources;
+namespace Veltafen
+{
+    public interface ITimerListener
+    {
+        void UpdateTimerSeconds();
+        void UpdateTimerMinutes();
+    }
+}

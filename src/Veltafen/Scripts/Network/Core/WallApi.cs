@@ -1,0 +1,11 @@
+namespace Veltafen
+{
+    namespace WallApi
+    {
+        public enum MessageType
+        {
+            Message,
+            Request,
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Veltafen.UI;
+
+namespace Veltafen
+{
+    public class PagePointController
+    {
+        private IGameObject parent;
+        private List<GameObject> points;
+        private Vector3 startPointPos;
+        private int numberPages;
+        private float pointsDistance = 60;
+        private int selectedPage = -1;
+
+        public PagePointController()
+        {
+            points = new List<GameObject>();
+        }
+
+        public void Init(IGameObject parent, Vector3 startPointPos, int numberPages)
+        {
+            this.parent = parent;
+            this.startPointPos = startPointPos;
+            this.numberPages = numberPages;
+     
+            for (int i = 0; i < numberPages; i ++)
+            {
+                GameObject point = null;
+                if (i != 0) point = Object.Instantiate(PrefabsHolder.GetDotOffPrefab()) as GameObject;
+                else point = Object.Instantiate(PrefabsHolder.GetDotOnPrefab()) as GameObject;
+
+                point.transform.parent = parent.GetGameObject().transform;
+                point.transform.localPosition = GetPagePos(i, numberPages);
+
+                points.Add(point);
+            }
+
+            selectedPage = 0;
+        }
+
+        public void SelectPage(int page)
+        {
+            if (page >= 0 && page < numberPages && page != selectedPage)
+            {
+                Unselect(selectedPage);
+
+                if (points[page])
+                {
+                    Object.Destroy(points[page]);
+                    points[page] = null;
+                }
+
+
+                points[page] = Object.Instantiate(PrefabsHolder.GetDotOnPrefab()) as GameObject;
+                points[page].transform.parent = parent.GetGameObject().transform;
+                points[page].transform.localPosition = GetPagePos(page, numberPages);
+
+                selectedPage = page;
+            }
+        }
+
+        void Unselect(int page)
+        {
+            if (page >= 0 && page < points.Count)
+            {
+                if (points[page])
+                {
+                    Object.Destroy(points[page]);
+                    points[page] = null;
+                }
+
+
+                points[page] = Object.Instantiate(PrefabsHolder.GetDotOffPrefab()) as GameObject;
+                points[page].transform.parent = parent.GetGameObject().transform;
+                points[page].transform.localPosition = GetPagePos(page, points.Count);
+            }
+        }
+
+        Vector3 GetPagePos(int page, int pagesCount)
+        {
+            return new Vector3(startPointPos.x - ((float)(pagesCount - 1) / 2 - page) * pointsDistance, startPointPos.y, startPointPos.z);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using MIVIZA;
+
+namespace MIVIZA.Essentials
+{
+    public class LicenceSystem : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Veltafen.DataResources.JsonParsers;
+using Veltafen.Data;
+
+namespace Veltafen
+{
+    namespace Network
+    {
+
+        namespace Social
+        {
+        }
+                
+    }
+
+    public enum SearchResultStatus
+    {
+        success, 
+        fail
+    }
+}
