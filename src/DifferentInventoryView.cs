@@ -106,7 +106,7 @@ namespace Veltafen
                 moneyIcon.gameObject.SetActiveRecursively(true);
                 priceText.gameObject.SetActiveRecursively(true);
 
-                if (data.GetMoneyType() == MoneyType.Gold)
+                if (data.GetMoneyType() == MoneyType.gold)
                 {
                     moneyIcon.SetTex(TexturesHolder.GetGoldTexture());
                 }

@@ -62,10 +62,10 @@ namespace Veltafen {
 
 		private void GUICommonScene() {
 			if (GUI.Button(new Rect(20,60,120,40), "LogOut Facebook"))
-				MIVIZA_API.SocialNetworkLogOut(MIVIZA.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
+				MIVIZA_API.SocialNetworkLogOut(MIVIZA.SocialNetwork.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
 
 			if (GUI.Button(new Rect(20,120,120,40), "LogIn Facebook"))
-				MIVIZA_API.SocialNetworkLogIn(null, MIVIZA.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
+				MIVIZA_API.SocialNetworkLogIn(null, MIVIZA.SocialNetwork.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
 		}
 
 		private void  GUIMainScene(){

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Veltafen;
 
 [AddComponentMenu("Core/Singleton")]
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour

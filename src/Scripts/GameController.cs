@@ -5,11 +5,9 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using System.Linq;
 using Veltafen.DataResources;
-using Veltafen.UI;
 using Veltafen.Quests;
 using Veltafen;
 
-using IFacebook;
 namespace Veltafen
 {
 	[RequireComponent(typeof(PlayerCollectionElementAddedHandler))]
@@ -104,7 +102,7 @@ namespace Veltafen
 
         private void loginFacebook()
         {
-            MIVIZA_API.SocialNetworkLogIn(callbackLoginFacebook, IFacebook.MIVIZA.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
+            MIVIZA_API.SocialNetworkLogIn(callbackLoginFacebook, MIVIZA.SocialNetwork.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
         }
         private void callbackLoginFacebook()
         {
@@ -314,6 +312,10 @@ namespace Veltafen
 				yield return new WaitForSeconds(1.0f);
 			}
 			LevelUpPanel.Create();
+			if (Game.GetManualManager().GetCurrentStep() == "ms_108")
+			{
+				Game.GetManualManager().player_get_level_2_when_ms_108();
+			}
 		}
 
 		private IEnumerator CorFullCollectionProcess(string elementId)
@@ -390,6 +392,14 @@ namespace Veltafen
 				ChargedCollectionRewardPanel.Create(chargedCollections[count]);
 				yield return new WaitForEndOfFrame();
 				count++;
+			}
+			if (count > 0 && Game.GetQuestManager().IsRunning("MQ0006") && Game.GetQuestManager().GetQuest("MQ0006").GetStage() == 20)
+			{
+				while (Game.GetWindowState().ExistWindows())
+				{
+					yield return new WaitForEndOfFrame();
+				}
+				Game.GetManualManager().GetMQ0006Controller().ShowFinalDialog();
 			}
 		}
 

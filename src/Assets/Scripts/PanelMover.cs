@@ -8,7 +8,7 @@ public class PanelMover : MonoBehaviour {
 	private System.Action endAction;
 	private bool move;
 	
-	public void MovePanel(Vector3 startMovePos, Vector3 endMovePos, float moveTime, System.Action action)
+	public void MovePanel(Vector3 startMovePos, Vector3 endMovePos, float moveTime, System.Action action = null)
 	{
 		transform.localPosition = startMovePos;
 		end_time = moveTime;

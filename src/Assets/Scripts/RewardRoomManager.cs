@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Veltafen.DataResources;
-using Veltafen.Logic;
 using Veltafen.Quests;
 
 using UnityEngine;

@@ -4,7 +4,7 @@ using Veltafen.PlayerAPI;
 
 namespace Veltafen {
 [RequireComponent(typeof(PlayerStatsChangedHandler))]
-public class ReviewManager : Veltafen.Singleton<ReviewManager> {
+public class ReviewManager : Singleton<ReviewManager> {
 
     const string REVIEW_STATUS_KEY = "REVIEW_STATUS";
 
@@ -34,11 +34,11 @@ public class ReviewManager : Veltafen.Singleton<ReviewManager> {
         int status = SaveManager.GetInt(REVIEW_STATUS_KEY, 0);
         if(status == 0) {
             if(lvl >= 10) {
-                Veltafen.XCODE.GetSingleton().ShowReviewAlert();   
+                XCODE.GetSingleton().ShowReviewAlert();   
             }
         } else if(status == 2) {//remind then
             if(lvl >= 10 && lvl % 2 == 0) {
-                Veltafen.XCODE.GetSingleton().ShowReviewAlert();
+                XCODE.GetSingleton().ShowReviewAlert();
             }
         }
     }

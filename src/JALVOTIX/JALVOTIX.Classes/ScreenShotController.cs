@@ -3,7 +3,7 @@ using System.Collections;
 using Veltafen.DataResources;
 
 namespace Veltafen {
-public class ScreenShotController : Veltafen.Singleton<ScreenShotController> {
+public class ScreenShotController : Singleton<ScreenShotController> {
 
     void Awake() {
         if(!started) {

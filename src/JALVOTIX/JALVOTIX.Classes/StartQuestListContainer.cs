@@ -61,6 +61,10 @@ public class StartQuestListContainer : MonoBehaviour, IGameObject, IDataView<Sta
 				if(!Game.GetWindowState().ExistWindows()) {
 					StartQuestPanel.Create(data, Game.GetManualManager().GetMQ00010Controller().ShowIntro);
 				}
+			} else if(data.Quest.GetId() == "MQ00012" && !data.Quest.GetState().IsAccepted()) {
+				if(!Game.GetWindowState().ExistWindows()) {
+					StartQuestPanel.Create(data, Game.GetManualManager().GetMQ00012Controller().ShowIntro);
+				}
 			} else {
 				if(!Game.GetWindowState().ExistWindows()) {
 					StartQuestPanel.Create(data);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Veltafen.DataResources;
-using Veltafen.Utils;
 
 namespace Veltafen.PlayerAPI {
 	public class FriendData {

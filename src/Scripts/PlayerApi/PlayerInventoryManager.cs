@@ -122,7 +122,7 @@ namespace Veltafen {
 				Game.Save();
 			}
 			
-			public void RemoveItem(string id, int count)
+			public void RemoveItem(string id, int count = 1)
 			{
 				IItem item = GetItem(id);
 				if (item != null)

@@ -9,7 +9,7 @@ namespace Veltafen {
 	public class SaveManager {
 
         // some data
-        private static Settings settings = null;
+        private static SaveSystem.Settings settings = null;
 
         private static Profile currentProfile;
 
@@ -51,10 +51,12 @@ namespace Veltafen {
         public static void Init() {
             profileList = new Dictionary<int, Profile>();
             settings = createCrSettings();
+            recordsServer = new RecordsLocalServer();
 
             foreach (int id in settings.ProfilesID) {
                 Profile profile = loadCrProfile(id);
                 profileList.Add(id, profile);
+                recordsServer.addProfileData(profile);
             }
 
             currentProfile = profileList [settings.CurrentProfileID];
@@ -183,7 +185,7 @@ namespace Veltafen {
         #endregion
         #region SAVE SYSTEM CHECH
         private static Profile createCrProfile(int id, string player_name) {
-            if (GameSettings.SaveSystem == GameSettings.SAVE_SYSTEM.IO) {
+            if (GameSettings.SaveSystem == TypeSave.File) {
                 return IOProfile.createProfile(id, player_name);
             }else
             {
@@ -192,7 +194,7 @@ namespace Veltafen {
         }
 
         private static Profile loadCrProfile(int id) {
-            if (GameSettings.SaveSystem == GameSettings.SAVE_SYSTEM.IO)
+            if (GameSettings.SaveSystem == TypeSave.File)
             {
                 return IOProfile.loadProfile(id);
             }
@@ -203,9 +205,9 @@ namespace Veltafen {
         }
 
 
-        private static Settings createCrSettings()
+        private static SaveSystem.Settings createCrSettings()
         {
-            if (GameSettings.SaveSystem == GameSettings.SAVE_SYSTEM.IO)
+            if (GameSettings.SaveSystem == TypeSave.File)
             {
                 return new IOSettings();
             }

@@ -1,5 +1,4 @@
 using Veltafen.DataResources;
-using Veltafen.StoreSystem;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

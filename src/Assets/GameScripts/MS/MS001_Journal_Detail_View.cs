@@ -1,6 +1,5 @@
 using UnityEngine;
 using Veltafen;
-using Veltafen.Events;
 using Veltafen.DataResources;
 using Veltafen.MS;
 

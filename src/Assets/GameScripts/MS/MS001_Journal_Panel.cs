@@ -4,8 +4,6 @@ using Veltafen;
 using Veltafen.DataResources;
 using Veltafen.MS;
 using System.Collections.Generic;
-using Veltafen.Events;
-using Veltafen.Utils;
 
 namespace Veltafen
 {

@@ -1,7 +1,6 @@
 using Veltafen;
 using Veltafen.MS;
 using Veltafen.DataResources;
-using Veltafen.UI;
 using System.Collections.Generic;
 using System.Collections;
 

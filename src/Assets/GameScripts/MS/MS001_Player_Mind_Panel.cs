@@ -1,8 +1,6 @@
 using UnityEngine;
 using Veltafen;
-using Veltafen.UI;
 using System;
-using Veltafen.Events;
 
 namespace Veltafen
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Veltafen;
 using Veltafen.DataResources;
-using Veltafen.UI;
-using Veltafen.Events;
 using Veltafen.MS;
 
 namespace Veltafen

@@ -1,7 +1,6 @@
 using Veltafen;
 using Veltafen.DataResources;
 using System.Collections.Generic;
-using Veltafen.Events;
 
 namespace Veltafen.MS
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Veltafen;
 
 public class RectColliderObject : MonoBehaviour
 {

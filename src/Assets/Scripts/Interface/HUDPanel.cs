@@ -334,6 +334,7 @@ namespace Veltafen {
 
                 if (quest.IsRunning() && quest.GetStage() < 10) {
                     quest.SetStage(10);
+                    Game.GetManualManager().GetMQ0006Controller().ShowCollectionsDialog();
                 }
             }
         }
@@ -350,13 +351,14 @@ namespace Veltafen {
                     {
                         GameObject storyCollections = (GameObject)Instantiate(PrefabsHolder.GetCollectionPanelPrefab(), new Vector3(0f, 120f, -33f), Quaternion.identity);
                         storyCollections.GetComponent<CollectionPanel>().Init(collections);
-                        storyCollections.GetComponent<CollectionPanel>().Show();
+                        storyCollections.GetComponent<CollectionPanel>().Show(null);
                         Game.GetManualManager().GetMQ0006Controller().DestroyHudCollectionArrow();
 
                         var quest = Game.GetQuestManager().GetQuest("MQ0006");
                         if (quest.IsRunning() && quest.GetStage() < 10)
                         {
                             quest.SetStage(10);
+                            Game.GetManualManager().GetMQ0006Controller().ShowCollectionsDialog();
                         }
                     }
                 };

@@ -233,7 +233,7 @@ namespace Veltafen.PlayerAPI
 			return s;
 		}
 
-		public void AddSilver(int s, bool applyBonus)
+		public void AddSilver(int s, bool applyBonus = false)
 		{
 			int num = this.silver;
 			this.oldParam.Silver = num;
@@ -270,7 +270,7 @@ namespace Veltafen.PlayerAPI
 			}
 		}
 
-		public void AddGold(int g, bool applyBonus)
+		public void AddGold(int g, bool applyBonus = false)
 		{
 			int num = this.gold;
 			this.oldParam.Gold = num;

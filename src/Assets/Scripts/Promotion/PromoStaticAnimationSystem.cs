@@ -55,7 +55,7 @@ namespace MIVIZA.Promo
         public override void Init(UnityEngine.Events.UnityAction<bool> callback)
         {
             showPosition = Settings.PromoSettings.Static_Position;
-			hidePosition = showPosition - (Settings.PromoSettings.Static_Direction * Settings.PromoSettings.Static_StartDistanсe);
+			hidePosition = showPosition - (Vector3)(Settings.PromoSettings.Static_Direction * Settings.PromoSettings.Static_StartDistanсe);
 
 			staticBanner = GameObject.Instantiate(Resources.Load<GameObject>(Utils.BannerPrefabPath));
             staticBanner.AddComponent<TranslateSample>();

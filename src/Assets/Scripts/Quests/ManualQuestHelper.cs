@@ -1,4 +1,3 @@
-using Veltafen.DataResources.Messages;
 using UnityEngine;
 
 

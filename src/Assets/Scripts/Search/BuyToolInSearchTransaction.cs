@@ -7,7 +7,7 @@ namespace Veltafen
 	{
 		public void Transaction(ToolData product)
 		{
-			if (product.GetMoneyType() == MoneyType.golden)
+			if (product.GetMoneyType() == MoneyType.gold)
 			{
                 if (Game.GetPlayerStats().GetGold() >= product.GetPrice())
 				{	

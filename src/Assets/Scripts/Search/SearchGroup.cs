@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Veltafen.DataResources;
 using System.Linq;
-using Utils;
 
 namespace Veltafen
 {

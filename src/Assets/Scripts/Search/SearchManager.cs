@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Veltafen.DataResources;
 using UnityEngine;
-using Utils;
 
 namespace Veltafen
 {

@@ -10,6 +10,8 @@ namespace Veltafen
     {
         public const string PANEL_NAME = "INVENTORY_PANEL";
 
+        public static Inventory Instance { get { return GetSingleton(false); } }
+
         public UIButton closeButton;
         public UIButton storeButton;
         public UIButton bankButton;

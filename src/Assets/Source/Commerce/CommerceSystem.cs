@@ -1,5 +1,4 @@
 using MIVIZA.Common;
-using MIVIZA.Common.Inspector;
 using UnityEngine;
 
 namespace MIVIZA.Commerce

@@ -1,8 +1,6 @@
 using ChartboostSDK;
 using MIVIZA.Common;
-using MIVIZA.Common.Inspector;
 using MIVIZA.Commerce.Settings;
-using MIVIZA.MIVIZASettings;
 using UnityEngine;
 
 namespace MIVIZA.Commerce

@@ -12,7 +12,7 @@ public class WaitOperationObject : MonoBehaviour {
 	float timer;
 	bool started;
 	
-	public void Init(System.Action operationSuccess, System.Action operationFail, System.Action timeoutAction, float time)
+	public void Init(System.Action operationSuccess, System.Action operationFail, System.Action timeoutAction, float time = 30f)
 	{
 		dark = new DarkTextureManager();
 		dark.Create(new Vector3(0, 0, transform.position.z + 1));

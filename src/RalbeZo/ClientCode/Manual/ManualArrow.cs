@@ -46,6 +46,22 @@ namespace Veltafen
 			Tap,
 		}
 
+		// arrow ids of the tutorial quests, apart from the numeric ids used elsewhere
+		public enum ManualArrowType
+		{
+			CreateHudCollectionArrow = 200,
+			CreateChargeCollectionArrow,
+			ShowHudPanelArrow,
+			FoodF0001Arrow,
+			BuyButtonF0001Arrow,
+			UseButtonF0001Arrow,
+			PlayersPanelArrow,
+			PlayersPanelArrow2,
+			MQ0007TargetArrow,
+			ArrowOnEnemyInHallway,
+			ArrowOnEnemyKillPanel,
+		}
+
 		#region Public Functions
 
 		private float destroyTimer;

@@ -1,9 +1,4 @@
 using UnityEngine;
-public enum ShiftPanelMode
-{
-	Hidden,
-	Visible
-}
 
 public abstract class ShiftPanel<T> : Singleton<T> where T : MonoBehaviour
 {

@@ -29,13 +29,16 @@ namespace Veltafen
     public enum GameMode
     {
         normal,
-        nightmare
+        nightmare,
+        endless
     }
 
     public enum Device
     {
         planchet,
-        phone
+        phone,
+        HD,
+        SD
     }
 
     public enum PLATFORM

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Veltafen.UI;
 using Veltafen.DataResources;
-using Veltafen.StoreSystem;
 
 
 namespace Veltafen

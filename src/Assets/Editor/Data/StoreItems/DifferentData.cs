@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Veltafen.DataResources
 {
-	public abstract class DifferentData : IStoreElementData
+	public abstract class DifferentData : BaseResource, IStoreElementData
 	{
 		public abstract string GetId();
 		

@@ -54,7 +54,7 @@ namespace Veltafen
 		{
 				currentMessage = msg;
 				currentKey = key;
-			MIVIZA_API.SocialNetworkPostMessage(msg,resultPost,key,MIVIZA.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
+			MIVIZA_API.SocialNetworkPostMessage(msg,resultPost,key,MIVIZA.SocialNetwork.SOCIAL_NETWORK_SYSTEM.FACEBOOK);
 			ClearData();			
 		}
 		public void resultPost(bool result){

@@ -1,4 +1,3 @@
-using Veltafen.Events;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using System.Collections;
 public class ColorAnimatable : MonoBehaviour, IAnimatable, ITemplateAnimatable<Color> {
 	#region ITemplateAnimatable implementation
 
-	public void Animate (Color start, Color end, float time, System.Action completeAction) {
+	public void Animate (Color start, Color end, float time, System.Action completeAction = null) {
 		StartCoroutine(CorAnimate(start, end, time, completeAction));
 	}
 	#endregion

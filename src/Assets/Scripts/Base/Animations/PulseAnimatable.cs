@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public interface IPulseAnimatable
-{
-	void Animate (Vector3 startScale, Vector3 endScale, float time, System.Action completeAction);
-}
-
 [AddComponentMenu("Animation/Pulse Animatable")]
 public class PulseAnimatable : MonoBehaviour, IAnimatable, IPulseAnimatable {
 	#region IPulseAnimatable implementation

@@ -13,7 +13,7 @@ public class SOPathObject : MonoBehaviour {
 	private bool moving;
 
 	public void Move (Vector3 start, Vector3 end, float time, 
-	                  System.Action completeAction) {
+	                  System.Action completeAction = null) {
 		this.start = start;
 		this.end = end;
 		this.time = time; 

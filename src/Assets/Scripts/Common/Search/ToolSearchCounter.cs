@@ -17,7 +17,7 @@ namespace Veltafen {
         }
 		        
 		void OnInventoryItemChangedCount(string itemId, int count, InventoryItemType itemType) {			
-			if (itemType == InventoryItemType.Tool && itemId == toolId) {
+			if (itemType == InventoryItemType.tool && itemId == toolId) {
 				text.Text = count.ToString();
 			}
 		}

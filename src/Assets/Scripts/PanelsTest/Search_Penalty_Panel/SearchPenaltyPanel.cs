@@ -35,19 +35,19 @@ namespace Veltafen
 		
 		private IEnumerator CorShowHide()
 		{
-			Show();
+			Show(null);
 			
 			yield return new WaitForSeconds(0.7f);
 			
 			//make a penalty
 			Singleton<SearchTimer>.GetSingleton(false).Penalty(Mathf.Abs(NUMBER_SECONDS));
 			
-			Hide();
+			Hide(null);
 		}
 		
 		private static GameObject GetPrefab()
 		{					
-			Utils.LoadPrefab<GameObject>(ref prefab, "Panels/SearchPenaltyPanel");
+			Utils.LoadPrefab(ref prefab, "Panels/SearchPenaltyPanel");
 			return prefab;
 		}
 		

@@ -27,7 +27,7 @@ namespace Veltafen
                     Objective o = objective as Objective;
                     if ( o != null )
                     {
-                        if ( o.GetData().GetObjectiveType() == DataResources.ObjectiveType.story_collection_element )
+                        if ( o.GetData().GetObjectiveType() == ObjectiveType.story_collection_element )
                         {
                             string elementId = o.GetData().GetElementId();
                             DataResources.StoryCollectionElementData element = DataResources.Res.GetStoryCollectionManager().GetElement( elementId );
@@ -71,7 +71,7 @@ namespace Veltafen
 				UnityEngine.Debug.Log( "ObjectivePanel OnTake()" );
                 DataResources.ObjectiveData objectiveData = this.data.GetData().GetObjective().GetData();
 				UnityEngine.Debug.Log( "ObjectiveData " + objectiveData.GetElementId() + " " + objectiveData.GetName() + " " + objectiveData.GetId() );
-                if ( objectiveData.GetObjectiveType() == DataResources.ObjectiveType.story_collection_element )
+                if ( objectiveData.GetObjectiveType() == ObjectiveType.story_collection_element )
                 {
                     this.data.GetActionsManager().ExecAll();
 					UnityEngine.Debug.Log( "after ExecAll()" );

@@ -10,7 +10,7 @@ namespace Veltafen
 		
 		public static GameObject GetPrefab()
 		{
-			Utils.LoadPrefab<GameObject>(ref prefab, "Prefabs/Exclamation");
+			Utils.LoadPrefab(ref prefab, "Prefabs/Exclamation");
 			return prefab;
 		}
 		

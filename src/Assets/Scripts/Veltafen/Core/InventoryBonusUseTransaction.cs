@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Veltafen.DataResources;
-using Veltafen.CoreInterfaces;
-using Veltafen.Client;
 
 namespace Veltafen
 {

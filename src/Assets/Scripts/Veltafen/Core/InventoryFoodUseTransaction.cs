@@ -1,6 +1,5 @@
 using System;
 using Veltafen.DataResources;
-using Veltafen.CoreInterfaces;
 
 namespace Veltafen
 {
@@ -21,7 +20,7 @@ namespace Veltafen
 					return;
 				}
 				
-				if(effect.GetTag() != default(FoodEffect))
+				if(effect.GetTag() != (int)default(FoodEffect))
 				{
 					Game.GetPlayerStats().AddMaxHeathAddition(effect.GetTag()); 
 				}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Veltafen.DataResources;
 using Veltafen.Data;
-using Veltafen.Client;
 
 namespace Veltafen
 {

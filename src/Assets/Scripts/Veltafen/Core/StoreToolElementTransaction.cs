@@ -1,8 +1,5 @@
 using System;
 using Veltafen.DataResources;
-using Veltafen.CoreInterfaces;
-using Veltafen.Client;
-using Veltafen.Managers;
 
 namespace Veltafen
 {

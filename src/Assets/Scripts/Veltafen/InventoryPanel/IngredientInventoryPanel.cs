@@ -55,7 +55,7 @@ namespace Veltafen
 				this.moneyIcon.gameObject.SetActiveRecursively(true);
 				this.priceText.gameObject.SetActiveRecursively(true);
 				
-				if(data.GetMoneyType()== InventoryItemType.GOLD)
+				if(data.GetMoneyType()== DataResources.MoneyType.gold)
 				{
 					moneyIcon.SetTex(TexturesHolder.GetGoldTexture());
 				}else{

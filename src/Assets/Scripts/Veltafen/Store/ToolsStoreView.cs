@@ -64,7 +64,7 @@ namespace Veltafen
 
                 this.viewSprite.SetUVs(new Rect(0, 0, 1, 1));
 
-                if (data.GetMoneyType() == MoneyType.Gold)
+                if (data.GetMoneyType() == MoneyType.gold)
                 {
                     this.moneySprite.SetTexture(TexturesHolder.GetGoldTexture());
                     this.moneySprite.SetUVs(new Rect(0, 0, 1, 1));

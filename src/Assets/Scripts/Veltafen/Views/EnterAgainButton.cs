@@ -35,7 +35,7 @@ namespace Veltafen
 
             private void OnEnterAgain(IUIObject btn)
             {
-                if (Game.GetGameState().GetLastSearchResultStatus() == LocationSearchResultStatus.Success)
+                if (Game.GetGameState().GetLastSearchResultStatus() == SearchResultStatus.success)
                 {
                     if(Singleton<XCODE>.GetSingleton(false)){
                         Singleton<XCODE>.GetSingleton(false).SendRoomSuccessEvent(Game.GetGameState().GetLastSearchRoomId());

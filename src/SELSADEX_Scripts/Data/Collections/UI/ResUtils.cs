@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Veltafen.Store;
 
 namespace Veltafen.DataResources
 {

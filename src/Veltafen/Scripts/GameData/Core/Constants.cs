@@ -26,7 +26,8 @@ namespace Veltafen
             CollectionElement,
             ChargeElement,
             ChargeStoryCollectionElement,
-            ingredient
+            ingredient,
+            CHARACTER
         }
 
         public enum LocationRank
@@ -84,7 +85,18 @@ namespace Veltafen
             root,
             hallway,
             search,
-            loader
+            loader,
+            Menu,
+            menu = Menu,
+            MAP = Menu,
+            mainRoom,
+            plaza,
+            shop,
+            apartment,
+            dungeon,
+            location,
+            town_window,
+            undefined
         }
 
         public enum MoneyPackType
@@ -94,7 +106,8 @@ namespace Veltafen
             medium,
             large,
             verylarge,
-            giant
+            giant,
+            standart
         }
 
         public enum MoneyType

@@ -83,6 +83,10 @@ namespace Veltafen {
 							break;
 							
 							
+						case "total_patient_counter_ge":  result.Add( new TotalPatientCounterGeCondition( node.Attributes["quest"].Value, int.Parse( node.Attributes["value"].Value ) ) );
+							break;
+							
+							
 				    case "side_collection_element_found": result.Add( new CollectionElementFindedCondition( node.GetStringAttribute( "element_id" ) ) );
 							break;
               

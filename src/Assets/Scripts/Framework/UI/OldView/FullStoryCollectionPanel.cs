@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Veltafen.DataResources;
-using Veltafen.DataResources.Rewards;
 
 namespace Veltafen {
 	[AddComponentMenu("Quests/Full Story Collection Panel")]

@@ -54,6 +54,7 @@ namespace Veltafen
                 if (Singleton<NetworkPanel>.GetSingleton().IsVisible())
                 {
                     Game.GetManualManager().GetMQ00010Controller().OnPlayersPanelOpened();
+                    Game.GetManualManager().GetMQ00012Controller().OnPlayersPanelOpened();
                 }
             }
 

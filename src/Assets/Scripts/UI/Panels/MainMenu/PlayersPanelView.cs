@@ -107,6 +107,7 @@ namespace Veltafen
                     NetworkSystem.Instance.AddFriend(Game.StorageManager.GetUserManager().GetPlayerId(), data.GetId());
                     Game.GetGameCountersManager().IncreaseCounter("AC_N_FRIENDS", 1);
                     Game.GetQuestManager().CompleteTutorialQuests("FRIENDSHIP");
+                    if (Game.GetQuestManager().IsRunning("MQ00012")) Game.GetManualManager().GetMQ00012Controller().CompleteQuest();
                     Singleton<PlayersPanel>.GetSingleton().Init(NetworkSystem.Instance.GetFriendsManager().GetRandomUsers());
                 }          
             }

@@ -12,7 +12,7 @@ namespace Veltafen
         public SpriteBase moneyTypeSprite;
         public UIButton reloadButton;
         
-        private DataResources.MoneyType reloadMoneyType = DataResources.MoneyType.GOLD;
+        private DataResources.MoneyType reloadMoneyType = DataResources.MoneyType.gold;
         private int reloadPrice = 3;
         
         private ReloadPlayersTransaction transaction = new ReloadPlayersTransaction();
@@ -22,7 +22,7 @@ namespace Veltafen
             timerText.Text = "00:00:00";
             priceText.Text = reloadPrice.ToString();
 
-            if (reloadMoneyType == DataResources.MoneyType.GOLD)
+            if (reloadMoneyType == DataResources.MoneyType.gold)
             {
                 moneyTypeSprite.SetTex(TexturesHolder.GetGoldTexture());
             }

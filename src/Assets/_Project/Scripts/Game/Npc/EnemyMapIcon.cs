@@ -1,7 +1,6 @@
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;
-using Utils;
 
 namespace Veltafen
 {

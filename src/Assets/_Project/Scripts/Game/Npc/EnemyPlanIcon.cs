@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Veltafen;
 using Veltafen.DataResources;
-using Utils;
 
 namespace Veltafen
 {

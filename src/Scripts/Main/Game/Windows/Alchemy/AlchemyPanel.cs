@@ -153,7 +153,7 @@ namespace Veltafen {
 		}
 
 		public override void Hide(Action<object> completeAction) {
-            this.Panel().AddTempTransitionDelegate(delegate() {
+            this.Panel().AddTempTransitionDelegate(delegate(UIPanelBase p, EZTransition t) {
                 Game.GetWindowState().RemoveWindow(GetPanelName());
 				dark.Destroy();
 				if (completeAction != null) {

@@ -1,6 +1,5 @@
 using Veltafen.DataResources;
 using UnityEngine;
-using Veltafen.GameActions;
 
 namespace Veltafen
 {

@@ -1,4 +1,3 @@
-using DataResources;
 using Veltafen.DataResources;
 
 namespace Veltafen

@@ -22,7 +22,8 @@ namespace Veltafen
             find_object,
             tutorial,
             charge_collection,
-            manual
+            manual,
+            level
         }
 
         public enum ObjectiveType
@@ -41,7 +42,8 @@ namespace Veltafen
         {
             not_started,
             running,
-            completed
+            completed,
+            not_complete = not_started
         }
 
         public interface IQuestData

@@ -3,7 +3,6 @@ using Veltafen.Data;
 using Veltafen.PlayerAPI;
 using Veltafen.WallApi;
 using UnityEngine;
-using Veltafen.Social;
 
 namespace Veltafen
 {
@@ -50,7 +49,8 @@ namespace Veltafen
         public enum EntryType
         {
             Message,
-            Request
+            Request,
+            Private
         }
     }
 }

@@ -25,7 +25,7 @@ namespace MIVIZA.SocialNetwork
 		public override void LogIn(UnityAction _loginCallback)
 		{
 			loginCallback = _loginCallback;
-			SimpleLogin();
+			if (SocialNetworkSettings.EnableFacebookPlugin) PluginLogin(); else SimpleLogin();
 		}
 
 		public override void LogOut()

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Veltafen.UI;
 using Veltafen.DataResources;
 using Veltafen.Network;
 

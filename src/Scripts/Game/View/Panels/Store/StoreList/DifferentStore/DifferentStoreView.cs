@@ -52,7 +52,7 @@ namespace Veltafen
 				viewSprite.SetTexture(data.GetTexture());
 				viewSprite.SetUVs(new Rect(0, 0, 1, 1));
 				
-				if(data.GetMoneyType() == MoneyType.Gold)
+				if(data.GetMoneyType() == MoneyType.gold)
 				{
 					moneySprite.SetTexture(TexturesHolder.GetGoldTexture());
 					moneySprite.SetUVs(new Rect(0, 0, 1, 1));

@@ -1,0 +1,10 @@
+namespace MIVIZA.ZenvaRo
+{
+    public class TranslateSample : TranslateSprite
+    {
+        public void stopAnimation()
+        {
+            isMoving = false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MIVIZA.Store
+{
+	public class MarkerMetroLIB
+	{
+		public static string DataPath { get { return "MIVIZA/SDK/Store/MarkerMetro/Data"; } }
+	}
+}

@@ -1,0 +1,7 @@
+namespace MIVIZA.Store
+{
+	public class SoomlaLIB
+	{
+		public static string DataPath { get { return "MIVIZA/SDK/Store/Soomla/Data"; } }
+	}
+}

@@ -1,0 +1,2 @@
+// Stand-in for EZ GUI (AnBSoft): the AssetLibrary namespace that DelegatesCallBacks.cs imports.
+namespace AssetLibrary { }

@@ -1,0 +1,178 @@
+// Stand-in for UnityEngine.Resources, TextAsset and ScriptableObject (Unity engine): data files, plain prefabs and settings assets from the output's Resources folder; art as blank placeholders.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Xml.Linq;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        byte[] data = new byte[0];
+        public TextAsset() { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+        public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
+        public byte[] bytes => data;
+        public override string ToString() => text;
+    }
+
+    public class ScriptableObject : Object
+    {
+        protected ScriptableObject() { }
+        public static ScriptableObject CreateInstance(string className) => CreateInstance(Engine.FindType(className));
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = Make(type);
+            so.Enable();
+            return so;
+        }
+        internal static ScriptableObject Make(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.scriptables.Add(so);
+            return so;
+        }
+        internal void Enable()
+        {
+            foreach (var msg in new[] { "Awake", "OnEnable" })
+                for (var t = GetType(); t != typeof(ScriptableObject); t = t.BaseType)
+                {
+                    var m = t.GetMethod(msg, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    if (m == null) continue;
+                    try { m.Invoke(this, null); } catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+                    break;
+                }
+        }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+        static readonly string[] textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
+        internal static void Reset() => cache.Clear();
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string FileOf(string path, params string[] exts) => exts.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var type = systemTypeInstance ?? typeof(Object);
+            if (cache.TryGetValue((path, type), out var hit) && hit) return hit;
+            var o = LoadNew(path, type);
+            if (o != null) cache[(path, type)] = o;
+            return o;
+        }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { done = true };
+        public static Object[] FindObjectsOfTypeAll(Type type) =>
+            Engine.FindLive(type, true).Concat(cache.Values.OfType<GameObject>().Where(g => g).SelectMany(g => AssetsOf(g, type))).Distinct().ToArray();
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray();
+        static IEnumerable<Object> AssetsOf(GameObject g, Type type) =>
+            type == typeof(GameObject) ? g.Tree(true).Cast<Object>() : g.Tree(true).SelectMany(x => x.components).Where(type.IsInstanceOfType);
+
+        static Object LoadNew(string path, Type type)
+        {
+            string file;
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = (file = FileOf(path, ".prefab")) == null ? null : LoadPrefab(path, file);
+                return go == null || type == typeof(GameObject) ? go : go.GetComponent(type);
+            }
+            if (type == typeof(TextAsset))
+                return (file = FileOf(path, textExtensions)) == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+                return (file = FileOf(path, ".xml")) == null ? null : LoadSettings(type, file, path);
+            if (type == typeof(Object))
+            {
+                if ((file = FileOf(path, ".prefab")) != null) return LoadPrefab(path, file);
+                if ((file = FileOf(path, ".xml")) != null && Engine.FindType(XDocument.Load(file).Root.Name.LocalName) is Type st && typeof(ScriptableObject).IsAssignableFrom(st))
+                    return LoadSettings(st, file, path);
+                return (file = FileOf(path, textExtensions)) == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            }
+            return Placeholder(type, path);
+        }
+
+        // Art (textures, sounds, materials, fonts...): a blank object named after the path.
+        static Object Placeholder(Type type, string path)
+        {
+            if (type.IsAbstract) return null;
+            var ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(c => c.GetParameters().Length).FirstOrDefault();
+            var o = (Object)(ctor == null ? RuntimeHelpers.GetUninitializedObject(type)
+                : ctor.Invoke(ctor.GetParameters().Select(p => p.ParameterType == typeof(int) ? 1 : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray()));
+            o.name = path;
+            return o;
+        }
+
+        // A plain prefab: one component class name a line for the root object; "field = resource/path" sets a serialized field.
+        static GameObject LoadPrefab(string path, string file)
+        {
+            var go = new GameObject(Path.GetFileName(path), true);
+            cache[(path, typeof(GameObject))] = go;
+            var lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#") && !l.StartsWith("//")).ToList();
+            foreach (var l in lines.Where(l => !l.Contains('=')))
+            {
+                var t = Engine.FindType(l);
+                if (t == null || !typeof(Component).IsAssignableFrom(t)) Debug.LogError("Prefab " + path + ": no component class " + l);
+                else if (go.GetComponent(t) == null) Engine.AddComponent(go, t, 0);
+            }
+            foreach (var l in lines.Where(l => l.Contains('=')))
+            {
+                string field = l.Substring(0, l.IndexOf('=')).Trim(), value = l.Substring(l.IndexOf('=') + 1).Trim();
+                var hit = go.components.Select(c => (c, f: Engine.SerializedFields(c.GetType()).FirstOrDefault(f => f.Name == field))).FirstOrDefault(x => x.f != null);
+                if (hit.f == null) { Debug.LogError("Prefab " + path + ": no field " + field); continue; }
+                hit.f.SetValue(hit.c, ReadValue(hit.f.FieldType, new XElement("v", value)));
+            }
+            return go;
+        }
+
+        // A settings asset: the XML's child elements (or attributes) are its serialized fields.
+        static ScriptableObject LoadSettings(Type type, string file, string path)
+        {
+            var so = ScriptableObject.Make(type);
+            so.name = Path.GetFileName(path);
+            cache[(path, type)] = so;
+            ReadInto(so, XDocument.Load(file).Root);
+            so.Enable();
+            return so;
+        }
+        static void ReadInto(object target, XElement e)
+        {
+            var fields = target is Object ? Engine.SerializedFields(target.GetType()).ToList()
+                : target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Engine.IsSerialized).ToList();
+            foreach (var c in e.Attributes().Select(a => new XElement(a.Name, a.Value)).Concat(e.Elements()))
+            {
+                var f = fields.FirstOrDefault(x => x.Name == c.Name.LocalName);
+                if (f != null) f.SetValue(target, ReadValue(f.FieldType, c));
+            }
+        }
+        static object ReadValue(Type t, XElement e)
+        {
+            string s = e.Value.Trim();
+            if (t == typeof(string)) return e.Value;
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
+            if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            if (typeof(Object).IsAssignableFrom(t)) return s.Length == 0 ? null : Load(s, t);
+            if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                var items = e.Elements().Select(x => ReadValue(et, x)).ToList();
+                if (t.IsArray) { var a = Array.CreateInstance(et, items.Count); for (int i = 0; i < a.Length; i++) a.SetValue(items[i], i); return a; }
+                var list = (IList)Activator.CreateInstance(t);
+                foreach (var i in items) list.Add(i);
+                return list;
+            }
+            var o = t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t);
+            ReadInto(o, e);
+            return o;
+        }
+    }
+}

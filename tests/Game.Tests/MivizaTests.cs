@@ -1,0 +1,96 @@
+// The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
+// an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
+using System;
+using System.IO;
+using MIVIZA;
+using UnityEngine;
+using Veltafen;
+using Veltafen.Quests;
+using Xunit;
+using GameApi = Veltafen.Game;
+
+namespace Game.Tests
+{
+    public class MivizaTests
+    {
+        static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "miviza-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // the game from scene 0 until it is created (GameController waits on MIVIZA_API.IsInitAsset)
+        static void StartGame()
+        {
+            Engine.Reset(TempDir());
+            Host.Scenes.Install();
+            Engine.LoadScene("PreInit");
+            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
+                && Singleton<GameController>.GetSingleton(false).GameInitialized, 60));
+            Assert.True(MIVIZA_API.IsInitAsset);
+        }
+
+        [Fact] // job 22
+        public void GoldPackIsGivenOnlyWhenThePurchaseIsPaid()
+        {
+            StartGame();
+            Singleton<FirstPurchaseBonusController>.GetSingleton(true);
+            GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
+            Assert.True(Engine.RunUntil(() => store.GetProducts() != null, 5));
+            DollarStoreItem pack = (DollarStoreItem)store.GetDataById("gold_1");
+            int gold = GameApi.GetPlayerStats().GetGold();
+
+            store.PurchaseItem(pack); // OpenIAB answers unpaid
+            Engine.RunFrames(5);
+            Assert.Equal(gold, GameApi.GetPlayerStats().GetGold());
+
+            OnePF.OpenIAB.SetNextPurchaseResult(true);
+            store.PurchaseItem(pack);
+            Engine.RunFrames(5);
+            Assert.Equal(gold + pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
+        }
+
+        [Fact] // job 27
+        public void FacebookPostIsRefusedAndChangesNothing()
+        {
+            StartGame();
+            Quest quest = GameApi.GetQuestManager().GetQuest("MQ00010");
+            QuestStatus status = quest.GetState().GetStatus();
+
+            Singleton<FacebookController>.GetSingleton(true).PostMessageWithKey("My level in Sherlock Holmes", "level_up");
+            Engine.RunFrames(10); // the login is refused, so the post never goes out
+
+            Assert.Equal(status, quest.GetState().GetStatus());
+            Assert.False(UnityEngine.Object.FindObjectOfType<SocialNetworkController>().IsLogin(MIVIZA.SocialNetwork.SOCIAL_NETWORK_SYSTEM.FACEBOOK));
+        }
+
+        [Fact] // job 28
+        public void InterstitialReportsNotShown()
+        {
+            Engine.Reset(TempDir());
+            Assert.True(Engine.RunUntil(() => MIVIZA_API.IsInitAsset, 10));
+
+            bool? shown = null;
+            MIVIZA_API.showCommerceInterstutial(COMMERCE_SYSTEM.APP_LOVIN, result => shown = result);
+            Engine.RunFrames(5);
+            Assert.False(shown.Value);
+        }
+
+        [Fact] // job 29
+        public void TrialWindowStaysWhenTheFullVersionIsNotPaid()
+        {
+            StartGame();
+            Assert.True(MIVIZA_API.StoreIsTrial);
+            while (!MIVIZA_API.StoreReturnTrialPeriod) MIVIZA_API.StoreAddTrialStep(); // the trial's starts spent
+
+            // what TrialHandler.LicenseStep opens, and its purchase button pressed
+            TrialWindow window = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Panels/TrialWindow"))).GetComponent<TrialWindow>();
+            Assert.True(window.button.Tap());
+            Engine.RunFrames(5);
+
+            Assert.True(window);
+            Assert.True(MIVIZA_API.StoreIsTrial);
+        }
+    }
+}

@@ -1,0 +1,148 @@
+// Quests, the tutorial and achievements (issue 6): jobs 17, 18, 19 and quest states across a save.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Veltafen;
+using Veltafen.Achievments;
+using Veltafen.DataResources;
+using Veltafen.Quests;
+using Xunit;
+using GameApi = Veltafen.Game;
+
+namespace Game.Tests
+{
+    public class QuestTests
+    {
+        static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "quest-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // starts the game from scene 0 until the tutorial is handled (on a first start it runs from ms_100)
+        static void StartGame(string dir)
+        {
+            Engine.Reset(dir);
+            Host.Scenes.Install();
+            Engine.LoadScene("PreInit");
+            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
+                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
+        }
+
+        static UIButton Button(Component panel, string field)
+        {
+            return UnityEngine.Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
+        }
+
+        // what the tutorial's skip button does, and the first start's name dialog put away
+        static void SkipTutorial()
+        {
+            GameApi.GetManualManager().SkipManual();
+            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
+            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+        }
+
+        [Fact] // job 17
+        public void SideQuestStartsCompletesAndPaysItsReward()
+        {
+            StartGame(TempDir());
+            QuestManager qm = GameApi.GetQuestManager();
+            Quest quest = qm.GetQuest("KQ0001");
+            qm.RunNotStartedQuests();
+            Assert.Equal(QuestStatus.not_started, quest.GetState().GetStatus()); // its start needs MQ0004 completed
+
+            SkipTutorial(); // the MQ chain completed; GameController.UpdateGame runs the quests whose conditions hold
+            Assert.True(Engine.RunUntil(() => quest.IsRunning(), 5));
+
+            // each kill of E0001 as ActiveEnemyProcessor reports it
+            qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
+            qm.CompleteQuests(QuestType.side_kill_enemy);
+            Assert.True(quest.IsRunning());
+            qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
+            qm.CompleteQuests(QuestType.side_kill_enemy);
+            Assert.True(qm.IsCompleted("KQ0001"));
+            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_COMPLETE_N_SIDE_QUESTS));
+
+            PlayerStats stats = GameApi.GetPlayerStats();
+            int silver = stats.GetSilver();
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<SideQuestRewardPanel>() != null, 10));
+            Assert.True(UnityEngine.Object.FindObjectOfType<SideQuestRewardPanel>().controls.takeButton.Tap());
+            Assert.Equal(silver + stats.GetSilverBonusModifiedValue(300), stats.GetSilver());
+        }
+
+        [Fact] // job 18
+        public void TutorialRunsFromMs100AndSkippingCompletesTheChain()
+        {
+            StartGame(TempDir());
+            ManualManager manual = GameApi.GetManualManager();
+            Assert.Equal("ms_100", manual.GetCurrentStep());
+            Assert.Equal(15, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
+            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+
+            Assert.True(Button(UnityEngine.Object.FindObjectOfType<LearningPanel>(), "closeButton").Tap());
+            Engine.RunFrames(2);
+            Assert.Equal("ms_101", manual.GetCurrentStep());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<Spot>());
+            Assert.True(GameApi.GetGameState().IsInputLocked());
+
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<LearningPanel>() != null, 5));
+            Assert.True(Button(UnityEngine.Object.FindObjectOfType<LearningPanel>(), "closeButton").Tap());
+            Engine.RunFrames(2);
+            Assert.Equal("ms_102", manual.GetCurrentStep());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ManualArrow>());
+
+            SkipTutorial();
+            foreach (string id in new[] { "MQ0001", "MQ0002", "MQ0003", "MQ0004", "MQ0005", "MQ0006", "MQ0007", "MQ0008", "MQ00010", "MQ00012" })
+                Assert.True(GameApi.GetQuestManager().IsCompleted(id), id);
+            Assert.True(manual.IsManualCompleted());
+            Assert.False(GameApi.GetGameState().IsInputLocked());
+            Engine.RunFrames(2);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Spot>());
+        }
+
+        [Fact] // job 19
+        public void CounterPastARankRanksTheAchievmentUpAndPaysItsReward()
+        {
+            StartGame(TempDir());
+            SkipTutorial();
+            // the reward dialog waits for a hallway
+            Location hallway = Res.GetLocationManager().GetLocationsOfType(LocationType.hallway).First();
+            ObjectUtils.LoadLevel(hallway.GetScene());
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == hallway.GetScene(), 10));
+
+            Achievment a = GameApi.GetAchievmentManager().GetAchievment("A0001");
+            int tools = GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001");
+            GameApi.GetGameCountersManager().IncreaseCounter(GameCountersManager.AC_MEET_N_PATIENTS, 1);
+            Assert.Equal(1, a.State.Rank);
+            Assert.Equal(0, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_MEET_N_PATIENTS));
+
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<AchievmentRankRewardPanel>() != null, 20));
+            Assert.True(Button(UnityEngine.Object.FindObjectOfType<AchievmentRankRewardPanel>(), "getRewardButton").Tap());
+            Assert.Equal(tools + 1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
+        }
+
+        [Fact] // job 17: quest states survive a save and a reload
+        public void QuestStatesSurviveSaveAndReload()
+        {
+            StartGame(TempDir());
+            SkipTutorial();
+            QuestManager qm = GameApi.GetQuestManager();
+            Assert.True(Engine.RunUntil(() => qm.IsRunning("KQ0001"), 5));
+            qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
+            qm.GetQuest("KQ0001").SetAccepted(true);
+            GameApi.Save();
+
+            qm.GetManualQuestHelper().ResetAll(); // the states in memory are gone
+            Assert.False(qm.IsCompleted("MQ0004"));
+            GameController.GetSingleton().Reload(); // the game's reload: a new player, everything loaded from the save
+            Assert.True(qm.IsCompleted("MQ0004"));
+            Assert.True(qm.IsRunning("KQ0001"));
+            Assert.True(qm.GetQuest("KQ0001").GetState().IsAccepted());
+            Assert.Equal(1, qm.GetQuest("KQ0001").GetState().GetEnemyCounter("E0001"));
+            Assert.Equal(QuestStatus.not_started, qm.GetQuest("PQ0001").GetState().GetStatus());
+        }
+    }
+}
