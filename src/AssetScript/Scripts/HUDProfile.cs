@@ -24,7 +24,7 @@ namespace Veltafen {
 		}
 		
 		public void OnTouch(Vector2 position) {
-			if (SceneUtils.MainCameraRaycastName(position) == gameObject.name && !Game.GetWindowState().ExistWindow("AVATAR_PANEL"))
+			if (SceneUtils.MainCameraRaycastName(position) == gameObject.name && !Game.GetWindowState().ExistWindow(ProfilePanel.PANEL_NAME))
 				ProfilePanel.Create();
 		}
 		

@@ -35,6 +35,7 @@ public class SpriteBase : SpriteRoot
 }
 
 public class PackedSprite : SpriteBase { }
+public class Sprite : SpriteBase { }
 
 public class SpriteText : MonoBehaviour
 {

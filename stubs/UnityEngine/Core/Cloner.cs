@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        // asset: a copy inside a prefab asset (not in the scene, not woken), named as the original.
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool asset = false)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is GameObject || original is Component)
@@ -21,8 +22,8 @@ namespace UnityEngine
                 Engine.BeginBatch();
                 try
                 {
-                    var copy = CloneTree(srcGo, map, pairs);
-                    copy.name = srcGo.name + "(Clone)";
+                    var copy = CloneTree(srcGo, map, pairs, asset);
+                    copy.name = asset ? srcGo.name : srcGo.name + "(Clone)";
                     if (parent != null) copy.transform.SetParent(parent, false);
                     if (position.HasValue) copy.transform.position = position.Value;
                     if (rotation.HasValue) copy.transform.rotation = rotation.Value;
@@ -46,9 +47,9 @@ namespace UnityEngine
             return c;
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
+        static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs, bool asset)
         {
-            var g = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, asset) { tag = src.tag, layer = src.layer };
             g.activeFlag = src.activeFlag;
             map[src] = g;
             map[src.transform] = g.transform;
@@ -67,7 +68,7 @@ namespace UnityEngine
             }
             foreach (var child in src.transform.children)
             {
-                var cg = CloneTree(child.gameObject, map, pairs);
+                var cg = CloneTree(child.gameObject, map, pairs, asset);
                 cg.transform.parentT = g.transform;
                 g.transform.children.Add(cg.transform);
             }
@@ -106,7 +107,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) n.Add(Copy(e, map, depth + 1));
                 return n;
             }
-            if (type.IsSerializable && !(v is Delegate))
+            if (Engine.IsPlainSerializable(type))
             {
                 var n = RuntimeHelpers.GetUninitializedObject(type);
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType)

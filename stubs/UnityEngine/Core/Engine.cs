@@ -104,7 +104,9 @@ namespace UnityEngine
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (need != null && !need.IsAbstract && g.GetComponent(need) == null) AddComponent(g, need, depth);
-            var c = (Component)Activator.CreateInstance(t, true);
+            Component c;
+            try { c = (Component)Activator.CreateInstance(t, true); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
             c.go = g;
             g.components.Add(c);
             FillReferences(c, depth);
@@ -346,29 +348,58 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (IsSerialized(f)) yield return f;
         }
-        static void FillReferences(Component c, int depth)
+        // A class Unity creates for a serialized field: a concrete, non-generic [Serializable] class of the game (not System's, not an Object).
+        internal static bool IsPlainSerializable(Type t) =>
+            t.IsClass && !t.IsAbstract && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+            && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && !(t.Namespace ?? "").StartsWith("System");
+        static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        // an element type Unity serializes in an array or List
+        static bool IsElement(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+            || (t.IsValueType && t.Assembly == typeof(Engine).Assembly) || IsPlainSerializable(t);
+        static bool Fillable(Type t) => t == typeof(GameObject) || t == typeof(string) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+            || IsPlainSerializable(t) || (t.IsArray && t.GetArrayRank() == 1 && IsElement(t.GetElementType())) || (IsList(t) && IsElement(t.GetGenericArguments()[0]));
+
+        static void FillReferences(Component c, int depth) => Fill(c, c.go, depth);
+        // Null serialized fields of a component or of a [Serializable] object it holds, as Unity's deserialization leaves them:
+        // "" for a string, an empty array/List, a new [Serializable] object (filled in turn), a child object for a component or GameObject.
+        static void Fill(object target, GameObject g, int depth)
         {
-            var type = c.GetType();
+            var type = target.GetType();
             if (!refFields.TryGetValue(type, out var fields))
-                refFields[type] = fields = SerializedFields(type).Where(f => f.FieldType == typeof(GameObject) ||
-                    (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)).ToArray();
-            if (fields.Length == 0 || depth > 4) return;
+                refFields[type] = fields = SerializedFields(type).Where(f => Fillable(f.FieldType)).ToArray();
+            if (fields.Length == 0) return;
             fillPath.Add(type);
             try
             {
                 foreach (var f in fields)
                 {
-                    if (!(f.GetValue(c) is null)) continue;
-                    if (f.FieldType != typeof(GameObject) && fillPath.Any(p => f.FieldType.IsAssignableFrom(p) || p.IsAssignableFrom(f.FieldType))) continue;
-                    var child = new GameObject(f.Name, c.go.isAsset);
-                    child.transform.SetParent(c.go.transform, false);
-                    f.SetValue(c, f.FieldType == typeof(GameObject) ? child : (object)AddComponent(child, f.FieldType, depth + 1));
+                    var ft = f.FieldType;
+                    if (!(f.GetValue(target) is null)) continue;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (IsList(ft)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (depth > 4 || (ft != typeof(GameObject) && fillPath.Any(p => ft.IsAssignableFrom(p) || p.IsAssignableFrom(ft)))) continue;
+                    else if (IsPlainSerializable(ft))
+                    {
+                        var o = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                            ? Activator.CreateInstance(ft, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
+                        f.SetValue(target, o);
+                        Fill(o, g, depth + 1);
+                    }
+                    else
+                    {
+                        var child = new GameObject(f.Name, g.isAsset);
+                        child.transform.SetParent(g.transform, false);
+                        f.SetValue(target, ft == typeof(GameObject) ? child : (object)AddComponent(child, ft, depth + 1));
+                    }
                 }
             }
             finally { fillPath.RemoveAt(fillPath.Count - 1); }
         }
 
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        // the load context this engine was loaded in: a test may run a whole game in a fresh one, as Unity reloads its domain
+        static System.Runtime.Loader.AssemblyLoadContext Context => System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly);
         static bool assembliesLoaded;
         // A class by full or short name in the loaded assemblies (the game's and the plugins' are loaded first).
         public static Type FindType(string name)
@@ -377,9 +408,9 @@ namespace UnityEngine
             if (!assembliesLoaded)
             {
                 assembliesLoaded = true;
-                foreach (var n in new[] { "Assembly-CSharp", "Plugins" }) try { Assembly.Load(n); } catch (Exception) { }
+                foreach (var n in new[] { "Assembly-CSharp", "Plugins" }) try { Context.LoadFromAssemblyName(new AssemblyName(n)); } catch (Exception) { }
             }
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var a in Context.Assemblies)
             {
                 Type[] all;
                 try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }

@@ -41,6 +41,7 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, position, rotation);
 
         public static Object[] FindObjectsOfType(Type type) => Engine.FindLive(type, false).ToArray();

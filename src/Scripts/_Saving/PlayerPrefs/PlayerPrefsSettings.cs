@@ -36,6 +36,11 @@ namespace Veltafen.SaveSystem.PPrefs {
 
         }
 
+        public override void setCurrent(int ID) {
+            base.setCurrent(ID);
+            SaveSettings();
+        }
+
         protected override void SaveSettings() {
             DataSerialiazer.SaveData(dataManager, -1);
         }

@@ -73,6 +73,7 @@ namespace Veltafen
 				UnityEngine.Debug.Log( "ObjectiveData " + objectiveData.GetElementId() + " " + objectiveData.GetName() + " " + objectiveData.GetId() );
                 if ( objectiveData.GetObjectiveType() == ObjectiveType.story_collection_element )
                 {
+                    Game.GetPlayerStoryCollectionManager().AddElement( objectiveData.GetElementId() );
                     this.data.GetActionsManager().ExecAll();
 					UnityEngine.Debug.Log( "after ExecAll()" );
                 }

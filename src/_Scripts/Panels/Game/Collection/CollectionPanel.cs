@@ -64,14 +64,14 @@ namespace Veltafen
 
                 var container = collectionList.CreateItem(collectionContainerPrefab);
 
-                CollectionAreaContainer.InitData initData = new CollectionAreaContainer.InitData()
+                CollectionAreaContainer.InitData areaData = new CollectionAreaContainer.InitData()
                 {
                     Collection1 = data1,
                     Collection2 = data2,
                     Page = i / 2
                 };
 
-                container.gameObject.GetComponent<CollectionAreaContainer>().Init(initData);
+                container.gameObject.GetComponent<CollectionAreaContainer>().Init(areaData);
             }
             collectionList.AddItemSnappedDelegate(OnSnapped);
 

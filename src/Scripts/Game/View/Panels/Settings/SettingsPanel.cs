@@ -108,6 +108,9 @@ namespace Veltafen
 			}
 			
 			closeSmallButton.SetValueChangedDelegate(OnClose);
+			aboutButton.SetValueChangedDelegate(OnAboutButton);
+			movieButton.SetValueChangedDelegate(OnMovieButton);
+			twitterButton.SetValueChangedDelegate(OnTwitterButton);
 			
 			if (Game.GetPlayerStoryCollectionManager().IsCollectedSet("SC0008")
 				&& Game.GetQuestManager().IsCompleted("CHQ0008"))

@@ -1,0 +1,141 @@
+// The hallway and search room scenes (locations.xml: hallway_N, room_N): their root objects as the search needs them,
+// built by class name (a class not yet in the build is skipped with a warning, as in Scenes.Build) with the fields a scene file would set.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class GameplayScenes
+    {
+        // hallway 1: its doors to rooms 4 and 6 and its way back to the map (15)
+        public static void BuildHallway(string scene)
+        {
+            int id = int.Parse(scene.Substring(scene.IndexOf('_') + 1));
+            BuildCommon(id);
+            Marker("SearchRoomMarker4", "Veltafen.SearchRoomMarker", "locationId", 4, new Vector3(-300, 0, 0));
+            Marker("SearchRoomMarker6", "Veltafen.SearchRoomMarker", "locationId", 6, new Vector3(300, 0, 0));
+            Marker("ExitMarker15", "Veltafen.ExitMarker", "exitToRoomId", 15, new Vector3(0, -500, 0));
+        }
+
+        // a search room: twelve objects (SO0001-SO0012) in one group, the list, the timer, the tool buttons, the miss collider, the way out
+        public static void BuildSearchRoom(string scene)
+        {
+            int id = int.Parse(scene.Substring(scene.IndexOf('_') + 1));
+            BuildCommon(id);
+
+            var groupGo = new GameObject("SearchGroup");
+            var group = Add(groupGo, "Veltafen.SearchGroup");
+            Type soType = Engine.FindType("Veltafen.SearchableObject");
+            if (group != null && soType != null)
+            {
+                var objects = Array.CreateInstance(soType, 12);
+                for (int i = 0; i < 12; i++)
+                {
+                    var so = Box("SO" + (i + 1).ToString("0000"), new Vector3(-750 + (i % 4) * 500, 450 - (i / 4) * 450, 0), new Vector3(120, 120, 1));
+                    so.transform.parent = groupGo.transform;
+                    Add(so, "InputHandler");
+                    Add(so, "UnityEngine.Renderer");
+                    var c = Add(so, "Veltafen.SearchableObject");
+                    Set(c, "elementId", "SO" + (i + 1).ToString("0000"));
+                    objects.SetValue(c, i);
+                }
+                Set(group, "searchableObjects", objects);
+            }
+            Set(Add(new GameObject("SearchManager"), "Veltafen.SearchManager"), "searchGroups", One(group));
+
+            var list = Add(new GameObject("SearchableList"), "Veltafen.SearchableList");
+            Type slotType = Engine.FindType("Veltafen.SearchableTextSlot");
+            if (list != null)
+            {
+                list.transform.position = new Vector3(0, -340, -10);
+                var slots = Array.CreateInstance(slotType, 4);
+                for (int i = 0; i < 4; i++)
+                {
+                    var slot = Activator.CreateInstance(slotType);
+                    Set(slot, "localPosition", new Vector3(-300 + i * 200, 0, 0));
+                    slots.SetValue(slot, i);
+                }
+                Set(list, "slots", slots);
+            }
+
+            Add(new GameObject("SearchTimer"), "Veltafen.SearchTimer");
+            foreach (var tool in new[] { "Veltafen.MagnifierToolButton", "Veltafen.DynamiteToolButton", "Veltafen.ClockToolButton", "Veltafen.CloverToolButton" })
+            {
+                var button = new GameObject(tool.Substring(tool.IndexOf('.') + 1));
+                Add(button, "UIButton");
+                Add(button, tool);
+            }
+
+            var miss = Box("ObjectMissCollider", new Vector3(0, 0, 50), new Vector3(2048, 1536, 1));
+            Add(miss, "Veltafen.ObjectMissCollider");
+            int exitTo = LinkedHallway(id);
+            Marker("ExitMarker" + exitTo, "Veltafen.ExitMarker", "exitToRoomId", exitTo, new Vector3(900, -650, 0));
+        }
+
+        // cameras (the GUI camera and the room's pinch camera, as PinchManager sets it), the scene's id, input
+        static void BuildCommon(int id)
+        {
+            var main = new GameObject("Main Camera") { tag = "MainCamera" };
+            main.transform.position = new Vector3(0, 0, -1000);
+            main.AddComponent<Camera>().orthographicSize = 384;
+
+            var pinch = new GameObject("PinchCamera");
+            pinch.transform.position = new Vector3(0, 0, -500);
+            pinch.AddComponent<Camera>().orthographicSize = 766;
+            Add(pinch, "PinchCamera");
+
+            Set(Add(new GameObject("SceneManager"), "SceneManager"), "sceneId", id);
+            Add(new GameObject("InputManager"), "Veltafen.InputManager");
+            Add(new GameObject("PinchManager"), "Veltafen.PinchManager");
+        }
+
+        static int LinkedHallway(int roomId)
+        {
+            // the room's first link is its hallway (locations.xml)
+            var res = Engine.FindType("Veltafen.DataResources.Res");
+            object manager = res.GetMethod("GetLocationManager").Invoke(null, null);
+            object location = manager.GetType().GetMethod("GetLocation").Invoke(manager, new object[] { roomId });
+            var links = (System.Collections.Generic.List<int>)location.GetType().GetMethod("GetLinkedLocations").Invoke(location, null);
+            return links[0];
+        }
+
+        static void Marker(string name, string type, string field, int value, Vector3 position)
+        {
+            var go = Box(name, position, new Vector3(200, 200, 1));
+            Add(go, "InputHandler");
+            Set(Add(go, type), field, value);
+        }
+
+        // an object on the pinch layer with a box collider, so that a tap through the pinch camera finds it
+        static GameObject Box(string name, Vector3 position, Vector3 size)
+        {
+            var go = new GameObject(name);
+            go.layer = LayerMask.NameToLayer("Pinch");
+            go.transform.position = position;
+            go.AddComponent<BoxCollider>().size = size;
+            return go;
+        }
+
+        static Component Add(GameObject go, string type)
+        {
+            var t = Engine.FindType(type);
+            if (t == null) { Debug.LogWarning("[Host] no class " + type + " in the build"); return null; }
+            return go.GetComponent(t) ?? go.AddComponent(t);
+        }
+
+        static Array One(Component c)
+        {
+            if (c == null) return null;
+            var a = System.Array.CreateInstance(c.GetType(), 1);
+            a.SetValue(c, 0);
+            return a;
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            if (target == null) return;
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+    }
+}

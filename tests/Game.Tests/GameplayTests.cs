@@ -1,0 +1,296 @@
+// Rooms, the search, enemies, patients, health, levels, alchemy, mini-story, blocks, screenshot (issue 10): jobs 4-11, 14, 30-32.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Veltafen;
+using Veltafen.Achievments;
+using Veltafen.DataResources;
+using Xunit;
+using GameApi = Veltafen.Game;
+
+namespace Game.Tests
+{
+    public class GameplayTests
+    {
+        static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "gameplay-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // from scene 0 to the map, the tutorial skipped (as its skip button does), with hallway_1 and room_4 in the scene table
+        static string StartGame()
+        {
+            string dir = TempDir();
+            Engine.Reset(dir);
+            Host.Scenes.Install();
+            if (!Engine.SceneNames.Contains("room_4"))
+            {
+                Engine.SceneNames.AddRange(new[] { "hallway_1", "room_4" });
+                Action<string> build = Engine.SceneBuilder;
+                Engine.SceneBuilder = s =>
+                {
+                    if (s.StartsWith("hallway_")) Host.GameplayScenes.BuildHallway(s);
+                    else if (s.StartsWith("room_")) Host.GameplayScenes.BuildSearchRoom(s);
+                    else build(s);
+                };
+            }
+            Engine.LoadScene("PreInit");
+            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
+                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
+            GameApi.GetManualManager().SkipManual();
+            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
+            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+            return dir;
+        }
+
+        static void Load(string scene)
+        {
+            ObjectUtils.LoadLevel(scene);
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == scene && !GameApi.GetWindowState().ExistWindows(), 20));
+        }
+
+        // a tap on an object of a room (pinch layer), through the pinch camera
+        static void TapPinch(GameObject go)
+        {
+            Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
+        }
+
+        static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        // a button the engine made as the child named after its field
+        static UIButton Button(Component panel, string field)
+        {
+            return UnityEngine.Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
+        }
+
+        // from hallway 1: a tap on room 4's door, then the enter button of its panel
+        static void EnterRoom4()
+        {
+            GameApi.GetPlayerLocationsManager().Open(4);
+            if (Application.loadedLevelName != "hallway_1") Load("hallway_1");
+            TapPinch(GameObject.Find("SearchRoomMarker4"));
+            Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
+            Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4" && SearchManager.GetSingleton(false)
+                && SearchManager.GetSingleton(false).GetProcessor() != null, 20));
+        }
+
+        // every listed object found by tapping it
+        static void FindAll()
+        {
+            var processor = SearchManager.GetSingleton(false).GetProcessor();
+            while (processor.NumberFounded() < processor.NumberTotal())
+            {
+                int found = processor.NumberFounded();
+                TapPinch(SearchManager.GetSingleton(false).GetFirstActiveObject().gameObject);
+                Assert.True(Engine.RunUntil(() => processor.NumberFounded() == found + 1, 5));
+            }
+        }
+
+        [Fact] // job 4
+        public void RoomOpensFromItsDoorAndIsEnteredForHealth()
+        {
+            StartGame();
+            PlayerStats stats = GameApi.GetPlayerStats();
+            Location room = Res.GetLocationManager().GetLocation(4);
+            int req = room.GetReqHealth(GameApi.GetPlayerLocationsManager().GetLocationRank(4));
+
+            GameApi.GetPlayerLocationsManager().Open(4);
+            Load("hallway_1");
+            stats.AddHealth(-stats.GetHealth() + req - 1);
+            TapPinch(GameObject.Find("SearchRoomMarker4"));
+            Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
+            Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
+            Assert.True(Engine.RunUntil(() => Find<Shop>() != null, 5)); // too little health: the shop's food tab
+            Assert.Equal("hallway_1", Application.loadedLevelName);
+            Find<Shop>().Hide(null);
+            Engine.RunFrames(2);
+
+            stats.AddHealth(10);
+            int health = stats.GetHealth();
+            Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4", 20));
+            Assert.Equal(health - req, stats.GetHealth());
+        }
+
+        [Fact] // job 5
+        public void SearchFindsEveryObjectAndATimeOutFails()
+        {
+            StartGame();
+            GameApi.GetPlayerStats().AddHealth(100);
+            EnterRoom4();
+            FindAll();
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 10));
+            Assert.Equal(SearchResultStatus.success, GameApi.GetGameState().GetLastSearchResultStatus());
+
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 5));
+            Find<ExitRoomPanel>().Hide(null);
+            Engine.RunFrames(2);
+            EnterRoom4();
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", Res.GetGamePlayResourceManager().GetBaseSearchTime() + 20));
+            Assert.Equal(SearchResultStatus.fail, GameApi.GetGameState().GetLastSearchResultStatus());
+        }
+
+        [Fact] // job 6
+        public void MagnifierHighlightsAnObjectAndWithNoneTheBuyPanelSellsOne()
+        {
+            StartGame();
+            GameApi.GetPlayerStats().AddHealth(100);
+            var tools = GameApi.GetInventoryManager().GetToolManager();
+            tools.AddItem("T001", 1);
+            int count = tools.GetItemCount("T001");
+            EnterRoom4();
+
+            SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
+            so.GetComponent<Renderer>().material.SetColor("_Color", Color.black);
+            Assert.True(MagnifierToolButton.GetSingleton(false).GetComponent<UIButton>().Tap());
+            Assert.Equal(count - 1, tools.GetItemCount("T001"));
+            Assert.True(Engine.RunUntil(() => so.GetComponent<Renderer>().material.GetColor("_Color") == Color.white, 5));
+
+            tools.RemoveItem("T001", tools.GetItemCount("T001"));
+            Engine.RunSeconds(1);
+            GameApi.GetPlayerStats().AddSilver(1000);
+            int silver = GameApi.GetPlayerStats().GetSilver();
+            Assert.True(MagnifierToolButton.GetSingleton(false).GetComponent<UIButton>().Tap());
+            Assert.True(Engine.RunUntil(() => Find<BuyToolPanel>() != null, 5));
+            Button(Find<BuyToolPanel>(), "buyButton").Tap();
+            Assert.True(Engine.RunUntil(() => tools.GetItemCount("T001") == 1, 5));
+            Assert.True(GameApi.GetPlayerStats().GetSilver() < silver);
+        }
+
+        [Fact] // job 7
+        public void WonSearchPaysTheRoomAndPlayAgainReEnters()
+        {
+            StartGame();
+            PlayerStats stats = GameApi.GetPlayerStats();
+            stats.AddHealth(100);
+            EnterRoom4();
+            FindAll();
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            Assert.True(GameApi.GetPlayerLocationsManager().GetRecord(4) > 0);
+            Assert.True(GameApi.GetPlayerLocationsManager().GetProgress(4) > 0);
+
+            int exp = stats.GetExp(), silver = stats.GetSilver(), health = stats.GetHealth();
+            GamePlay.RoomRewardData reward = GamePlay.GetRoomRewardData();
+            Assert.True(Find<EnterAgainButton>().GetComponent<UIButton>().Tap());
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4", 20));
+            Assert.Equal(silver + reward.AffectedSilver + reward.BonusSilverAddition, stats.GetSilver());
+            Assert.True(stats.GetExp() > exp || stats.GetLevel() > 1);
+            Assert.True(stats.GetHealth() < health);
+        }
+
+        [Fact] // job 8
+        public void EnemyIsKilledWithItsWeapon()
+        {
+            StartGame();
+            EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
+            GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
+            Load("hallway_1");
+            Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() != null, 5));
+            TapPinch(Find<EnemyGameObject>().gameObject);
+            Assert.True(Engine.RunUntil(() => Find<KillEnemyPanel>() != null, 5));
+            Assert.True(Find<KillEnemyPanel>().controls.killButton.Tap());
+            Assert.False(EnemyManager.GetSingleton(false).ExistEnemy(1));
+            Assert.Equal(0, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("W001"));
+            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_KILL_N_E0001));
+            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_KILL_N_ENEMIES));
+            Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() == null, 2));
+        }
+
+        [Fact] // job 9
+        public void PatientIsHelpedForItsReward()
+        {
+            StartGame();
+            Singleton<PatientManager>.GetSingleton(false).patientProb = 100;
+            Load("hallway_1");
+            Load(Res.GetLocationManager().GetScene(15));
+            Assert.True(Singleton<PatientManager>.GetSingleton(false).ExistPatient());
+            PatientPlanIcon icon = Find<PatientPlanIcon>();
+            PlayerStats stats = GameApi.GetPlayerStats();
+            int exp = stats.GetExp(), silver = stats.GetSilver();
+            TapPinch(icon.gameObject);
+            Assert.True(Engine.RunUntil(() => Find<PatientRewardPanel>() != null, 5));
+            PatientRewardPanel panel = Find<PatientRewardPanel>();
+            bool paysSilver = panel.controls.silverCountText.Text != string.Empty;
+            Assert.True(panel.controls.takeButton.Tap());
+            Assert.False(Singleton<PatientManager>.GetSingleton(false).ExistPatient());
+            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_MEET_N_PATIENTS));
+            Assert.Equal(paysSilver, stats.GetSilver() > silver);
+            Assert.True(stats.GetExp() >= exp);
+        }
+
+        [Fact] // job 10
+        public void HealthRegeneratesWithGameTimeUpToTheMaximum()
+        {
+            StartGame();
+            PlayerStats stats = GameApi.GetPlayerStats();
+            stats.AddHealth(-GamePlay.GetMaxHealth());
+            stats.AddHealth(GamePlay.GetMaxHealth() - 2);
+            Assert.NotNull(Find<HealthTimer>()); // on the map's HUD
+            Engine.RunSeconds(Settings.GetDisableInterval() + 2);
+            Assert.Equal(GamePlay.GetMaxHealth() - 1, stats.GetHealth());
+            Engine.RunSeconds(3 * Settings.GetDisableInterval());
+            Assert.Equal(GamePlay.GetMaxHealth(), stats.GetHealth());
+        }
+
+        [Fact] // job 11
+        public void ExpPastTheThresholdRaisesTheLevel()
+        {
+            StartGame();
+            PlayerStats stats = GameApi.GetPlayerStats();
+            Assert.Equal(1, stats.GetLevel());
+            Assert.False(GameApi.GetPlayerLocationsManager().IsOpened(4)); // room 4 needs level 2
+            stats.AddExp(120, false);
+            Assert.True(Engine.RunUntil(() => stats.GetLevel() == 2, 5));
+            Assert.Equal(105, GamePlay.GetMaxHealth());
+            Assert.True(Engine.RunUntil(() => GameApi.GetPlayerLocationsManager().IsOpened(4), 10));
+        }
+
+        [Fact] // job 14
+        public void AlchemyBrewsABonusFromItsIngredients()
+        {
+            StartGame();
+            BonusData bonus = Res.GetStoreResourceManager().GetBonusManager().GetBonuses()[0];
+            var ingredients = GameApi.GetInventoryManager().GetIngredientManager();
+            foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) ingredients.AddItem(fe.GetIngredientId(), fe.GetIngredientCount());
+            int bonuses = GameApi.GetInventoryManager().GetBonusManager().GetItemCount(bonus.GetId());
+            AlchemyPanel.Create();
+            Assert.True(Engine.RunUntil(() => Find<AlchemyPanel>() != null, 5));
+            Assert.True(Find<AlchemyPanel>().combineButton.Tap());
+            Assert.True(Engine.RunUntil(() => GameApi.GetInventoryManager().GetBonusManager().GetItemCount(bonus.GetId()) == bonuses + 1, 10));
+            foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) Assert.Equal(0, ingredients.GetItemCount(fe.GetIngredientId()));
+        }
+
+        [Fact] // job 30: MS001 from stage 7 (an enemy killed in a hallway) to stage 8
+        public void MiniStoryMovesOnWhenTheEnemyIsKilled()
+        {
+            StartGame();
+            Singleton<MSManager>.GetSingleton(false).SetStage(MSManager.MS001, 7);
+            EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
+            GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
+            Load("hallway_1");
+            TapPinch(Find<EnemyGameObject>().gameObject);
+            Assert.True(Engine.RunUntil(() => Find<KillEnemyPanel>() != null, 5));
+            Assert.True(Find<KillEnemyPanel>().controls.killButton.Tap());
+            Assert.True(Engine.RunUntil(() => Find<MSPlayerMindPanel>() != null, 5));
+            Assert.True(Button(Find<MSPlayerMindPanel>(), "closeButton").Tap());
+            Assert.True(Engine.RunUntil(() => Singleton<MSManager>.GetSingleton(false).GetStage(MSManager.MS001) == 8, 5));
+        }
+
+        [Fact] // job 32
+        public void ScreenshotIsWritten()
+        {
+            string dir = StartGame();
+            ScreenShotController.GetSingleton(false).TakeScreenShot();
+            Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() != null, 10));
+            Assert.True(File.Exists(Path.Combine(dir, "ScreenShot0.png")));
+        }
+    }
+}
