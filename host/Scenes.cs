@@ -1,6 +1,9 @@
 // The scene table: for each scene the code loads (in build order), its root objects and the component classes each holds.
+// Scene names and ids as Resources/Data/locations.xml gives them (LoaderScene 0, the map 15, hallway_N, room_N).
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -11,36 +14,109 @@ namespace Host
         {
             public string Name;
             public string[] Components;
+            public Action<GameObject> Setup;   // the field values a scene file would hold
             public Root(string name, params string[] components) { Name = name; Components = components; }
         }
 
         // Index in this list = Application.loadedLevel. Classes are found by name, so one not yet in the build is skipped with a warning.
-        public static readonly List<(string Name, Root[] Roots)> Table = new List<(string, Root[])>
+        public static readonly List<(string Name, Action<string> Build)> Table = new List<(string, Action<string>)>
         {
-            ("PreInit", new[] { new Root("PreInit", "Veltafen.PreInit") }),
-            ("LoaderScene", new[] { new Root("GameController", "Veltafen.GameController") }),
+            ("PreInit", Roots(new Root("PreInit", "Veltafen.PreInit"))),
+            ("LoaderScene", Build(LoaderScene)),
+            ("map_FirstFloor", Build(Map)),
+            ("hallway_1", GameplayScenes.BuildHallway),
+            ("hallway_2", GameplayScenes.BuildHallway),
+            ("hallway_3", GameplayScenes.BuildHallway),
+            ("hallway_5", GameplayScenes.BuildHallway),
+            ("hallway_8", GameplayScenes.BuildHallway),
+            ("room_4", GameplayScenes.BuildSearchRoom),
+            ("room_6", GameplayScenes.BuildSearchRoom),
+            ("room_7", GameplayScenes.BuildSearchRoom),
+            ("room_9", GameplayScenes.BuildSearchRoom),
+            ("room_12", GameplayScenes.BuildSearchRoom),
+            ("room_13", GameplayScenes.BuildSearchRoom),
+            ("room_14", GameplayScenes.BuildSearchRoom),
         };
+
+        // the persistent managers: each keeps itself (DontDestroyOnLoad) and is found by the code with GetSingleton(false)
+        static IEnumerable<Root> LoaderScene()
+        {
+            yield return SceneManager(0);
+            yield return new Root("GameController", "Veltafen.GameController", "PlayerStatsChangedHandler");
+            yield return new Root("SoundManager", "AudioSource", "Veltafen.SoundManager");
+            yield return new Root("MusicManager", "AudioSource", "Veltafen.MusicManager");
+            yield return new Root("DataManager", Veltafen.GameSettings.EnableNetworkFeature ? "Veltafen.Data.ServerDataManager" : "Veltafen.Data.LocalDataManager");
+            yield return new Root("NetworkSystem", "Veltafen.NetworkSystem");
+            foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
+                "InputManager", "GameStoreManager", "EnemyManager", "PatientManager", "MSManager", "StockManager", "TimerController",
+                "BankBonusController", "DiscountController", "FirstPurchaseBonusController", "DailyBonusController", "HourBonusNotifier",
+                "HealthToolsNotifier", "QuestTargetManager", "QuestDialogController", "SideQuestCompletedController", "AchievmentRewardController" })
+                yield return new Root(name, "Veltafen." + name);
+            yield return new Root("StatsManager", "StatsManager");
+            if (Veltafen.GameSettings.EnableCheets) yield return new Root("Cheets", "Veltafen.Cheets");
+        }
+
+        // the main map: its id, the cameras (GUI and the pinch camera the markers are tapped through), input, the HUD,
+        // and a marker on each search room the map opens
+        static IEnumerable<Root> Map()
+        {
+            yield return new Root("Main Camera", "Camera") { Setup = go => { go.tag = "MainCamera"; go.transform.position = new Vector3(0, 0, -1000); go.GetComponent<Camera>().orthographicSize = 384; } };
+            yield return new Root("PinchCamera", "Camera", "PinchCamera") { Setup = go => { go.transform.position = new Vector3(0, 0, -500); go.GetComponent<Camera>().orthographicSize = 766; } };
+            yield return SceneManager(15);
+            yield return new Root("InputManager", "Veltafen.InputManager");
+            yield return new Root("PinchManager", "Veltafen.PinchManager");
+            yield return new Root("HUDPanel", "Veltafen.HUDPanel", "RoomWillBeChangedHandler");
+            int[] rooms = { 4, 6, 7, 9, 12, 13, 14 };
+            for (int i = 0; i < rooms.Length; i++)
+            {
+                int id = rooms[i];
+                var position = new Vector3(-900 + i * 300, 0, 0);
+                yield return new Root("SearchRoomMarker" + id, "BoxCollider", "InputHandler", "Veltafen.SearchRoomMarker")
+                {
+                    Setup = go =>
+                    {
+                        go.layer = LayerMask.NameToLayer("Pinch");
+                        go.transform.position = position;
+                        go.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+                        Set(go, "Veltafen.SearchRoomMarker", "locationId", id);
+                    }
+                };
+            }
+        }
+
+        static Root SceneManager(int id) => new Root("SceneManager", "SceneManager") { Setup = go => Set(go, "SceneManager", "sceneId", id) };
 
         // Hands the table to the engine: scene names in build order and the builder.
         public static void Install()
         {
             Engine.SceneNames.Clear();
             Engine.SceneNames.AddRange(Table.Select(s => s.Name));
-            Engine.SceneBuilder = Build;
+            Engine.SceneBuilder = scene => Table.FirstOrDefault(s => s.Name == scene).Build?.Invoke(scene);
         }
 
-        public static void Build(string scene)
+        static Action<string> Roots(params Root[] roots) => scene => BuildRoots(scene, roots);
+        static Action<string> Build(Func<IEnumerable<Root>> roots) => scene => BuildRoots(scene, roots());
+
+        static void BuildRoots(string scene, IEnumerable<Root> roots)
         {
-            foreach (var root in Table.FirstOrDefault(s => s.Name == scene).Roots ?? new Root[0])
+            foreach (var root in roots)
             {
                 var go = new GameObject(root.Name);
                 foreach (var name in root.Components)
                 {
                     var type = Engine.FindType(name);
                     if (type == null) Debug.LogWarning("[Host] scene " + scene + ": no class " + name + " in the build");
-                    else go.AddComponent(type);
+                    else if (!go.GetComponent(type)) go.AddComponent(type);
                 }
+                root.Setup?.Invoke(go);
             }
+        }
+
+        static void Set(GameObject go, string type, string field, object value)
+        {
+            var t = Engine.FindType(type);
+            var c = t == null ? null : go.GetComponent(t);
+            if (c) t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace Veltafen
         
         }
 
-        public void Show(Action completeAction)
+        public void Show(Action completeAction = null)
         {
             Game.GetWindowState().AddWindow(PANEL_NAME);
 

@@ -40,10 +40,9 @@ namespace UnityEngine
         public static void Quit() { Debug.Log("[Engine] Application.Quit"); Engine.QuitRequested = true; }
         public static void OpenURL(string url) => Debug.Log("[Engine] OpenURL " + url);
 
-        // A blank 1x1 PNG under persistentDataPath.
+        // A blank PNG of the screen's size under persistentDataPath.
         public static void CaptureScreenshot(string filename) => CaptureScreenshot(filename, 1);
         public static void CaptureScreenshot(string filename, int superSize) =>
-            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), Convert.FromBase64String(
-                "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (t.Assembly == engineAsm) f.SetValue(to, Map(f.GetValue(from), map));
-                    else if (Engine.IsSerialized(f)) f.SetValue(to, Copy(f.GetValue(from), map, 0));
+                    else if (Engine.IsSerialized(f) && Engine.Serializes(f.FieldType)) f.SetValue(to, Copy(f.GetValue(from), map, 0));
                 }
         }
 

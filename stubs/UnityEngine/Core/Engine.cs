@@ -356,8 +356,10 @@ namespace UnityEngine
         // an element type Unity serializes in an array or List
         static bool IsElement(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
             || (t.IsValueType && t.Assembly == typeof(Engine).Assembly) || IsPlainSerializable(t);
+        // a field type Unity serializes (others are left to the constructor on Instantiate)
+        internal static bool Serializes(Type t) => IsElement(t) || (t.IsArray && t.GetArrayRank() == 1 && IsElement(t.GetElementType())) || (IsList(t) && IsElement(t.GetGenericArguments()[0]));
         static bool Fillable(Type t) => t == typeof(GameObject) || t == typeof(string) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-            || IsPlainSerializable(t) || (t.IsArray && t.GetArrayRank() == 1 && IsElement(t.GetElementType())) || (IsList(t) && IsElement(t.GetGenericArguments()[0]));
+            || IsPlainSerializable(t) || ((t.IsArray || IsList(t)) && Serializes(t));
 
         static void FillReferences(Component c, int depth) => Fill(c, c.go, depth);
         // Null serialized fields of a component or of a [Serializable] object it holds, as Unity's deserialization leaves them:

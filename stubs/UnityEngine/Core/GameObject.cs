@@ -35,6 +35,7 @@ namespace UnityEngine
         }
 
         public bool activeInHierarchy => activeFlag && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
+        public bool activeSelf => activeFlag;
         public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         public void SetActive(bool value)

@@ -81,18 +81,17 @@ namespace UnityEngine
         static Object LoadNew(string path, Type type)
         {
             string file;
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                var go = (file = FileOf(path, ".prefab")) == null ? null : LoadPrefab(path, file);
-                return go == null || type == typeof(GameObject) ? go : go.GetComponent(type);
-            }
+            if (type == typeof(GameObject))
+                return (file = FileOf(path, ".prefab")) == null ? null : LoadPrefab(path, file);
+            if (typeof(Component).IsAssignableFrom(type))
+                return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(type);
             if (type == typeof(TextAsset))
                 return (file = FileOf(path, textExtensions)) == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 return (file = FileOf(path, ".xml")) == null ? null : LoadSettings(type, file, path);
             if (type == typeof(Object))
             {
-                if ((file = FileOf(path, ".prefab")) != null) return LoadPrefab(path, file);
+                if (FileOf(path, ".prefab") != null) return Load(path, typeof(GameObject));
                 if ((file = FileOf(path, ".xml")) != null && Engine.FindType(XDocument.Load(file).Root.Name.LocalName) is Type st && typeof(ScriptableObject).IsAssignableFrom(st))
                     return LoadSettings(st, file, path);
                 return (file = FileOf(path, textExtensions)) == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
@@ -111,7 +110,9 @@ namespace UnityEngine
             return o;
         }
 
-        // A plain prefab: one component class name a line for the root object; "field = resource/path" sets a serialized field.
+        // A plain prefab: one component class name a line for the root object; "field = resource/path" sets a serialized field
+        // (a path "a.b.c" walks [Serializable] objects and filled child components); an array/List of components or GameObjects
+        // takes comma-separated paths, each instantiated as a child of the root.
         static GameObject LoadPrefab(string path, string file)
         {
             var go = new GameObject(Path.GetFileName(path), true);
@@ -126,9 +127,33 @@ namespace UnityEngine
             foreach (var l in lines.Where(l => l.Contains('=')))
             {
                 string field = l.Substring(0, l.IndexOf('=')).Trim(), value = l.Substring(l.IndexOf('=') + 1).Trim();
-                var hit = go.components.Select(c => (c, f: Engine.SerializedFields(c.GetType()).FirstOrDefault(f => f.Name == field))).FirstOrDefault(x => x.f != null);
+                var names = field.Split('.');
+                var hit = go.components.Select(c => (target: (object)c, f: Engine.SerializedFields(c.GetType()).FirstOrDefault(f => f.Name == names[0]))).FirstOrDefault(x => x.f != null);
+                var holder = go;
+                for (int i = 1; i < names.Length && hit.f != null; i++)
+                {
+                    var next = hit.f.GetValue(hit.target);
+                    if (next is Component nc) holder = nc.gameObject;
+                    hit = next == null ? default : (next, Engine.SerializedFields(next.GetType()).FirstOrDefault(f => f.Name == names[i]));
+                }
                 if (hit.f == null) { Debug.LogError("Prefab " + path + ": no field " + field); continue; }
-                hit.f.SetValue(hit.c, ReadValue(hit.f.FieldType, new XElement("v", value)));
+                var ft = hit.f.FieldType;
+                var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)))
+                {
+                    var items = value.Split(',').Select(v => v.Trim()).Where(v => v.Length > 0).Select(v => Load(v, typeof(GameObject)) as GameObject)
+                        .Select(p => p == null ? null : (GameObject)Cloner.Clone(p, go.transform, null, null, true))
+                        .Select(g => g == null || et == typeof(GameObject) ? (object)g : g.GetComponent(et)).ToList();
+                    var list = ft.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < items.Count; i++) if (ft.IsArray) list[i] = items[i]; else list.Add(items[i]);
+                    hit.f.SetValue(hit.target, list);
+                    continue;
+                }
+                // the child filled for this field gives way to the prefab or art named
+                var old = hit.f.GetValue(hit.target);
+                var oldGo = old as GameObject ?? (old as Component)?.gameObject;
+                if (oldGo != null && oldGo.name == names[names.Length - 1] && oldGo.transform.parent == holder.transform) Engine.DestroyNow(oldGo);
+                hit.f.SetValue(hit.target, ReadValue(ft, new XElement("v", value)));
             }
             return go;
         }

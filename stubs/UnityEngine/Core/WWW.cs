@@ -97,7 +97,7 @@ namespace UnityEngine
         public byte[] bytes => isDone && result != null ? result : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
         public Texture2D texture => new Texture2D(1, 1) { name = url };
-        public void LoadImageIntoTexture(Texture2D tex) { }
+        public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
         public void Dispose() { }
 
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");

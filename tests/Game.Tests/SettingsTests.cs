@@ -1,0 +1,233 @@
+// Settings, profiles, loading tips and cheats (issue 12): jobs 2, 24, 33, 34.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Veltafen;
+using Veltafen.DataResources;
+using Veltafen.Quests;
+using Xunit;
+using GameApi = Veltafen.Game;
+
+namespace Game.Tests
+{
+    public class SettingsTests
+    {
+        // the build flags as the settings assets hold them (the editor's build settings): standalone platform, cheats
+        static void BuildFlags(bool standalone, bool cheats)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+            if (standalone)
+                ((CrSettings)typeof(CrSettings).GetProperty("Instance", flags).GetValue(null)).SetPlatformIndex((int)PLATFORM.STANDALONE);
+            if (cheats)
+                ((GameSettings)typeof(GameSettings).GetProperty("Instance", flags).GetValue(null)).IsCheets = true;
+        }
+
+        // from scene 0 to the map, the tutorial skipped (as its skip button does)
+        static void StartGame(string dir)
+        {
+            Engine.Reset(dir);
+            Host.Scenes.Install();
+            Engine.LoadScene("PreInit");
+            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
+                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
+            GameApi.GetManualManager().SkipManual();
+            CloseWindows();
+        }
+
+        static void CloseWindows()
+        {
+            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
+            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+        }
+
+        // a control the engine made as the child named after its field
+        static T Child<T>(Component panel, string field) where T : Component
+        {
+            return panel.transform.Find(field).GetComponent<T>();
+        }
+
+        static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        [Fact] // job 24
+        public void MusicVolumeKeptAfterRestart()
+        {
+            string dir = Isolated.NewDataPath();
+            Isolated.Run(typeof(SettingsTests), nameof(MusicSliderBody), dir);
+            Isolated.Run(typeof(SettingsTests), nameof(MusicAfterRestartBody), dir);
+        }
+
+        static void MusicSliderBody(string dir)
+        {
+            StartGame(dir);
+            SettingsPanel.Create();
+            Engine.RunSeconds(0.5f); // the panel reads the volumes, then listens to its sliders
+            Child<UISlider>(Find<SettingsPanel>(), "musicSlider").Value = 0.2f;
+            Assert.Equal(0.2f, MusicManager.GetSingleton().GetVolume());
+            GameApi.Save();
+            Engine.Quit();
+        }
+
+        static void MusicAfterRestartBody(string dir)
+        {
+            StartGame(dir);
+            Assert.Equal(0.2f, MusicManager.GetSingleton().GetVolume());
+        }
+
+        [Fact] // job 24
+        public void NightmareModeReloadsScene() => Isolated.Run(typeof(SettingsTests), nameof(NightmareBody));
+
+        static void NightmareBody()
+        {
+            StartGame(Isolated.NewDataPath());
+            // the story's end: set SC0008 charged, chapter quest CHQ0008 completed
+            GameApi.GetQuestManager().ForceRunQuest("CHQ0008");
+            GameApi.GetPlayerStoryCollectionManager().Collect("SC0008");
+            GameApi.GetQuestManager().CompleteQuests(QuestType.charge_story_collection);
+            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ0008"));
+            Engine.RunSeconds(1);
+            GameApi.GetWindowState().RemoveAllWindows();
+            string scene = Application.loadedLevelName;
+            SceneManager sceneObject = SceneManager.GetSingleton(false);
+
+            SettingsPanel.Create();
+            Engine.RunSeconds(0.5f);
+            Assert.True(Child<UIButton>(Find<SettingsPanel>(), "switchModeButton").Tap());
+
+            Assert.True(Engine.RunUntil(() => !sceneObject && SceneManager.GetSingleton(false), 20));
+            Assert.Equal(scene, Application.loadedLevelName);
+            Assert.Equal(GameMode.nightmare, GameApi.GetGameState().GetGameMode());
+        }
+
+        [Fact] // job 2
+        public void ProfilesKeepTheirOwnProgress()
+        {
+            string dir = Isolated.NewDataPath();
+            Isolated.Run(typeof(SettingsTests), nameof(ProfilesBody), dir);
+            Isolated.Run(typeof(SettingsTests), nameof(ProfilesAfterRestartBody), dir);
+        }
+
+        // the profile panel's three views, as its prefab holds them (the plain prefab format has no list of child objects)
+        static void ProfileViews()
+        {
+            GameObject prefab = PrefabsHolder.GetAvatarPanelPrefab();
+            var views = new ProfileView[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var go = new GameObject("profileView" + i);
+                go.transform.parent = prefab.transform;
+                views[i] = go.AddComponent<SimpleProfileView>();
+            }
+            typeof(ProfilePanel).GetField("profileViews", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab.GetComponent<ProfilePanel>(), views);
+        }
+
+        static ProfilePanel OpenProfiles()
+        {
+            ProfilePanel.Create();
+            return Find<ProfilePanel>();
+        }
+
+        static void EnterName(string name)
+        {
+            var dialog = Find<InputNameDialog>();
+            Child<UITextField>(dialog, "nameTextField").Type(name);
+            Assert.True(Child<UIButton>(dialog, "okButton").Tap());
+            Engine.Step();
+        }
+
+        static void ProfilesBody(string dir)
+        {
+            BuildFlags(true, false);
+            StartGame(dir);
+            ProfileViews();
+            int firstId = SaveManager.CurrentProfile.ID;
+            GameApi.GetPlayerStats().AddGold(111);
+            int firstGold = GameApi.GetPlayerStats().GetGold();
+
+            // create: the empty second view, then its create button and a name
+            ProfilePanel panel = OpenProfiles();
+            var views = Enumerable.Range(0, 3).Select(i => Child<SimpleProfileView>(panel, "profileView" + i)).ToArray();
+            Assert.True(views[1].profileButton.Tap());
+            Assert.True(panel.loadButton.Tap());
+            EnterName("Second");
+            int secondId = views[1].id;
+            Assert.NotEqual(firstId, secondId);
+            Assert.Equal("Second", SaveManager.ProfileList[secondId].Name);
+
+            // load it: the game reloads with its own (new) progress
+            Assert.True(panel.loadButton.Tap());
+            Engine.RunSeconds(1);
+            Assert.Equal(secondId, SaveManager.CurrentProfile.ID);
+            Assert.NotEqual(firstGold, GameApi.GetPlayerStats().GetGold());
+            GameApi.GetManualManager().SkipManual();
+            CloseWindows();
+            GameApi.GetPlayerStats().AddGold(222);
+            int secondGold = GameApi.GetPlayerStats().GetGold();
+
+            // rename the current one; its delete button stays hidden and the save manager refuses it
+            panel = OpenProfiles();
+            Assert.True(panel.renameButton.Tap());
+            EnterName("Renamed");
+            Assert.Equal("Renamed", SaveManager.CurrentProfile.Name);
+            Assert.False(panel.deleteButton.Tap());
+            SaveManager.deleteProfile(secondId);
+            Assert.True(SaveManager.ProfileList.ContainsKey(secondId));
+            Assert.True(panel.closeButton.Tap());
+            Engine.Step();
+
+            GameApi.Save();
+            Engine.Quit();
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "gold.txt"), firstGold + " " + secondGold);
+        }
+
+        static void ProfilesAfterRestartBody(string dir)
+        {
+            BuildFlags(true, false);
+            int[] gold = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "gold.txt")).Split(' ').Select(int.Parse).ToArray();
+            StartGame(dir);
+            Assert.Equal("Renamed", SaveManager.CurrentProfile.Name);
+            Assert.Equal(gold[1], GameApi.GetPlayerStats().GetGold());
+            ProfileViews();
+
+            // back to the first profile: its own gold
+            ProfilePanel panel = OpenProfiles();
+            var views = Enumerable.Range(0, 3).Select(i => Child<SimpleProfileView>(panel, "profileView" + i)).ToArray();
+            Assert.True(views[0].profileButton.Tap());
+            Assert.True(panel.loadButton.Tap());
+            Engine.RunSeconds(1);
+            Assert.Equal(views[0].id, SaveManager.CurrentProfile.ID);
+            Assert.Equal(gold[0], GameApi.GetPlayerStats().GetGold());
+        }
+
+        [Fact] // job 33
+        public void SceneChangeShowsLocalizedTip() => Isolated.Run(typeof(SettingsTests), nameof(TipBody));
+
+        static void TipBody()
+        {
+            StartGame(Isolated.NewDataPath());
+            ObjectUtils.LoadLevel(Application.loadedLevelName);
+            string tip = Child<SpriteText>(Find<LoadLevelPanel>(), "tipsText").Text;
+            Assert.False(string.IsNullOrEmpty(tip));
+            Assert.DoesNotContain("tips_", tip);
+            Assert.Contains(tip, Enumerable.Range(1, 49).Select(i => Localization.GetText("tips_" + i.ToString("000"))));
+        }
+
+        [Fact] // job 34
+        public void CheatAddsGold() => Isolated.Run(typeof(SettingsTests), nameof(CheatBody));
+
+        static void CheatBody()
+        {
+            BuildFlags(false, true);
+            StartGame(Isolated.NewDataPath());
+            Assert.NotNull(Find<Cheets>());
+            int gold = GameApi.GetPlayerStats().GetGold();
+            GUI.PressedButtons.Add("+ 1 000 dollars");
+            Engine.Step();
+            Assert.Equal(gold + 1000, GameApi.GetPlayerStats().GetGold());
+        }
+    }
+}
