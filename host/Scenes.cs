@@ -49,14 +49,27 @@ namespace Host
             yield return new Root("NetworkSystem", "Veltafen.NetworkSystem");
             foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
                 "InputManager", "GameStoreManager", "EnemyManager", "PatientManager", "MSManager", "StockManager", "TimerController",
-                "BankBonusController", "DiscountController", "FirstPurchaseBonusController", "DailyBonusController", "HourBonusNotifier",
-                "HealthToolsNotifier", "QuestTargetManager", "QuestDialogController", "SideQuestCompletedController", "AchievmentRewardController" })
+                "BankBonusController", "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
+                "AchievmentRewardController" })
                 yield return new Root(name, "Veltafen." + name);
+            // the notifiers' buttons pulse (a LoopPulse on each btnAction)
+            yield return new Root("DiscountController", "Veltafen.DiscountController") { Setup = go => AddAt(go, "Veltafen.DiscountController", "discountIcon.btnAction", "LoopPulse") };
+            yield return new Root("FirstPurchaseBonusController", "Veltafen.FirstPurchaseBonusController") { Setup = go => AddAt(go, "Veltafen.FirstPurchaseBonusController", "notifierIcon.btnAction", "LoopPulse") };
+            yield return new Root("HealthToolsNotifier", "Veltafen.HealthToolsNotifier")
+            {
+                Setup = go => { foreach (var icon in new[] { "healthIcon", "toolsIcon" }) AddAt(go, "Veltafen.HealthToolsNotifier", icon + ".btnAction", "LoopPulse"); }
+            };
+            yield return new Root("QuestDialogController", "Veltafen.QuestDialogController", "QuestCompletedHandler");
             yield return new Root("StatsManager", "StatsManager");
+            // the HUD comes up before the game (Game.InitGame fills it) and stays; its counters count up (NumberText)
+            yield return new Root("HUDPanel", "Veltafen.HUDPanel", "RoomWillBeChangedHandler")
+            {
+                Setup = go => { foreach (var text in new[] { "playerHealth", "playerSilver", "playerGold", "playerExp" }) AddAt(go, "Veltafen.HUDPanel", "playerInfo." + text, "NumberText"); }
+            };
             if (Veltafen.GameSettings.EnableCheets) yield return new Root("Cheets", "Veltafen.Cheets");
         }
 
-        // the main map: its id, the cameras (GUI and the pinch camera the markers are tapped through), input, the HUD,
+        // the main map: its id, the cameras (GUI and the pinch camera the markers are tapped through), input,
         // and a marker on each search room the map opens
         static IEnumerable<Root> Map()
         {
@@ -65,7 +78,6 @@ namespace Host
             yield return SceneManager(15);
             yield return new Root("InputManager", "Veltafen.InputManager");
             yield return new Root("PinchManager", "Veltafen.PinchManager");
-            yield return new Root("HUDPanel", "Veltafen.HUDPanel", "RoomWillBeChangedHandler");
             int[] rooms = { 4, 6, 7, 9, 12, 13, 14 };
             for (int i = 0; i < rooms.Length; i++)
             {
@@ -110,6 +122,17 @@ namespace Host
                 }
                 root.Setup?.Invoke(go);
             }
+        }
+
+        // a component on the object that a serialized field holds, found by its field path from a component of the root ("a.b")
+        static void AddAt(GameObject go, string type, string path, string component)
+        {
+            var t = Engine.FindType(type);
+            object target = t == null ? null : go.GetComponent(t);
+            foreach (var field in path.Split('.'))
+                target = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target);
+            var add = Engine.FindType(component);
+            if (target is Component c && add != null && !c.GetComponent(add)) c.gameObject.AddComponent(add);
         }
 
         static void Set(GameObject go, string type, string field, object value)

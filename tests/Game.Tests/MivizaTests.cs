@@ -1,7 +1,5 @@
 // The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
 // an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
-using System;
-using System.IO;
 using MIVIZA;
 using UnityEngine;
 using Veltafen;
@@ -13,17 +11,10 @@ namespace Game.Tests
 {
     public class MivizaTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "miviza-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // the game from scene 0 until it is created (GameController waits on MIVIZA_API.IsInitAsset)
         static void StartGame()
         {
-            Engine.Reset(TempDir());
+            Engine.Reset(Isolated.NewDataPath());
             Host.Scenes.Install();
             Engine.LoadScene("PreInit");
             Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
@@ -32,12 +23,15 @@ namespace Game.Tests
         }
 
         [Fact] // job 22
-        public void GoldPackIsGivenOnlyWhenThePurchaseIsPaid()
+        public void GoldPackIsGivenOnlyWhenThePurchaseIsPaid() => Isolated.Run(typeof(MivizaTests), nameof(GoldPackIsGivenOnlyWhenThePurchaseIsPaidBody));
+
+        static void GoldPackIsGivenOnlyWhenThePurchaseIsPaidBody()
         {
             StartGame();
             Singleton<FirstPurchaseBonusController>.GetSingleton(true);
             GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
-            Assert.True(Engine.RunUntil(() => store.GetProducts() != null, 5));
+            Assert.True(Engine.RunUntil(() => store.GetProducts() != null // and the tutorial's first gifts given
+                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 5));
             DollarStoreItem pack = (DollarStoreItem)store.GetDataById("gold_1");
             int gold = GameApi.GetPlayerStats().GetGold();
 
@@ -52,7 +46,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 27
-        public void FacebookPostIsRefusedAndChangesNothing()
+        public void FacebookPostIsRefusedAndChangesNothing() => Isolated.Run(typeof(MivizaTests), nameof(FacebookPostIsRefusedAndChangesNothingBody));
+
+        static void FacebookPostIsRefusedAndChangesNothingBody()
         {
             StartGame();
             Quest quest = GameApi.GetQuestManager().GetQuest("MQ00010");
@@ -66,9 +62,11 @@ namespace Game.Tests
         }
 
         [Fact] // job 28
-        public void InterstitialReportsNotShown()
+        public void InterstitialReportsNotShown() => Isolated.Run(typeof(MivizaTests), nameof(InterstitialReportsNotShownBody));
+
+        static void InterstitialReportsNotShownBody()
         {
-            Engine.Reset(TempDir());
+            Engine.Reset(Isolated.NewDataPath());
             Assert.True(Engine.RunUntil(() => MIVIZA_API.IsInitAsset, 10));
 
             bool? shown = null;
@@ -78,7 +76,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 29
-        public void TrialWindowStaysWhenTheFullVersionIsNotPaid()
+        public void TrialWindowStaysWhenTheFullVersionIsNotPaid() => Isolated.Run(typeof(MivizaTests), nameof(TrialWindowStaysWhenTheFullVersionIsNotPaidBody));
+
+        static void TrialWindowStaysWhenTheFullVersionIsNotPaidBody()
         {
             StartGame();
             Assert.True(MIVIZA_API.StoreIsTrial);

@@ -1,32 +1,26 @@
 // The game-data rules (issue 5): levels, room records, exp/silver rewards with the player's bonuses.
-using System;
-using System.IO;
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;
+using Veltafen.PlayerAPI;
 using Xunit;
 
 namespace Game.Tests
 {
     public class ResTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "res-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // what PreInit.Start loads before the first scene
         static void PreInitLoads()
         {
-            Engine.Reset(TempDir());
+            Engine.Reset(Isolated.NewDataPath());
             Localization.LoadResources();
             Res.LoadResources();
         }
 
         [Fact] // job 11
-        public void LevelReachedForExp()
+        public void LevelReachedForExp() => Isolated.Run(typeof(ResTests), nameof(LevelReachedForExpBody));
+
+        static void LevelReachedForExpBody()
         {
             PreInitLoads();
             GamePlayResourceManager gp = Res.GetGamePlayResourceManager();
@@ -37,7 +31,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 7
-        public void RecordPointsForRoomTimeAndRank()
+        public void RecordPointsForRoomTimeAndRank() => Isolated.Run(typeof(ResTests), nameof(RecordPointsForRoomTimeAndRankBody));
+
+        static void RecordPointsForRoomTimeAndRankBody()
         {
             PreInitLoads();
             GamePlayResourceManager gp = Res.GetGamePlayResourceManager();
@@ -50,9 +46,11 @@ namespace Game.Tests
         }
 
         [Fact] // job 17
-        public void ExpAndSilverRewardsWithAndWithoutBonus()
+        public void ExpAndSilverRewardsWithAndWithoutBonus() => Isolated.Run(typeof(ResTests), nameof(ExpAndSilverRewardsWithAndWithoutBonusBody));
+
+        static void ExpAndSilverRewardsWithAndWithoutBonusBody()
         {
-            Engine.Reset(TempDir());
+            Engine.Reset(Isolated.NewDataPath());
             Host.Scenes.Install();
             Engine.LoadScene("PreInit");
             Assert.True(Engine.RunUntil(() => Veltafen.Game.Initialized(), 30));

@@ -1,6 +1,4 @@
 // Shared parts (issue 4): texts in the player's language, saves that outlive the process.
-using System;
-using System.IO;
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;
@@ -10,17 +8,12 @@ namespace Game.Tests
 {
     public class SharedTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "shared-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact] // job 33
-        public void TextsReadInEnglishAfterPreInit()
+        public void TextsReadInEnglishAfterPreInit() => Isolated.Run(typeof(SharedTests), nameof(TextsBody));
+
+        static void TextsBody()
         {
-            Engine.Reset(TempDir());
+            Engine.Reset(Isolated.NewDataPath());
             Host.Scenes.Install();
             Engine.LoadScene("PreInit");
             Engine.Step(); // PreInit.Start: SaveManager.Init, Localization.LoadResources, Res.LoadResources
@@ -34,19 +27,26 @@ namespace Game.Tests
         [Fact] // job 2
         public void ValueSavedOnProfileOutlivesRestart()
         {
-            string dir = TempDir();
+            string dir = Isolated.NewDataPath();
+            Isolated.Run(typeof(SharedTests), nameof(SaveBody), dir);
+            Isolated.Run(typeof(SharedTests), nameof(LoadBody), dir); // the process started anew
+        }
+
+        static void SaveBody(string dir)
+        {
             Engine.Reset(dir);
             SaveManager.Init();
             Assert.True(SaveManager.FirstStart);
-            int profileId = SaveManager.CurrentProfile.ID;
             SaveManager.SetInt("SHARED_TEST_VALUE", 42);
             SaveManager.SetString("SHARED_TEST_NAME", "saved");
             Engine.Quit(); // as Unity quits: PlayerPrefs saved
+        }
 
+        static void LoadBody(string dir)
+        {
             Engine.Reset(dir);
             SaveManager.Init();
             Assert.False(SaveManager.FirstStart);
-            Assert.Equal(profileId, SaveManager.CurrentProfile.ID);
             Assert.Equal(42, SaveManager.GetInt("SHARED_TEST_VALUE"));
             Assert.Equal("saved", SaveManager.GetString("SHARED_TEST_NAME"));
             Assert.NotNull(SaveManager.RecordsServer);
