@@ -23,6 +23,8 @@ namespace Host
         {
             int id = int.Parse(scene.Substring(scene.IndexOf('_') + 1));
             BuildCommon(id);
+            // the miss collider first: its tap handler runs before the objects' (a taken object flies off at once)
+            Add(Box("ObjectMissCollider", new Vector3(0, 0, 50), new Vector3(2048, 1536, 1)), "Veltafen.ObjectMissCollider");
 
             var groupGo = new GameObject("SearchGroup");
             var group = Add(groupGo, "Veltafen.SearchGroup");
@@ -67,8 +69,6 @@ namespace Host
                 Add(button, tool);
             }
 
-            var miss = Box("ObjectMissCollider", new Vector3(0, 0, 50), new Vector3(2048, 1536, 1));
-            Add(miss, "Veltafen.ObjectMissCollider");
             int exitTo = LinkedHallway(id);
             Marker("ExitMarker" + exitTo, "Veltafen.ExitMarker", "exitToRoomId", exitTo, new Vector3(900, -650, 0));
         }

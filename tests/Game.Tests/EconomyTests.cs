@@ -1,6 +1,5 @@
 // Store, inventory, collections, story sets, bonuses and the HUD (issue 9): jobs 12, 13, 15, 16, 20, 21, 23, 25.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
@@ -12,13 +11,6 @@ namespace Game.Tests
 {
     public class EconomyTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "economy-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // from scene 0 to the map, the tutorial put away
         static void StartGame(string dir)
         {
@@ -33,11 +25,8 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
         }
 
-        // a control of a panel: the child named after its field
-        static UIButton Button(Component panel, string field)
-        {
-            return panel.GetComponentsInChildren<UIButton>(true).First(b => b.name == field);
-        }
+        // a control of a panel: the child filled for its field
+        static UIButton Button(Component panel, string field) => panel.transform.Find(field).GetComponent<UIButton>();
 
         static void Press(UIButton button)
         {
@@ -45,10 +34,7 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        static void SetSilver(int silver)
-        {
-            GameApi.GetPlayerStats().AddSilver(silver - GameApi.GetPlayerStats().GetSilver());
-        }
+        static void SetSilver(int silver) => GameApi.GetPlayerStats().AddSilver(silver - GameApi.GetPlayerStats().GetSilver(), false);
 
         static void BuyT001InTheShop()
         {
@@ -58,61 +44,75 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<ToolsStoreView>()
                 .FirstOrDefault(v => v.controls.nameText.Text == name)) != null, 10));
             Press(view.controls.buyButton);
-            StoreBuyUseDialog dialog = UnityEngine.Object.FindObjectOfType<StoreBuyUseDialog>();
-            Assert.NotNull(dialog);
-            Press(Button(dialog, "buyButton"));
+            Press(Button(UnityEngine.Object.FindObjectOfType<StoreBuyUseDialog>(), "buyButton"));
         }
 
         [Fact] // job 12
         public void ToolBoughtWithSilverInTheShopElseTheBankOpens()
         {
-            string dir = TempDir();
-            StartGame(dir);
-            SetSilver(1000);
-            int tools = GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001");
+            string dir = Isolated.NewDataPath();
+            Isolated.Run(typeof(EconomyTests), nameof(BuyToolBody), dir);
+            Isolated.Run(typeof(EconomyTests), nameof(BuyToolAfterRestartBody), dir);
+        }
 
+        static void BuyToolBody(string dir)
+        {
+            StartGame(dir);
+            var tools = GameApi.GetInventoryManager().GetToolManager();
+            tools.RemoveItem("T001", tools.GetItemCount("T001"));
+            SetSilver(1000);
             BuyT001InTheShop();
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
-            Assert.Equal(tools + 1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
-
+            Assert.Equal(1, tools.GetItemCount("T001"));
             Engine.Quit();
+        }
+
+        static void BuyToolAfterRestartBody(string dir)
+        {
             StartGame(dir);
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
-            Assert.Equal(tools + 1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
+            Assert.Equal(1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
 
             SetSilver(10);
             BuyT001InTheShop();
             Assert.Equal(10, GameApi.GetPlayerStats().GetSilver());
+            Assert.Equal(1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
             Assert.True(GameApi.GetWindowState().ExistWindow(Bank.PANEL_NAME));
         }
 
         [Fact] // job 13
-        public void FoodRestoresHealthAndABonusRunsOutAfterItsTime()
+        public void FoodRestoresHealthAndABonusRunsOutAfterItsTime() => Isolated.Run(typeof(EconomyTests), nameof(FoodAndBonusBody));
+
+        static void FoodAndBonusBody()
         {
-            StartGame(TempDir());
-            PlayerStats stats = GameApi.GetPlayerStats();
+            StartGame(Isolated.NewDataPath());
+            var stats = GameApi.GetPlayerStats();
             stats.AddHealth(-50);
             int health = stats.GetHealth();
-            GameApi.GetInventoryManager().GetFoodManager().AddItem("F0001", 1);
-            new InventoryFoodUseTransaction().Transaction(GameApi.GetInventoryManager().GetFoodManager().GetItem("F0001"));
+            var food = GameApi.GetInventoryManager().GetFoodManager();
+            food.AddItem("F0001", 1);
+            new InventoryFoodUseTransaction().Transaction(food.GetItem("F0001"));
             Press(Button(UnityEngine.Object.FindObjectOfType<ConfirmDialog>(), "applyButton"));
-            IEffectData<FoodEffect> effect = Res.GetEffectsDataManager().GetFoodEffectManager()
+            var effect = Res.GetEffectsDataManager().GetFoodEffectManager()
                 .GetEffect(Res.GetStoreResourceManager().GetFoodManager().GetFood("F0001").GetEffect());
             Assert.Equal(health + effect.GetValue(), stats.GetHealth());
-            Assert.Equal(0, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0001"));
+            Assert.Equal(0, food.GetItemCount("F0001"));
             Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
 
-            GameApi.GetInventoryManager().GetBonusManager().AddItem("BON001", 1);
-            new InventoryBonusUseTransaction().Transaction(GameApi.GetInventoryManager().GetBonusManager().GetItem("BON001"));
+            var bonuses = GameApi.GetInventoryManager().GetBonusManager();
+            bonuses.AddItem("BON001", 1);
+            new InventoryBonusUseTransaction().Transaction(bonuses.GetItem("BON001"));
             Press(Button(UnityEngine.Object.FindObjectOfType<ConfirmDialog>(), "applyButton"));
             Assert.True(GameApi.GetActiveBonusManager().HasActiveBonus("BON001"));
             Assert.True(Engine.RunUntil(() => !GameApi.GetActiveBonusManager().HasActiveBonus("BON001"), 60 * 60 * 24));
         }
 
         [Fact] // job 15
-        public void FullCollectionChargedForItsReward()
+        public void FullCollectionChargedForItsReward() => Isolated.Run(typeof(EconomyTests), nameof(ChargeCollectionBody));
+
+        static void ChargeCollectionBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             CollectionData collection = Res.GetCollectionDataManager().GetCollectionData("C00001");
             foreach (CollectionElementData e in collection.GetCollectionElementDatas())
                 GameApi.GetPlayerCollectionManager().AddCollectionElement(e.GetId(), 1);
@@ -139,79 +139,90 @@ namespace Game.Tests
         }
 
         [Fact] // job 16
-        public void FullStorySetChargedInTheFameHall()
+        public void FullStorySetChargedInTheFameHall() => Isolated.Run(typeof(EconomyTests), nameof(ChargeStorySetBody));
+
+        static void ChargeStorySetBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection("SC0001");
             foreach (StoryCollectionElementData e in set.GetElements())
                 GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
             GameApi.GetInventoryManager().GetOtherManager().AddItem(set.GetChargeItem().GetId(), 1);
 
             StoryCollectionPanel.Create("SC0001");
-            StoryCollectionPanel panel = UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>();
-            Press(panel.controls.chargeButton);
+            Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.chargeButton);
 
             Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet("SC0001"));
         }
 
         [Fact] // job 20
-        public void DailyBonusOfDayOneThenDayTwoTheNextDay()
-        {
-            string dir = TempDir();
-            StartGame(dir);
-            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DailyBonusPanel>() != null, 30));
-            int silver = GameApi.GetPlayerStats().GetSilver();
-            Press(Button(UnityEngine.Object.FindObjectOfType<DailyBonusPanel>(), "takeButton"));
-            Assert.True(GameApi.GetPlayerStats().GetSilver() > silver);
-            Assert.Equal(1, SaveManager.GetInt("DAILY_BONUS_DAY", 0));
+        public void DailyBonusOfDayOneThenDayTwoTheNextDay() => Isolated.Run(typeof(EconomyTests), nameof(DailyBonusBody));
 
-            SaveManager.SetString("DAILY_BONUS_DATE", DateTime.Now.AddDays(-1).ToString(), true);
-            Engine.Quit();
-            StartGame(dir);
-            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DailyBonusPanel>() != null, 30));
-            Press(Button(UnityEngine.Object.FindObjectOfType<DailyBonusPanel>(), "takeButton"));
-            Assert.Equal(2, SaveManager.GetInt("DAILY_BONUS_DAY", 0));
+        // the daily bonus shows in a hallway; its close button takes it
+        static void TakeDailyBonus(int day)
+        {
+            DailyBonusPanel panel = null;
+            Assert.True(Engine.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<DailyBonusPanel>()) != null, 60));
+            int silver = GameApi.GetPlayerStats().GetSilver();
+            Press(panel.closeButton);
+            Assert.Equal(silver + Res.GetDailyBonusManager().GetDailyBonusData(day).GetCount(), GameApi.GetPlayerStats().GetSilver());
+            Assert.Equal(day, SaveManager.GetInt("DAILY_BONUS_DAY", 0));
+        }
+
+        static void DailyBonusBody()
+        {
+            StartGame(Isolated.NewDataPath());
+            ObjectUtils.LoadLevel("hallway_1");
+            TakeDailyBonus(1);
+            SaveManager.SetString("DAILY_BONUS_DATE", DateTime.Now.AddDays(-1).ToString(), true); // a day later
+            TakeDailyBonus(2);
         }
 
         [Fact] // job 21
-        public void HourBonusTakenOnceItsHourHasPassed()
+        public void HourBonusTakenOnceItsHourHasPassed() => Isolated.Run(typeof(EconomyTests), nameof(HourBonusBody));
+
+        static void HourBonusBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             HourBonusNotifier notifier = Singleton<HourBonusNotifier>.GetSingleton(false);
-            Assert.NotNull(notifier);
+            Assert.False(notifier.silverBonusButton.Tap()); // not before its hour
+            Engine.FrameTime = 1;
             Engine.RunSeconds(3601);
             int silver = GameApi.GetPlayerStats().GetSilver();
             Press(notifier.silverBonusButton);
-            HourBonusPanel panel = UnityEngine.Object.FindObjectOfType<HourBonusPanel>();
-            Assert.NotNull(panel);
-            Press(Button(panel, "takeButton"));
-            Assert.True(GameApi.GetPlayerStats().GetSilver() > silver);
+            Press(Button(UnityEngine.Object.FindObjectOfType<HourBonusPanel>(), "takeButton"));
+            Assert.Equal(silver + 250, GameApi.GetPlayerStats().GetSilver());
         }
 
         [Fact] // job 23
-        public void ValidFirstPurchaseBonusGivesItsGiftWithAPurchase()
+        public void ValidFirstPurchaseBonusGivesItsGiftWithAPurchase() => Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusBody));
+
+        static void FirstPurchaseBonusBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             FirstPurchaseBonusController controller = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
-            Assert.NotNull(controller);
             Assert.True(controller.FirstPurchaseBonusIsValid());
-            int gold = GameApi.GetPlayerStats().GetGold();
-            // the billing stand-in answers unpaid unless a test makes the purchase succeed
-            MIVIZA_API.buyProduct(Res.GetBankProductDataManager().GetProducts()[0].GetStoreId());
-            Engine.RunSeconds(1);
-            Assert.True(GameApi.GetPlayerStats().GetGold() > gold);
+            int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
+            GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
+            Assert.True(Engine.RunUntil(() => store.GetProducts() != null, 5));
+            OnePF.OpenIAB.SetNextPurchaseResult(true);
+            store.PurchaseItem((DollarStoreItem)store.GetDataById("gold_1"));
+            Engine.RunFrames(5);
+            Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
             Assert.False(controller.FirstPurchaseBonusIsValid());
         }
 
         [Fact] // job 25
-        public void AvatarPicked()
+        public void AvatarPicked() => Isolated.Run(typeof(EconomyTests), nameof(AvatarBody));
+
+        static void AvatarBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             AvatarPanel.Create();
             AvatarPanel panel = UnityEngine.Object.FindObjectOfType<AvatarPanel>();
-            panel.SelectElement(2);
+            Press(panel.elements.First(e => e.GetAvatarId() == 2).GetComponent<UIButton>());
             Press(panel.acceptButton);
-            Assert.Equal(2, GameApi.GetPlayerStats().GetAvatarId());
+            Assert.Equal(2, GameApi.GetPlayerStats().GetAvatar());
         }
     }
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 using Veltafen;
 using Veltafen.Achievments;
 using Veltafen.DataResources;
+using Veltafen.PlayerAPI;
 using Xunit;
 using GameApi = Veltafen.Game;
 
@@ -13,30 +14,12 @@ namespace Game.Tests
 {
     public class GameplayTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "gameplay-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        // from scene 0 to the map, the tutorial skipped (as its skip button does), with hallway_1 and room_4 in the scene table
+        // from scene 0 to the map, the tutorial skipped (as its skip button does)
         static string StartGame()
         {
-            string dir = TempDir();
+            string dir = Isolated.NewDataPath();
             Engine.Reset(dir);
             Host.Scenes.Install();
-            if (!Engine.SceneNames.Contains("room_4"))
-            {
-                Engine.SceneNames.AddRange(new[] { "hallway_1", "room_4" });
-                Action<string> build = Engine.SceneBuilder;
-                Engine.SceneBuilder = s =>
-                {
-                    if (s.StartsWith("hallway_")) Host.GameplayScenes.BuildHallway(s);
-                    else if (s.StartsWith("room_")) Host.GameplayScenes.BuildSearchRoom(s);
-                    else build(s);
-                };
-            }
             Engine.LoadScene("PreInit");
             Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
                 && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
@@ -95,7 +78,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 4
-        public void RoomOpensFromItsDoorAndIsEnteredForHealth()
+        public void RoomOpensFromItsDoorAndIsEnteredForHealth() => Isolated.Run(typeof(GameplayTests), nameof(RoomOpensFromItsDoorAndIsEnteredForHealthBody));
+
+        static void RoomOpensFromItsDoorAndIsEnteredForHealthBody()
         {
             StartGame();
             PlayerStats stats = GameApi.GetPlayerStats();
@@ -121,7 +106,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 5
-        public void SearchFindsEveryObjectAndATimeOutFails()
+        public void SearchFindsEveryObjectAndATimeOutFails() => Isolated.Run(typeof(GameplayTests), nameof(SearchFindsEveryObjectAndATimeOutFailsBody));
+
+        static void SearchFindsEveryObjectAndATimeOutFailsBody()
         {
             StartGame();
             GameApi.GetPlayerStats().AddHealth(100);
@@ -139,7 +126,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 6
-        public void MagnifierHighlightsAnObjectAndWithNoneTheBuyPanelSellsOne()
+        public void MagnifierHighlightsAnObjectAndWithNoneTheBuyPanelSellsOne() => Isolated.Run(typeof(GameplayTests), nameof(MagnifierHighlightsAnObjectAndWithNoneTheBuyPanelSellsOneBody));
+
+        static void MagnifierHighlightsAnObjectAndWithNoneTheBuyPanelSellsOneBody()
         {
             StartGame();
             GameApi.GetPlayerStats().AddHealth(100);
@@ -149,7 +138,7 @@ namespace Game.Tests
             EnterRoom4();
 
             SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
-            so.GetComponent<Renderer>().material.SetColor("_Color", Color.black);
+            so.GetComponent<Renderer>().material.SetColor("_Color", new Color(0, 0, 0));
             Assert.True(MagnifierToolButton.GetSingleton(false).GetComponent<UIButton>().Tap());
             Assert.Equal(count - 1, tools.GetItemCount("T001"));
             Assert.True(Engine.RunUntil(() => so.GetComponent<Renderer>().material.GetColor("_Color") == Color.white, 5));
@@ -166,7 +155,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 7
-        public void WonSearchPaysTheRoomAndPlayAgainReEnters()
+        public void WonSearchPaysTheRoomAndPlayAgainReEnters() => Isolated.Run(typeof(GameplayTests), nameof(WonSearchPaysTheRoomAndPlayAgainReEntersBody));
+
+        static void WonSearchPaysTheRoomAndPlayAgainReEntersBody()
         {
             StartGame();
             PlayerStats stats = GameApi.GetPlayerStats();
@@ -187,7 +178,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 8
-        public void EnemyIsKilledWithItsWeapon()
+        public void EnemyIsKilledWithItsWeapon() => Isolated.Run(typeof(GameplayTests), nameof(EnemyIsKilledWithItsWeaponBody));
+
+        static void EnemyIsKilledWithItsWeaponBody()
         {
             StartGame();
             EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
@@ -205,7 +198,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 9
-        public void PatientIsHelpedForItsReward()
+        public void PatientIsHelpedForItsReward() => Isolated.Run(typeof(GameplayTests), nameof(PatientIsHelpedForItsRewardBody));
+
+        static void PatientIsHelpedForItsRewardBody()
         {
             StartGame();
             Singleton<PatientManager>.GetSingleton(false).patientProb = 100;
@@ -227,7 +222,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 10
-        public void HealthRegeneratesWithGameTimeUpToTheMaximum()
+        public void HealthRegeneratesWithGameTimeUpToTheMaximum() => Isolated.Run(typeof(GameplayTests), nameof(HealthRegeneratesWithGameTimeUpToTheMaximumBody));
+
+        static void HealthRegeneratesWithGameTimeUpToTheMaximumBody()
         {
             StartGame();
             PlayerStats stats = GameApi.GetPlayerStats();
@@ -241,7 +238,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 11
-        public void ExpPastTheThresholdRaisesTheLevel()
+        public void ExpPastTheThresholdRaisesTheLevel() => Isolated.Run(typeof(GameplayTests), nameof(ExpPastTheThresholdRaisesTheLevelBody));
+
+        static void ExpPastTheThresholdRaisesTheLevelBody()
         {
             StartGame();
             PlayerStats stats = GameApi.GetPlayerStats();
@@ -254,7 +253,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 14
-        public void AlchemyBrewsABonusFromItsIngredients()
+        public void AlchemyBrewsABonusFromItsIngredients() => Isolated.Run(typeof(GameplayTests), nameof(AlchemyBrewsABonusFromItsIngredientsBody));
+
+        static void AlchemyBrewsABonusFromItsIngredientsBody()
         {
             StartGame();
             BonusData bonus = Res.GetStoreResourceManager().GetBonusManager().GetBonuses()[0];
@@ -269,7 +270,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 30: MS001 from stage 7 (an enemy killed in a hallway) to stage 8
-        public void MiniStoryMovesOnWhenTheEnemyIsKilled()
+        public void MiniStoryMovesOnWhenTheEnemyIsKilled() => Isolated.Run(typeof(GameplayTests), nameof(MiniStoryMovesOnWhenTheEnemyIsKilledBody));
+
+        static void MiniStoryMovesOnWhenTheEnemyIsKilledBody()
         {
             StartGame();
             Singleton<MSManager>.GetSingleton(false).SetStage(MSManager.MS001, 7);
@@ -285,7 +288,9 @@ namespace Game.Tests
         }
 
         [Fact] // job 32
-        public void ScreenshotIsWritten()
+        public void ScreenshotIsWritten() => Isolated.Run(typeof(GameplayTests), nameof(ScreenshotIsWrittenBody));
+
+        static void ScreenshotIsWrittenBody()
         {
             string dir = StartGame();
             ScreenShotController.GetSingleton(false).TakeScreenShot();

@@ -99,7 +99,8 @@ namespace Game.Tests
             long friend = Convert.ToInt64(code, 16);
 
             NetworkPanel.Create(NetworkPanel.OpenedTab.Players);
-            Assert.True(Engine.RunUntil(() => Find<PlayersPanel>() != null, 10));
+            // shown, the players tab opened and the panel moved in place (10 frames after)
+            Assert.True(Engine.RunUntil(() => NetworkPanel.GetSingleton(false) && NetworkPanel.GetSingleton(false).transform.localPosition.y == 120f, 10));
             Press(Find<PlayersPanel>().controls.inputCodeButton);
             TextFieldDialog dialog = Find<TextFieldDialog>();
             dialog.controls.textField.Type(code);

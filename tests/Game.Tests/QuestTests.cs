@@ -1,11 +1,10 @@
 // Quests, the tutorial and achievements (issue 6): jobs 17, 18, 19 and quest states across a save.
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
 using Veltafen.Achievments;
 using Veltafen.DataResources;
+using Veltafen.PlayerAPI;
 using Veltafen.Quests;
 using Xunit;
 using GameApi = Veltafen.Game;
@@ -14,13 +13,6 @@ namespace Game.Tests
 {
     public class QuestTests
     {
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "quest-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // starts the game from scene 0 until the tutorial is handled (on a first start it runs from ms_100)
         static void StartGame(string dir)
         {
@@ -46,9 +38,11 @@ namespace Game.Tests
         }
 
         [Fact] // job 17
-        public void SideQuestStartsCompletesAndPaysItsReward()
+        public void SideQuestStartsCompletesAndPaysItsReward() => Isolated.Run(typeof(QuestTests), nameof(SideQuestStartsCompletesAndPaysItsRewardBody));
+
+        static void SideQuestStartsCompletesAndPaysItsRewardBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             QuestManager qm = GameApi.GetQuestManager();
             Quest quest = qm.GetQuest("KQ0001");
             qm.RunNotStartedQuests();
@@ -64,7 +58,7 @@ namespace Game.Tests
             qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
             qm.CompleteQuests(QuestType.side_kill_enemy);
             Assert.True(qm.IsCompleted("KQ0001"));
-            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_COMPLETE_N_SIDE_QUESTS));
+            Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0024").State.Rank); // AC_COMPLETE_N_SIDE_QUESTS ranked it up
 
             PlayerStats stats = GameApi.GetPlayerStats();
             int silver = stats.GetSilver();
@@ -74,9 +68,11 @@ namespace Game.Tests
         }
 
         [Fact] // job 18
-        public void TutorialRunsFromMs100AndSkippingCompletesTheChain()
+        public void TutorialRunsFromMs100AndSkippingCompletesTheChain() => Isolated.Run(typeof(QuestTests), nameof(TutorialRunsFromMs100AndSkippingCompletesTheChainBody));
+
+        static void TutorialRunsFromMs100AndSkippingCompletesTheChainBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             ManualManager manual = GameApi.GetManualManager();
             Assert.Equal("ms_100", manual.GetCurrentStep());
             Assert.Equal(15, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
@@ -104,11 +100,14 @@ namespace Game.Tests
         }
 
         [Fact] // job 19
-        public void CounterPastARankRanksTheAchievmentUpAndPaysItsReward()
+        public void CounterPastARankRanksTheAchievmentUpAndPaysItsReward() => Isolated.Run(typeof(QuestTests), nameof(CounterPastARankRanksTheAchievmentUpAndPaysItsRewardBody));
+
+        static void CounterPastARankRanksTheAchievmentUpAndPaysItsRewardBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             SkipTutorial();
-            // the reward dialog waits for a hallway
+            // the reward dialog waits for a hallway (the map's loading panel gone first)
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<LoadLevelPanel>() == null, 5));
             Location hallway = Res.GetLocationManager().GetLocationsOfType(LocationType.hallway).First();
             ObjectUtils.LoadLevel(hallway.GetScene());
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == hallway.GetScene(), 10));
@@ -125,9 +124,11 @@ namespace Game.Tests
         }
 
         [Fact] // job 17: quest states survive a save and a reload
-        public void QuestStatesSurviveSaveAndReload()
+        public void QuestStatesSurviveSaveAndReload() => Isolated.Run(typeof(QuestTests), nameof(QuestStatesSurviveSaveAndReloadBody));
+
+        static void QuestStatesSurviveSaveAndReloadBody()
         {
-            StartGame(TempDir());
+            StartGame(Isolated.NewDataPath());
             SkipTutorial();
             QuestManager qm = GameApi.GetQuestManager();
             Assert.True(Engine.RunUntil(() => qm.IsRunning("KQ0001"), 5));

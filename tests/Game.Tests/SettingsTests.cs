@@ -111,18 +111,10 @@ namespace Game.Tests
             Isolated.Run(typeof(SettingsTests), nameof(ProfilesAfterRestartBody), dir);
         }
 
-        // the profile panel's three views, as its prefab holds them (the plain prefab format has no list of child objects)
-        static void ProfileViews()
+        // the panel's views (its prefab holds three), by the profile each shows (an empty one: id <= 0, not a profile)
+        static SimpleProfileView View(Func<SimpleProfileView, bool> which)
         {
-            GameObject prefab = PrefabsHolder.GetAvatarPanelPrefab();
-            var views = new ProfileView[3];
-            for (int i = 0; i < 3; i++)
-            {
-                var go = new GameObject("profileView" + i);
-                go.transform.parent = prefab.transform;
-                views[i] = go.AddComponent<SimpleProfileView>();
-            }
-            typeof(ProfilePanel).GetField("profileViews", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab.GetComponent<ProfilePanel>(), views);
+            return UnityEngine.Object.FindObjectsOfType<SimpleProfileView>().First(which);
         }
 
         static ProfilePanel OpenProfiles()
@@ -143,18 +135,18 @@ namespace Game.Tests
         {
             BuildFlags(true, false);
             StartGame(dir);
-            ProfileViews();
             int firstId = SaveManager.CurrentProfile.ID;
             GameApi.GetPlayerStats().AddGold(111);
             int firstGold = GameApi.GetPlayerStats().GetGold();
 
             // create: the empty second view, then its create button and a name
             ProfilePanel panel = OpenProfiles();
-            var views = Enumerable.Range(0, 3).Select(i => Child<SimpleProfileView>(panel, "profileView" + i)).ToArray();
-            Assert.True(views[1].profileButton.Tap());
+            Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<SimpleProfileView>().Length);
+            SimpleProfileView empty = View(v => !SaveManager.ProfileList.ContainsKey(v.id));
+            Assert.True(empty.profileButton.Tap());
             Assert.True(panel.loadButton.Tap());
             EnterName("Second");
-            int secondId = views[1].id;
+            int secondId = empty.id;
             Assert.NotEqual(firstId, secondId);
             Assert.Equal("Second", SaveManager.ProfileList[secondId].Name);
 
@@ -191,15 +183,14 @@ namespace Game.Tests
             StartGame(dir);
             Assert.Equal("Renamed", SaveManager.CurrentProfile.Name);
             Assert.Equal(gold[1], GameApi.GetPlayerStats().GetGold());
-            ProfileViews();
 
             // back to the first profile: its own gold
             ProfilePanel panel = OpenProfiles();
-            var views = Enumerable.Range(0, 3).Select(i => Child<SimpleProfileView>(panel, "profileView" + i)).ToArray();
-            Assert.True(views[0].profileButton.Tap());
+            SimpleProfileView first = View(v => SaveManager.ProfileList.ContainsKey(v.id) && v.id != SaveManager.CurrentProfile.ID);
+            Assert.True(first.profileButton.Tap());
             Assert.True(panel.loadButton.Tap());
             Engine.RunSeconds(1);
-            Assert.Equal(views[0].id, SaveManager.CurrentProfile.ID);
+            Assert.Equal(first.id, SaveManager.CurrentProfile.ID);
             Assert.Equal(gold[0], GameApi.GetPlayerStats().GetGold());
         }
 

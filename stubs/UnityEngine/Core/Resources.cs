@@ -112,7 +112,7 @@ namespace UnityEngine
 
         // A plain prefab: one component class name a line for the root object; "field = resource/path" sets a serialized field
         // (a path "a.b.c" walks [Serializable] objects and filled child components); an array/List of components or GameObjects
-        // takes comma-separated paths, each instantiated as a child of the root.
+        // takes comma-separated paths, each instantiated as a child of the root; "field += Class" adds a class to the filled child.
         static GameObject LoadPrefab(string path, string file)
         {
             var go = new GameObject(Path.GetFileName(path), true);
@@ -127,6 +127,8 @@ namespace UnityEngine
             foreach (var l in lines.Where(l => l.Contains('=')))
             {
                 string field = l.Substring(0, l.IndexOf('=')).Trim(), value = l.Substring(l.IndexOf('=') + 1).Trim();
+                bool add = field.EndsWith("+"); // "field += Class": the class added to the object the field holds
+                if (add) field = field.TrimEnd('+').Trim();
                 var names = field.Split('.');
                 var hit = go.components.Select(c => (target: (object)c, f: Engine.SerializedFields(c.GetType()).FirstOrDefault(f => f.Name == names[0]))).FirstOrDefault(x => x.f != null);
                 var holder = go;
@@ -137,6 +139,14 @@ namespace UnityEngine
                     hit = next == null ? default : (next, Engine.SerializedFields(next.GetType()).FirstOrDefault(f => f.Name == names[i]));
                 }
                 if (hit.f == null) { Debug.LogError("Prefab " + path + ": no field " + field); continue; }
+                if (add)
+                {
+                    var at = hit.f.GetValue(hit.target) as Component;
+                    var ct = Engine.FindType(value);
+                    if (at == null || ct == null) Debug.LogError("Prefab " + path + ": cannot add " + value + " to " + field);
+                    else if (at.GetComponent(ct) == null) Engine.AddComponent(at.gameObject, ct, 0);
+                    continue;
+                }
                 var ft = hit.f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 if (et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)))
