@@ -48,10 +48,13 @@ namespace Host
             yield return new Root("DataManager", Veltafen.GameSettings.EnableNetworkFeature ? "Veltafen.Data.ServerDataManager" : "Veltafen.Data.LocalDataManager");
             yield return new Root("NetworkSystem", "Veltafen.NetworkSystem");
             foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
-                "InputManager", "GameStoreManager", "EnemyManager", "PatientManager", "MSManager", "StockManager", "TimerController",
+                "InputManager", "GameStoreManager", "MSManager", "StockManager", "TimerController",
                 "BankBonusController", "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
                 "AchievmentRewardController" })
                 yield return new Root(name, "Veltafen." + name);
+            // where the enemies' and patients' icons stand on the plan, one spot for each hallway
+            yield return new Root("EnemyManager", "Veltafen.EnemyManager") { Setup = go => PlanPaths(go, "Veltafen.EnemyManager", -550) };
+            yield return new Root("PatientManager", "Veltafen.PatientManager") { Setup = go => PlanPaths(go, "Veltafen.PatientManager", -250) };
             // the notifiers' buttons pulse (a LoopPulse on each btnAction)
             yield return new Root("DiscountController", "Veltafen.DiscountController") { Setup = go => AddAt(go, "Veltafen.DiscountController", "discountIcon.btnAction", "LoopPulse") };
             yield return new Root("FirstPurchaseBonusController", "Veltafen.FirstPurchaseBonusController") { Setup = go => AddAt(go, "Veltafen.FirstPurchaseBonusController", "notifierIcon.btnAction", "LoopPulse") };
@@ -61,10 +64,19 @@ namespace Host
             };
             yield return new Root("QuestDialogController", "Veltafen.QuestDialogController", "QuestCompletedHandler");
             yield return new Root("StatsManager", "StatsManager");
+            // the active bonuses' list: it counts their time down (ActiveBonusManager.UpdateBonuses)
+            yield return new Root("ActiveBonusPanel", "Veltafen.ActiveBonusPanel") { Setup = go => Set(go, "Veltafen.ActiveBonusPanel", "bonusViewPrefab", Resources.Load("Prefabs/ActiveBonusView")) };
             // the HUD comes up before the game (Game.InitGame fills it) and stays; its counters count up (NumberText)
             yield return new Root("HUDPanel", "Veltafen.HUDPanel", "RoomWillBeChangedHandler")
             {
-                Setup = go => { foreach (var text in new[] { "playerHealth", "playerSilver", "playerGold", "playerExp" }) AddAt(go, "Veltafen.HUDPanel", "playerInfo." + text, "NumberText"); }
+                Setup = go =>
+                {
+                    foreach (var text in new[] { "playerHealth", "playerSilver", "playerGold", "playerExp" }) AddAt(go, "Veltafen.HUDPanel", "playerInfo." + text, "NumberText");
+                    // the health timer's text on the HUD (health regenerates with it)
+                    var timer = new GameObject("HealthTimer");
+                    timer.transform.parent = go.transform;
+                    if (Engine.FindType("Veltafen.HealthTimer") is Type t) timer.AddComponent(t);
+                }
             };
             if (Veltafen.GameSettings.EnableCheets) yield return new Root("Cheets", "Veltafen.Cheets");
         }
@@ -76,13 +88,14 @@ namespace Host
             yield return new Root("Main Camera", "Camera") { Setup = go => { go.tag = "MainCamera"; go.transform.position = new Vector3(0, 0, -1000); go.GetComponent<Camera>().orthographicSize = 384; } };
             yield return new Root("PinchCamera", "Camera", "PinchCamera") { Setup = go => { go.transform.position = new Vector3(0, 0, -500); go.GetComponent<Camera>().orthographicSize = 766; } };
             yield return SceneManager(15);
+            yield return new Root("PlanBackground", "PlanBackground");
             yield return new Root("InputManager", "Veltafen.InputManager");
             yield return new Root("PinchManager", "Veltafen.PinchManager");
             int[] rooms = { 4, 6, 7, 9, 12, 13, 14 };
             for (int i = 0; i < rooms.Length; i++)
             {
                 int id = rooms[i];
-                var position = new Vector3(-900 + i * 300, 0, 0);
+                var position = new Vector3(-900 + i * 300, 400, 0);   // a row above the plan's middle, where patients' icons stand
                 yield return new Root("SearchRoomMarker" + id, "BoxCollider", "InputHandler", "Veltafen.SearchRoomMarker")
                 {
                     Setup = go =>
@@ -94,6 +107,21 @@ namespace Host
                     }
                 };
             }
+        }
+
+        static void PlanPaths(GameObject go, string type, float y)
+        {
+            var pathType = Engine.FindType("Veltafen.EnemyPlanMovingPath");
+            int[] hallways = { 1, 2, 3, 5, 8 };
+            var paths = Array.CreateInstance(pathType, hallways.Length);
+            for (int i = 0; i < hallways.Length; i++)
+            {
+                var path = Activator.CreateInstance(pathType);
+                pathType.GetField("roomId").SetValue(path, hallways[i]);
+                pathType.GetField("positions").SetValue(path, new[] { new Vector3(-800 + i * 400, y, 0) });
+                paths.SetValue(path, i);
+            }
+            Set(go, type, "planMovingPaths", paths);
         }
 
         static Root SceneManager(int id) => new Root("SceneManager", "SceneManager") { Setup = go => Set(go, "SceneManager", "sceneId", id) };

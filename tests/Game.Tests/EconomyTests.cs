@@ -91,20 +91,23 @@ namespace Game.Tests
             int health = stats.GetHealth();
             var food = GameApi.GetInventoryManager().GetFoodManager();
             food.AddItem("F0001", 1);
+            int apples = food.GetItemCount("F0001");
             new InventoryFoodUseTransaction().Transaction(food.GetItem("F0001"));
-            Press(Button(UnityEngine.Object.FindObjectOfType<ConfirmDialog>(), "applyButton"));
+            Press(UnityEngine.Object.FindObjectOfType<ConfirmDialog>().controls.useButton);
             var effect = Res.GetEffectsDataManager().GetFoodEffectManager()
                 .GetEffect(Res.GetStoreResourceManager().GetFoodManager().GetFood("F0001").GetEffect());
             Assert.Equal(health + effect.GetValue(), stats.GetHealth());
-            Assert.Equal(0, food.GetItemCount("F0001"));
+            Assert.Equal(apples - 1, food.GetItemCount("F0001"));
             Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
 
             var bonuses = GameApi.GetInventoryManager().GetBonusManager();
             bonuses.AddItem("BON001", 1);
             new InventoryBonusUseTransaction().Transaction(bonuses.GetItem("BON001"));
-            Press(Button(UnityEngine.Object.FindObjectOfType<ConfirmDialog>(), "applyButton"));
+            Press(UnityEngine.Object.FindObjectOfType<ConfirmDialog>().controls.useButton);
+            Engine.FrameTime = 1;
+            Engine.RunSeconds(3500); // its time is an hour
             Assert.True(GameApi.GetActiveBonusManager().HasActiveBonus("BON001"));
-            Assert.True(Engine.RunUntil(() => !GameApi.GetActiveBonusManager().HasActiveBonus("BON001"), 60 * 60 * 24));
+            Assert.True(Engine.RunUntil(() => !GameApi.GetActiveBonusManager().HasActiveBonus("BON001"), 200));
         }
 
         [Fact] // job 15

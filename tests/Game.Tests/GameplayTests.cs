@@ -26,14 +26,37 @@ namespace Game.Tests
             GameApi.GetManualManager().SkipManual();
             foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
             foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null, 10));
             return dir;
         }
 
+        // loads a scene as the game does, and takes the achievement rewards that pop up there
         static void Load(string scene)
         {
             ObjectUtils.LoadLevel(scene);
-            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == scene && !GameApi.GetWindowState().ExistWindows(), 20));
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == scene && Find<LoadLevelPanel>() == null, 20));
+            TakeRewards();
+        }
+
+        static readonly System.Collections.Generic.HashSet<AchievmentRankRewardPanel> taken = new System.Collections.Generic.HashSet<AchievmentRankRewardPanel>();
+
+        static void TapRewards()
+        {
+            foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>())
+                if (taken.Add(p)) Button(p, "getRewardButton").Tap();
+        }
+
+        // takes every achievement reward that pops up (one after another), until none has come for a while
+        static void TakeRewards()
+        {
+            float quiet = 0;
+            Assert.True(Engine.RunUntil(() =>
+            {
+                quiet += Time.deltaTime;
+                TapRewards();
+                if (Find<AchievmentRankRewardPanel>() != null || Find<LoadLevelPanel>() != null) quiet = 0;
+                return quiet > 1.5f;
+            }, 30));
         }
 
         // a tap on an object of a room (pinch layer), through the pinch camera
@@ -53,16 +76,25 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
         }
 
-        // from hallway 1: a tap on room 4's door, then the enter button of its panel
-        static void EnterRoom4()
+        // from hallway 1: a tap on the room's door (4 or 6), then the enter button of its panel
+        static void EnterRoom(int id = 4)
         {
-            GameApi.GetPlayerLocationsManager().Open(4);
+            GameApi.GetPlayerLocationsManager().Open(id);
             if (Application.loadedLevelName != "hallway_1") Load("hallway_1");
-            TapPinch(GameObject.Find("SearchRoomMarker4"));
+            else TakeRewards();
+            TapPinch(GameObject.Find("SearchRoomMarker" + id));
             Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
             Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
-            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4" && SearchManager.GetSingleton(false)
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_" + id && SearchManager.GetSingleton(false)
                 && SearchManager.GetSingleton(false).GetProcessor() != null, 20));
+        }
+
+        // waits for a panel (taking the achievement rewards that come first) and presses its button
+        static void Press<T>(string button) where T : Component
+        {
+            Assert.True(Engine.RunUntil(() => { TapRewards(); return Find<T>() != null; }, 10), typeof(T).Name);
+            Assert.True(Button(Find<T>(), button).Tap());
+            Engine.RunFrames(2);
         }
 
         // every listed object found by tapping it
@@ -72,8 +104,9 @@ namespace Game.Tests
             while (processor.NumberFounded() < processor.NumberTotal())
             {
                 int found = processor.NumberFounded();
-                TapPinch(SearchManager.GetSingleton(false).GetFirstActiveObject().gameObject);
-                Assert.True(Engine.RunUntil(() => processor.NumberFounded() == found + 1, 5));
+                SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
+                TapPinch(so.gameObject);
+                Assert.True(Engine.RunUntil(() => processor.NumberFounded() == found + 1 && !so, 5)); // taken, flown to the list
             }
         }
 
@@ -112,15 +145,15 @@ namespace Game.Tests
         {
             StartGame();
             GameApi.GetPlayerStats().AddHealth(100);
-            EnterRoom4();
+            EnterRoom();
             FindAll();
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 10));
             Assert.Equal(SearchResultStatus.success, GameApi.GetGameState().GetLastSearchResultStatus());
 
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 5));
             Find<ExitRoomPanel>().Hide(null);
-            Engine.RunFrames(2);
-            EnterRoom4();
+            TakeRewards();
+            EnterRoom();
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", Res.GetGamePlayResourceManager().GetBaseSearchTime() + 20));
             Assert.Equal(SearchResultStatus.fail, GameApi.GetGameState().GetLastSearchResultStatus());
         }
@@ -134,8 +167,8 @@ namespace Game.Tests
             GameApi.GetPlayerStats().AddHealth(100);
             var tools = GameApi.GetInventoryManager().GetToolManager();
             tools.AddItem("T001", 1);
+            EnterRoom();
             int count = tools.GetItemCount("T001");
-            EnterRoom4();
 
             SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
             so.GetComponent<Renderer>().material.SetColor("_Color", new Color(0, 0, 0));
@@ -162,9 +195,10 @@ namespace Game.Tests
             StartGame();
             PlayerStats stats = GameApi.GetPlayerStats();
             stats.AddHealth(100);
-            EnterRoom4();
+            EnterRoom();
             FindAll();
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            TakeRewards();
             Assert.True(GameApi.GetPlayerLocationsManager().GetRecord(4) > 0);
             Assert.True(GameApi.GetPlayerLocationsManager().GetProgress(4) > 0);
 
@@ -192,8 +226,9 @@ namespace Game.Tests
             Assert.True(Find<KillEnemyPanel>().controls.killButton.Tap());
             Assert.False(EnemyManager.GetSingleton(false).ExistEnemy(1));
             Assert.Equal(0, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("W001"));
-            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_KILL_N_E0001));
-            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_KILL_N_ENEMIES));
+            // the kill counters (the first kill completes their achievements' first rank)
+            Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0002").State.Rank);
+            Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0003").State.Rank);
             Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() == null, 2));
         }
 
@@ -216,7 +251,7 @@ namespace Game.Tests
             bool paysSilver = panel.controls.silverCountText.Text != string.Empty;
             Assert.True(panel.controls.takeButton.Tap());
             Assert.False(Singleton<PatientManager>.GetSingleton(false).ExistPatient());
-            Assert.Equal(1, GameApi.GetGameCountersManager().GetCounter(GameCountersManager.AC_MEET_N_PATIENTS));
+            Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0001").State.Rank); // patients met
             Assert.Equal(paysSilver, stats.GetSilver() > silver);
             Assert.True(stats.GetExp() >= exp);
         }
@@ -246,9 +281,14 @@ namespace Game.Tests
             PlayerStats stats = GameApi.GetPlayerStats();
             Assert.Equal(1, stats.GetLevel());
             Assert.False(GameApi.GetPlayerLocationsManager().IsOpened(4)); // room 4 needs level 2
+            int gold = stats.GetGold();
             stats.AddExp(120, false);
             Assert.True(Engine.RunUntil(() => stats.GetLevel() == 2, 5));
-            Assert.Equal(105, GamePlay.GetMaxHealth());
+            // level 2's base (gameplay.xml) plus the level-up addition, health filled up, gold for the level
+            Assert.Equal(105 + Settings.HealthAdditionForLevel, GamePlay.GetMaxHealth());
+            Assert.Equal(GamePlay.GetMaxHealth(), stats.GetHealth());
+            Assert.Equal(gold + Settings.GoldForLevel, stats.GetGold());
+            Assert.True(Engine.RunUntil(() => Find<LevelUpPanel>() != null, 5));
             Assert.True(Engine.RunUntil(() => GameApi.GetPlayerLocationsManager().IsOpened(4), 10));
         }
 
@@ -269,22 +309,41 @@ namespace Game.Tests
             foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) Assert.Equal(0, ingredients.GetItemCount(fe.GetIngredientId()));
         }
 
-        [Fact] // job 30: MS001 from stage 7 (an enemy killed in a hallway) to stage 8
-        public void MiniStoryMovesOnWhenTheEnemyIsKilled() => Isolated.Run(typeof(GameplayTests), nameof(MiniStoryMovesOnWhenTheEnemyIsKilledBody));
+        [Fact] // job 30: MS001 from its start (level 7, hallway 2) through the enemy killed on stage 7 to its reward after a won search
+        public void MiniStoryMovesThroughItsStagesToItsReward() => Isolated.Run(typeof(GameplayTests), nameof(MiniStoryMovesThroughItsStagesToItsRewardBody));
 
-        static void MiniStoryMovesOnWhenTheEnemyIsKilledBody()
+        static void MiniStoryMovesThroughItsStagesToItsRewardBody()
         {
             StartGame();
-            Singleton<MSManager>.GetSingleton(false).SetStage(MSManager.MS001, 7);
+            MSManager ms = Singleton<MSManager>.GetSingleton(false);
+            PlayerStats stats = GameApi.GetPlayerStats();
+            stats.SetExp(1400); // a level 7 player
+            Load("hallway_2");
+            Press<MSPlayerMindPanel>("closeButton");
+            Press<NotePanel>("acceptButton");
+            Press<MSPlayerMindPanel>("closeButton");
+            Assert.True(Engine.RunUntil(() => ms.GetStage(MSManager.MS001) == 1, 5));
+
+            ms.SetStage(MSManager.MS001, 7); // stages 1-6: the symbol, room 9, a patient, the ampoule, room 14
             EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
             GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
             Load("hallway_1");
             TapPinch(Find<EnemyGameObject>().gameObject);
             Assert.True(Engine.RunUntil(() => Find<KillEnemyPanel>() != null, 5));
             Assert.True(Find<KillEnemyPanel>().controls.killButton.Tap());
-            Assert.True(Engine.RunUntil(() => Find<MSPlayerMindPanel>() != null, 5));
-            Assert.True(Button(Find<MSPlayerMindPanel>(), "closeButton").Tap());
-            Assert.True(Engine.RunUntil(() => Singleton<MSManager>.GetSingleton(false).GetStage(MSManager.MS001) == 8, 5));
+            Press<MSPlayerMindPanel>("closeButton");
+            Assert.True(Engine.RunUntil(() => ms.GetStage(MSManager.MS001) == 8, 5));
+
+            ms.SetStage(MSManager.MS001, 9); // stage 8: the note
+            stats.AddHealth(100);
+            EnterRoom(6);
+            FindAll();
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            Find<ExitRoomPanel>().Hide(null);
+            int silver = stats.GetSilver();
+            Press<ExpSilverRewardPanel>("takeButton");
+            Assert.Equal(10, ms.GetStage(MSManager.MS001));
+            Assert.True(Engine.RunUntil(() => stats.GetSilver() >= silver + 10, 5));
         }
 
         [Fact] // job 32

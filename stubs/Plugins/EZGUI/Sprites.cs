@@ -1,6 +1,8 @@
 // Stand-in for EZ GUI / SpriteManager 2 (AnBSoft) sprites: SpriteRoot, SpriteBase, PackedSprite, SpriteText, CSpriteFrame, TextureAnim; they keep what is set on them, nothing is drawn.
 using UnityEngine;
 
+// A sprite or text draws through its renderer, whose material colour the code sets (GetComponent<Renderer>()).
+[RequireComponent(typeof(Renderer))]
 public class SpriteRoot : MonoBehaviour
 {
 	public enum ANCHOR_METHOD { UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT, MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TEXTURE_OFFSET }
@@ -37,6 +39,7 @@ public class SpriteBase : SpriteRoot
 public class PackedSprite : SpriteBase { }
 public class Sprite : SpriteBase { }
 
+[RequireComponent(typeof(Renderer))]
 public class SpriteText : MonoBehaviour
 {
 	public string text = "";

@@ -377,6 +377,7 @@ namespace Veltafen
             form.AddField("count", count);
             StartCoroutine(CorRequest(GameConst.MAIN_URL, form, delegate(string text)
             {
+                Game.GetGameCountersManager().IncreaseCounter("AC_SEND_N_GIFTS", 1);
                 MessageSender.SendGiftSendedMessage(new GiftSendedHandler.MessageData()
                 {
                     Sender = sender, Receiver = receiver, GiftId = itemId, Count = count
