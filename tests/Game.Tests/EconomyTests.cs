@@ -22,7 +22,7 @@ namespace Game.Tests
             GameApi.GetManualManager().SkipManual();
             foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
             foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && UnityEngine.Object.FindObjectOfType<LoadLevelPanel>() == null, 10));
         }
 
         // a control of a panel: the child filled for its field
@@ -161,11 +161,15 @@ namespace Game.Tests
         [Fact] // job 20
         public void DailyBonusOfDayOneThenDayTwoTheNextDay() => Isolated.Run(typeof(EconomyTests), nameof(DailyBonusBody));
 
-        // the daily bonus shows in a hallway; its close button takes it
+        // the daily bonus shows in a hallway (once the achievement rewards that pop up there are taken); its close button takes it
         static void TakeDailyBonus(int day)
         {
             DailyBonusPanel panel = null;
-            Assert.True(Engine.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<DailyBonusPanel>()) != null, 60));
+            Assert.True(Engine.RunUntil(() =>
+            {
+                foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Button(p, "getRewardButton").Tap();
+                return (panel = UnityEngine.Object.FindObjectOfType<DailyBonusPanel>()) != null;
+            }, 60));
             int silver = GameApi.GetPlayerStats().GetSilver();
             Press(panel.closeButton);
             Assert.Equal(silver + Res.GetDailyBonusManager().GetDailyBonusData(day).GetCount(), GameApi.GetPlayerStats().GetSilver());
@@ -176,6 +180,7 @@ namespace Game.Tests
         {
             StartGame(Isolated.NewDataPath());
             ObjectUtils.LoadLevel("hallway_1");
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 20));
             TakeDailyBonus(1);
             SaveManager.SetString("DAILY_BONUS_DATE", DateTime.Now.AddDays(-1).ToString(), true); // a day later
             TakeDailyBonus(2);
@@ -198,17 +203,33 @@ namespace Game.Tests
         }
 
         [Fact] // job 23
-        public void ValidFirstPurchaseBonusGivesItsGiftWithAPurchase() => Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusBody));
-
-        static void FirstPurchaseBonusBody()
+        public void ValidFirstPurchaseBonusGivesItsGiftWithAPurchase()
         {
-            StartGame(Isolated.NewDataPath());
+            string dir = Isolated.NewDataPath();
+            Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusStartsBody), dir);
+            Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusBody), dir);
+        }
+
+        // the bonus starts (its date saved) for a player of level 5
+        static void FirstPurchaseBonusStartsBody(string dir)
+        {
+            StartGame(dir);
+            Assert.False(Singleton<FirstPurchaseBonusController>.GetSingleton(false).FirstPurchaseBonusIsValid());
+            while (GameApi.GetPlayerStats().GetLevel() < 5) GameApi.GetPlayerStats().AddExp(100, false);
+            SaveManager.SetString("FIRST_PURCHASE_BONUS_START_DATE", DateTime.Now.ToString(), true);
+            GameApi.Save();
+            Engine.Quit();
+        }
+
+        static void FirstPurchaseBonusBody(string dir)
+        {
+            StartGame(dir);
             FirstPurchaseBonusController controller = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
             Assert.True(controller.FirstPurchaseBonusIsValid());
             int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
             GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
             Assert.True(Engine.RunUntil(() => store.GetProducts() != null, 5));
-            OnePF.OpenIAB.SetNextPurchaseResult(true);
+            OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
             store.PurchaseItem((DollarStoreItem)store.GetDataById("gold_1"));
             Engine.RunFrames(5);
             Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));

@@ -34,7 +34,7 @@ namespace UnityEngine
         }
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => Engine.Platform;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
 
         public static void Quit() { Debug.Log("[Engine] Application.Quit"); Engine.QuitRequested = true; }

@@ -16,6 +16,8 @@ namespace UnityEngine
         // Scene names in build order (index = Application.loadedLevel).
         public static readonly List<string> SceneNames = new List<string>();
         public static bool QuitRequested { get; internal set; }
+        // Application.platform (a test may set the device's); LinuxPlayer after Reset.
+        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
         internal static string persistentDataPath;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -35,7 +37,7 @@ namespace UnityEngine
         {
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingAwake.Clear(); scriptables.Clear();
-            batch = 0; pendingLoad = null; QuitRequested = false;
+            batch = 0; pendingLoad = null; QuitRequested = false; Platform = RuntimePlatform.LinuxPlayer;
             Engine.persistentDataPath = persistentDataPath;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Resources.Reset(); Application.Reset();
         }

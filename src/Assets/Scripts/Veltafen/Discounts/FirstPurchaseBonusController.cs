@@ -38,7 +38,7 @@ namespace Veltafen {
 				}
 			});
 
-			startOfBonusDate = System.DateTime.Parse("02/01/1900 19:30:00");
+			startOfBonusDate = System.DateTime.Parse(SaveManager.GetString("FIRST_PURCHASE_BONUS_START_DATE", "02/01/1900 19:30:00"));
 		}
 
 		IEnumerator CorShowDiscountPanel (){
