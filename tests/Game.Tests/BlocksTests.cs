@@ -12,11 +12,7 @@ namespace Game.Tests
 
         static void DragTheRedBlockOutOfTheFieldBody()
         {
-            Engine.Reset(Isolated.NewDataPath());
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
+            Play.StartGame(Isolated.NewDataPath());
             Engine.Platform = RuntimePlatform.IPhonePlayer; // blocks are dragged by touch on the device
 
             BlocksGameManager.Create();

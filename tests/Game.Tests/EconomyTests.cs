@@ -7,33 +7,12 @@ using Veltafen.DataResources;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     public class EconomyTests
     {
-        // from scene 0 to the map, the tutorial put away
-        static void StartGame(string dir)
-        {
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-            GameApi.GetManualManager().SkipManual();
-            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && UnityEngine.Object.FindObjectOfType<LoadLevelPanel>() == null, 10));
-        }
-
-        // a control of a panel: the child filled for its field
-        static UIButton Button(Component panel, string field) => panel.transform.Find(field).GetComponent<UIButton>();
-
-        static void Press(UIButton button)
-        {
-            Assert.True(button.Tap());
-            Engine.Step();
-        }
-
         static void SetSilver(int silver) => GameApi.GetPlayerStats().AddSilver(silver - GameApi.GetPlayerStats().GetSilver(), false);
 
         static void BuyT001InTheShop()
@@ -57,7 +36,7 @@ namespace Game.Tests
 
         static void BuyToolBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             var tools = GameApi.GetInventoryManager().GetToolManager();
             tools.RemoveItem("T001", tools.GetItemCount("T001"));
             SetSilver(1000);
@@ -69,7 +48,7 @@ namespace Game.Tests
 
         static void BuyToolAfterRestartBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
             Assert.Equal(1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
 
@@ -85,7 +64,7 @@ namespace Game.Tests
 
         static void FoodAndBonusBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             var stats = GameApi.GetPlayerStats();
             stats.AddHealth(-50);
             int health = stats.GetHealth();
@@ -115,7 +94,7 @@ namespace Game.Tests
 
         static void ChargeCollectionBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             CollectionData collection = Res.GetCollectionDataManager().GetCollectionData("C00001");
             foreach (CollectionElementData e in collection.GetCollectionElementDatas())
                 GameApi.GetPlayerCollectionManager().AddCollectionElement(e.GetId(), 1);
@@ -146,7 +125,7 @@ namespace Game.Tests
 
         static void ChargeStorySetBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection("SC0001");
             foreach (StoryCollectionElementData e in set.GetElements())
                 GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
@@ -178,7 +157,7 @@ namespace Game.Tests
 
         static void DailyBonusBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             ObjectUtils.LoadLevel("hallway_1");
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 20));
             TakeDailyBonus(1);
@@ -191,7 +170,7 @@ namespace Game.Tests
 
         static void HourBonusBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             HourBonusNotifier notifier = Singleton<HourBonusNotifier>.GetSingleton(false);
             Assert.False(notifier.silverBonusButton.Tap()); // not before its hour
             Engine.FrameTime = 1;
@@ -213,7 +192,7 @@ namespace Game.Tests
         // the bonus starts (its date saved) for a player of level 5
         static void FirstPurchaseBonusStartsBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.False(Singleton<FirstPurchaseBonusController>.GetSingleton(false).FirstPurchaseBonusIsValid());
             while (GameApi.GetPlayerStats().GetLevel() < 5) GameApi.GetPlayerStats().AddExp(100, false);
             SaveManager.SetString("FIRST_PURCHASE_BONUS_START_DATE", DateTime.Now.ToString(), true);
@@ -223,7 +202,7 @@ namespace Game.Tests
 
         static void FirstPurchaseBonusBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             FirstPurchaseBonusController controller = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
             Assert.True(controller.FirstPurchaseBonusIsValid());
             int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
@@ -241,7 +220,7 @@ namespace Game.Tests
 
         static void AvatarBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             AvatarPanel.Create();
             AvatarPanel panel = UnityEngine.Object.FindObjectOfType<AvatarPanel>();
             Press(panel.elements.First(e => e.GetAvatarId() == 2).GetComponent<UIButton>());

@@ -10,6 +10,8 @@ using Veltafen.PlayerAPI;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     public class GameplayTests
@@ -18,15 +20,7 @@ namespace Game.Tests
         static string StartGame()
         {
             string dir = Isolated.NewDataPath();
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-            GameApi.GetManualManager().SkipManual();
-            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null, 10));
+            StartPastTutorial(dir);
             return dir;
         }
 
@@ -63,17 +57,6 @@ namespace Game.Tests
         static void TapPinch(GameObject go)
         {
             Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
-        }
-
-        static T Find<T>() where T : UnityEngine.Object
-        {
-            return UnityEngine.Object.FindObjectOfType<T>();
-        }
-
-        // a button the engine made as the child named after its field
-        static UIButton Button(Component panel, string field)
-        {
-            return UnityEngine.Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
         }
 
         // from hallway 1: a tap on the room's door (4 or 6), then the enter button of its panel

@@ -8,6 +8,8 @@ using Veltafen.Network;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     // UNITY_HOST_MAP is the process's: these tests run alone
@@ -28,35 +30,14 @@ namespace Game.Tests
             finally { server.Stop(); Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
         }
 
-        static void StartGame(string dir)
-        {
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-            GameApi.GetManualManager().SkipManual();
-            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
-        }
-
         static void StartOnline(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.True(Engine.RunUntil(() => GameApi.StorageManager.PlayerInitialized(), 20));
             Assert.True(NetworkSystem.IsInternetAccess);
         }
 
         static long PlayerId() => GameApi.StorageManager.GetUserManager().GetPlayerId();
-
-        static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
-
-        static void Press(UIButton button)
-        {
-            Assert.True(button.Tap());
-            Engine.Step();
-        }
 
         // the confirm dialog's positive button, then the request's answer
         static void Confirm()
@@ -198,7 +179,7 @@ namespace Game.Tests
 
         static void OfflineBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.False(NetworkSystem.IsInternetAccess);
             Assert.False(GameApi.StorageManager.PlayerInitialized());
 

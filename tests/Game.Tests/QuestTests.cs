@@ -9,34 +9,12 @@ using Veltafen.Quests;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     public class QuestTests
     {
-        // starts the game from scene 0 until the tutorial is handled (on a first start it runs from ms_100)
-        static void StartGame(string dir)
-        {
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-        }
-
-        static UIButton Button(Component panel, string field)
-        {
-            return UnityEngine.Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
-        }
-
-        // what the tutorial's skip button does, and the first start's name dialog put away
-        static void SkipTutorial()
-        {
-            GameApi.GetManualManager().SkipManual();
-            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
-        }
-
         [Fact] // job 17
         public void SideQuestStartsCompletesAndPaysItsReward() => Isolated.Run(typeof(QuestTests), nameof(SideQuestStartsCompletesAndPaysItsRewardBody));
 

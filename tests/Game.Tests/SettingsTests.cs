@@ -9,6 +9,8 @@ using Veltafen.Quests;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     public class SettingsTests
@@ -23,34 +25,10 @@ namespace Game.Tests
                 ((GameSettings)typeof(GameSettings).GetProperty("Instance", flags).GetValue(null)).IsCheets = true;
         }
 
-        // from scene 0 to the map, the tutorial skipped (as its skip button does)
-        static void StartGame(string dir)
-        {
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-            GameApi.GetManualManager().SkipManual();
-            CloseWindows();
-        }
-
-        static void CloseWindows()
-        {
-            foreach (LearningPanel p in UnityEngine.Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
-        }
-
         // a control the engine made as the child named after its field
         static T Child<T>(Component panel, string field) where T : Component
         {
             return panel.transform.Find(field).GetComponent<T>();
-        }
-
-        static T Find<T>() where T : UnityEngine.Object
-        {
-            return UnityEngine.Object.FindObjectOfType<T>();
         }
 
         [Fact] // job 24
@@ -63,7 +41,7 @@ namespace Game.Tests
 
         static void MusicSliderBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             SettingsPanel.Create();
             Engine.RunSeconds(0.5f); // the panel reads the volumes, then listens to its sliders
             Child<UISlider>(Find<SettingsPanel>(), "musicSlider").Value = 0.2f;
@@ -74,7 +52,7 @@ namespace Game.Tests
 
         static void MusicAfterRestartBody(string dir)
         {
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.Equal(0.2f, MusicManager.GetSingleton().GetVolume());
         }
 
@@ -83,7 +61,7 @@ namespace Game.Tests
 
         static void NightmareBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             // the story's end: set SC0008 charged, chapter quest CHQ0008 completed
             GameApi.GetQuestManager().ForceRunQuest("CHQ0008");
             GameApi.GetPlayerStoryCollectionManager().Collect("SC0008");
@@ -134,7 +112,7 @@ namespace Game.Tests
         static void ProfilesBody(string dir)
         {
             BuildFlags(true, false);
-            StartGame(dir);
+            StartPastTutorial(dir);
             int firstId = SaveManager.CurrentProfile.ID;
             GameApi.GetPlayerStats().AddGold(111);
             int firstGold = GameApi.GetPlayerStats().GetGold();
@@ -180,7 +158,7 @@ namespace Game.Tests
         {
             BuildFlags(true, false);
             int[] gold = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "gold.txt")).Split(' ').Select(int.Parse).ToArray();
-            StartGame(dir);
+            StartPastTutorial(dir);
             Assert.Equal("Renamed", SaveManager.CurrentProfile.Name);
             Assert.Equal(gold[1], GameApi.GetPlayerStats().GetGold());
 
@@ -199,7 +177,7 @@ namespace Game.Tests
 
         static void TipBody()
         {
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             ObjectUtils.LoadLevel(Application.loadedLevelName);
             string tip = Child<SpriteText>(Find<LoadLevelPanel>(), "tipsText").Text;
             Assert.False(string.IsNullOrEmpty(tip));
@@ -213,7 +191,7 @@ namespace Game.Tests
         static void CheatBody()
         {
             BuildFlags(false, true);
-            StartGame(Isolated.NewDataPath());
+            StartPastTutorial(Isolated.NewDataPath());
             Assert.NotNull(Find<Cheets>());
             int gold = GameApi.GetPlayerStats().GetGold();
             GUI.PressedButtons.Add("+ 1 000 dollars");

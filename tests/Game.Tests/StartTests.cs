@@ -4,20 +4,12 @@ using Veltafen;
 using Xunit;
 using GameApi = Veltafen.Game;
 
+using static Game.Tests.Play;
+
 namespace Game.Tests
 {
     public class StartTests
     {
-        // from scene 0 until the map is up and the tutorial handled
-        static void StartGame(string dir)
-        {
-            Engine.Reset(dir);
-            Host.Scenes.Install();
-            Engine.LoadScene("PreInit");
-            Assert.True(Engine.RunUntil(() => Singleton<GameController>.GetSingleton(false)
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 60));
-        }
-
         [Fact]
         public void StartReachesMapAndKeepsPlayer()
         {
