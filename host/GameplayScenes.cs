@@ -8,14 +8,21 @@ namespace Host
 {
     public static class GameplayScenes
     {
-        // hallway 1: its doors to rooms 4 and 6 and its way back to the map (15)
+        // a hallway: its doors to its rooms (locations.xml links) and its way back to the map (15);
+        // MS001's clues: the symbol in hallway 2, the ampoule in hallway 8, the note in hallway 1 (each shows only at its stage)
         public static void BuildHallway(string scene)
         {
             int id = int.Parse(scene.Substring(scene.IndexOf('_') + 1));
             BuildCommon(id);
-            Marker("SearchRoomMarker4", "Veltafen.SearchRoomMarker", "locationId", 4, new Vector3(-300, 0, 0));
-            Marker("SearchRoomMarker6", "Veltafen.SearchRoomMarker", "locationId", 6, new Vector3(300, 0, 0));
+            var links = Links(id);
+            for (int i = 1; i < links.Count; i++)
+                Marker("SearchRoomMarker" + links[i], "Veltafen.SearchRoomMarker", "locationId", links[i], new Vector3(-900 + i * 600, 0, 0));
             Marker("ExitMarker15", "Veltafen.ExitMarker", "exitToRoomId", 15, new Vector3(0, -500, 0));
+            string clue = id == 2 ? "MS001_Symbol" : id == 8 ? "MS001_Ampul" : id == 1 ? "MS001_Note" : null;
+            if (clue == null) return;
+            var go = Box(clue, new Vector3(600, 400, 0), new Vector3(150, 150, 1));
+            Add(go, "UnityEngine.Renderer");
+            Add(go, "Veltafen." + clue);
         }
 
         // a search room: twelve objects (SO0001-SO0012) in one group, the list, the timer, the tool buttons, the miss collider, the way out
@@ -90,14 +97,15 @@ namespace Host
             Add(new GameObject("PinchManager"), "Veltafen.PinchManager");
         }
 
-        static int LinkedHallway(int roomId)
+        // the room's first link is its hallway (locations.xml)
+        static int LinkedHallway(int roomId) => Links(roomId)[0];
+
+        static System.Collections.Generic.List<int> Links(int id)
         {
-            // the room's first link is its hallway (locations.xml)
             var res = Engine.FindType("Veltafen.DataResources.Res");
             object manager = res.GetMethod("GetLocationManager").Invoke(null, null);
-            object location = manager.GetType().GetMethod("GetLocation").Invoke(manager, new object[] { roomId });
-            var links = (System.Collections.Generic.List<int>)location.GetType().GetMethod("GetLinkedLocations").Invoke(location, null);
-            return links[0];
+            object location = manager.GetType().GetMethod("GetLocation").Invoke(manager, new object[] { id });
+            return (System.Collections.Generic.List<int>)location.GetType().GetMethod("GetLinkedLocations").Invoke(location, null);
         }
 
         static void Marker(string name, string type, string field, int value, Vector3 position)

@@ -71,18 +71,19 @@ namespace Game.Tests
             var food = GameApi.GetInventoryManager().GetFoodManager();
             food.AddItem("F0001", 1);
             int apples = food.GetItemCount("F0001");
-            new InventoryFoodUseTransaction().Transaction(food.GetItem("F0001"));
-            Press(UnityEngine.Object.FindObjectOfType<ConfirmDialog>().controls.useButton);
-            var effect = Res.GetEffectsDataManager().GetFoodEffectManager()
-                .GetEffect(Res.GetStoreResourceManager().GetFoodManager().GetFood("F0001").GetEffect());
-            Assert.Equal(health + effect.GetValue(), stats.GetHealth());
+            FoodData apple = Res.GetStoreResourceManager().GetFoodManager().GetFood("F0001");
+            Inventory.Create(OpenedTabType.Foods);
+            FoodInventoryView view = null;
+            Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<FoodInventoryView>()
+                .FirstOrDefault(v => v.controls.nameText.Text == apple.GetName())) != null, 10));
+            Press(view.controls.useButton);
+            Press(Find<ConfirmDialog>().controls.useButton);
+            Assert.Equal(health + Res.GetEffectsDataManager().GetFoodEffectManager().GetEffect(apple.GetEffect()).GetValue(), stats.GetHealth());
             Assert.Equal(apples - 1, food.GetItemCount("F0001"));
-            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
 
-            var bonuses = GameApi.GetInventoryManager().GetBonusManager();
-            bonuses.AddItem("BON001", 1);
-            new InventoryBonusUseTransaction().Transaction(bonuses.GetItem("BON001"));
-            Press(UnityEngine.Object.FindObjectOfType<ConfirmDialog>().controls.useButton);
+            GameApi.GetInventoryManager().GetBonusManager().AddItem("BON001", 1);
+            Press(UnityEngine.Object.FindObjectsOfType<BonusInventoryView>().First(v => v.GetData() != null && v.GetData().GetId() == "BON001").controls.useButton);
+            Press(Find<ConfirmDialog>().controls.useButton);
             Engine.FrameTime = 1;
             Engine.RunSeconds(3500); // its time is an hour
             Assert.True(GameApi.GetActiveBonusManager().HasActiveBonus("BON001"));
@@ -131,10 +132,13 @@ namespace Game.Tests
                 GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
             GameApi.GetInventoryManager().GetOtherManager().AddItem(set.GetChargeItem().GetId(), 1);
 
-            StoryCollectionPanel.Create("SC0001");
+            Famehall.Create();
+            Engine.Step();
+            Engine.Tap(Camera.main.WorldToScreenPoint(Find<FamehallElement>().transform.position));
             Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.chargeButton);
 
             Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet("SC0001"));
+            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ0001")); // the quest to charge it
         }
 
         [Fact] // job 20

@@ -32,12 +32,17 @@ namespace Game.Tests
             TakeRewards();
         }
 
-        static readonly System.Collections.Generic.HashSet<AchievmentRankRewardPanel> taken = new System.Collections.Generic.HashSet<AchievmentRankRewardPanel>();
+        static readonly System.Collections.Generic.HashSet<Component> taken = new System.Collections.Generic.HashSet<Component>();
 
+        // the achievement and side quest rewards and the daily bonus that pop up, taken
         static void TapRewards()
         {
             foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>())
                 if (taken.Add(p)) Button(p, "getRewardButton").Tap();
+            foreach (DailyBonusPanel p in UnityEngine.Object.FindObjectsOfType<DailyBonusPanel>())
+                if (taken.Add(p)) p.closeButton.Tap();
+            foreach (SideQuestRewardPanel p in UnityEngine.Object.FindObjectsOfType<SideQuestRewardPanel>())
+                if (taken.Add(p)) p.controls.takeButton.Tap();
         }
 
         // takes every achievement reward that pops up (one after another), until none has come for a while
@@ -59,11 +64,12 @@ namespace Game.Tests
             Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
         }
 
-        // from hallway 1: a tap on the room's door (4 or 6), then the enter button of its panel
+        // from the room's hallway: a tap on the room's door, then the enter button of its panel
         static void EnterRoom(int id = 4)
         {
             GameApi.GetPlayerLocationsManager().Open(id);
-            if (Application.loadedLevelName != "hallway_1") Load("hallway_1");
+            string hallway = Res.GetLocationManager().GetScene(Res.GetLocationManager().GetLocation(id).GetLinkedLocations()[0]);
+            if (Application.loadedLevelName != hallway) Load(hallway);
             else TakeRewards();
             TapPinch(GameObject.Find("SearchRoomMarker" + id));
             Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
@@ -253,6 +259,22 @@ namespace Game.Tests
             Assert.Equal(GamePlay.GetMaxHealth() - 1, stats.GetHealth());
             Engine.RunSeconds(3 * Settings.GetDisableInterval());
             Assert.Equal(GamePlay.GetMaxHealth(), stats.GetHealth());
+
+            // in a hallway with low health, no food and no tools, the notifier's hints: each opens the store on its tab
+            Load("hallway_1");
+            var inventory = GameApi.GetInventoryManager();
+            foreach (var items in new[] { inventory.GetToolManager(), inventory.GetFoodManager() })
+                foreach (var item in items.GetItems().ToList()) items.RemoveItem(item.GetId(), item.GetCount());
+            stats.AddHealth(-stats.GetHealth());
+            foreach (var (icon, tab) in new[] { ("healthIcon", "foodTab"), ("toolsIcon", "toolsTab") })
+            {
+                var hint = Find<HealthToolsNotifier>().transform.Find(icon).GetComponent<HealthToolsNotifierIconPanel>();
+                Assert.True(Engine.RunUntil(() => { TapRewards(); return hint.IsVisible() && !GameApi.GetWindowState().ExistWindows(); }, 5));
+                Play.Press(Button(hint, "btnAction"));
+                Assert.True(Engine.RunUntil(() => Find<Shop>() != null, 5));
+                Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == tab && t.transform.parent == Find<Shop>().transform).Value);
+                Play.Press(Button(Find<Shop>(), "closeButton"));
+            }
         }
 
         [Fact] // job 11
@@ -292,41 +314,83 @@ namespace Game.Tests
             foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) Assert.Equal(0, ingredients.GetItemCount(fe.GetIngredientId()));
         }
 
-        [Fact] // job 30: MS001 from its start (level 7, hallway 2) through the enemy killed on stage 7 to its reward after a won search
+        [Fact] // job 30: MS001 from its start (level 7, hallway 2) through each stage as a player meets it to its reward; its journal
         public void MiniStoryMovesThroughItsStagesToItsReward() => Isolated.Run(typeof(GameplayTests), nameof(MiniStoryMovesThroughItsStagesToItsRewardBody));
 
         static void MiniStoryMovesThroughItsStagesToItsRewardBody()
         {
             StartGame();
-            MSManager ms = Singleton<MSManager>.GetSingleton(false);
             PlayerStats stats = GameApi.GetPlayerStats();
             stats.SetExp(1400); // a level 7 player
             Load("hallway_2");
             Press<MSPlayerMindPanel>("closeButton");
             Press<NotePanel>("acceptButton");
-            Press<MSPlayerMindPanel>("closeButton");
-            Assert.True(Engine.RunUntil(() => ms.GetStage(MSManager.MS001) == 1, 5));
+            Mind(1);
 
-            ms.SetStage(MSManager.MS001, 7); // stages 1-6: the symbol, room 9, a patient, the ampoule, room 14
-            EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
+            Load("hallway_2"); // stage 1: the symbol on its wall
+            Clue("MS001_Symbol");
+            Mind(2);
+            WinSearch(9); // stage 2: room 9 won, back in the hallway
+            Press<NotePanel>("acceptButton");
+            Mind(4);
+
+            Singleton<PatientManager>.GetSingleton(false).patientProb = 100; // stage 4: a patient met in its hallway
+            Load(Res.GetLocationManager().GetScene(15));
+            Load(Res.GetLocationManager().GetScene(Find<PatientPlanIcon>().GetRoomId()));
+            TapPinch(Find<PatientPlanIcon>().gameObject);
+            Assert.True(Engine.RunUntil(() => Find<PatientRewardPanel>() != null, 5));
+            Assert.True(Find<PatientRewardPanel>().controls.takeButton.Tap());
+            Mind(5);
+
+            Load("hallway_8"); // stage 5: the ampoule
+            Clue("MS001_Ampul");
+            Mind(6);
+            WinSearch(14); // stage 6: room 14 won
+            Mind(7);
+
+            EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1(); // stage 7: the enemy killed
             GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
             Load("hallway_1");
             TapPinch(Find<EnemyGameObject>().gameObject);
             Assert.True(Engine.RunUntil(() => Find<KillEnemyPanel>() != null, 5));
             Assert.True(Find<KillEnemyPanel>().controls.killButton.Tap());
-            Press<MSPlayerMindPanel>("closeButton");
-            Assert.True(Engine.RunUntil(() => ms.GetStage(MSManager.MS001) == 8, 5));
+            Mind(8);
 
-            ms.SetStage(MSManager.MS001, 9); // stage 8: the note
-            stats.AddHealth(100);
-            EnterRoom(6);
+            Load("hallway_1"); // stage 8: the note
+            Clue("MS001_Note");
+            Press<NotePanel>("acceptButton");
+            Mind(9);
+            int silver = stats.GetSilver();
+            WinSearch(6); // stage 9: room 6 won, the reward
+            Press<ExpSilverRewardPanel>("takeButton");
+            Assert.Equal(10, Singleton<MSManager>.GetSingleton(false).GetStage(MSManager.MS001));
+            Assert.True(Engine.RunUntil(() => stats.GetSilver() >= silver + 10, 5));
+            // the journal holds the twelve records in the order met
+            Assert.Equal(Enumerable.Range(1, 12).Select(n => "MS001_REC_" + n), GameApi.GetMSJournalManager().GetEntry(MSManager.MS001).GetRecords());
+        }
+
+        // the player's thought closed: the stage it completes
+        static void Mind(int stage)
+        {
+            Press<MSPlayerMindPanel>("closeButton");
+            Assert.True(Engine.RunUntil(() => Singleton<MSManager>.GetSingleton(false).GetStage(MSManager.MS001) == stage, 5));
+        }
+
+        // a clue of the hallway tapped and its close-up closed
+        static void Clue(string name)
+        {
+            TapPinch(GameObject.Find(name));
+            Press<MSItemPanel>("closeButton");
+        }
+
+        // the room entered from its hallway, every object found, back in the hallway
+        static void WinSearch(int id)
+        {
+            GameApi.GetPlayerStats().AddHealth(100);
+            EnterRoom(id);
             FindAll();
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
             Find<ExitRoomPanel>().Hide(null);
-            int silver = stats.GetSilver();
-            Press<ExpSilverRewardPanel>("takeButton");
-            Assert.Equal(10, ms.GetStage(MSManager.MS001));
-            Assert.True(Engine.RunUntil(() => stats.GetSilver() >= silver + 10, 5));
         }
 
         [Fact] // job 32

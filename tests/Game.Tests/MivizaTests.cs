@@ -27,20 +27,19 @@ namespace Game.Tests
 
         static void GoldPackIsGivenOnlyWhenThePurchaseIsPaidBody()
         {
-            StartGame();
-            Singleton<FirstPurchaseBonusController>.GetSingleton(true);
-            GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
-            Assert.True(Engine.RunUntil(() => store.GetProducts() != null // and the tutorial's first gifts given
-                && Singleton<GameController>.GetSingleton(false).IsTutorialHandled(), 5));
-            DollarStoreItem pack = (DollarStoreItem)store.GetDataById("gold_1");
+            Play.StartPastTutorial(Isolated.NewDataPath());
+            Assert.True(Engine.RunUntil(() => Singleton<GameStoreManager>.GetSingleton(false).GetProducts() != null, 5));
+            Bank.ShowBank(); // the bank panel, its gold pack's buy button
+            LocalBankDollarView view = Play.Find<LocalBankDollarView>();
+            DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById(view.ID);
             int gold = GameApi.GetPlayerStats().GetGold();
 
-            store.PurchaseItem(pack); // OpenIAB answers unpaid
+            Play.Press(Play.Button(view, "buyButton")); // OpenIAB answers unpaid
             Engine.RunFrames(5);
             Assert.Equal(gold, GameApi.GetPlayerStats().GetGold());
 
             OnePF.OpenIAB.SetNextPurchaseResult(true);
-            store.PurchaseItem(pack);
+            Play.Press(Play.Button(view, "buyButton"));
             Engine.RunFrames(5);
             Assert.Equal(gold + pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
         }
@@ -73,6 +72,18 @@ namespace Game.Tests
             MIVIZA_API.showCommerceInterstutial(COMMERCE_SYSTEM.APP_LOVIN, result => shown = result);
             Engine.RunFrames(5);
             Assert.False(shown.Value);
+
+            // the game's own promo banner (MIVIZA/Promotion/promo_data) comes up, static then interstitial; pressing it opens its URL and spends it
+            MIVIZA_API.showPromoStatic();
+            Assert.True(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>().ActiveButton); // up (active) and pressable
+            MIVIZA_API.hidePromoStatic();
+            Assert.Equal(3, MIVIZA_API.PromoInterstutialStep);
+            MIVIZA_API.showPromoInterstutial();
+            MIVIZA.Promo.BannerObject banner = Object.FindObjectOfType<MIVIZA.Promo.BannerObject>();
+            banner.button.onClick.Invoke();
+            Engine.Step();
+            Assert.False(banner);
+            Assert.Equal(-1, MIVIZA_API.PromoInterstutialStep);
         }
 
         [Fact] // job 29

@@ -81,10 +81,13 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (t.Assembly == engineAsm) f.SetValue(to, Map(f.GetValue(from), map));
+                    if (t.Assembly == engineAsm) { if (!IsEvent(f.FieldType)) f.SetValue(to, Map(f.GetValue(from), map)); }
                     else if (Engine.IsSerialized(f) && Engine.Serializes(f.FieldType)) f.SetValue(to, Copy(f.GetValue(from), map, 0));
                 }
         }
+
+        // an engine UnityEvent (a Button's onClick): its runtime listeners are not copied, the copy keeps its own event, as in Unity
+        static bool IsEvent(Type t) => t != null && (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Events.UnityEventBase<>) || IsEvent(t.BaseType));
 
         static object Map(object v, Dictionary<object, object> map) => v != null && map.TryGetValue(v, out var m) ? m : v;
 

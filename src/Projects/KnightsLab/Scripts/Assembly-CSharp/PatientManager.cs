@@ -43,6 +43,12 @@ namespace Veltafen {
       if (SceneUtils.IsMap()) {
         GeneratePatientOnMap();
         CreateIcons();
+      } else if (SceneUtils.IsHallway()) {
+        // the patient waiting in this hallway: its icon stands where its prefab puts it (no plan here)
+        planIcons = new List<GameObject>();
+        foreach (SaveData p in patients.FindAll(s => s.room == SceneManager.GetSingleton().GetSceneId())) {
+          CreateIcon(p);
+        }
       }
     }
 
