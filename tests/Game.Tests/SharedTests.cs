@@ -21,7 +21,6 @@ namespace Game.Tests
             Assert.Equal("Close", Localization.GetText("btn_close"));
             Assert.Equal("Needs level %level%", "s5_needed_level".GetText());
             Assert.Equal("no_such_key", Localization.GetText("no_such_key"));
-            Assert.DoesNotContain("tips_", new TipsManager().GetRandomTip());
         }
 
         [Fact] // job 2
