@@ -9,7 +9,7 @@ namespace Veltafen
 	// asks the player's friends for an item: a message on each friend's wall
 	[AddComponentMenu("Network/Ask Friend Panel")]
 	[RequireComponent(typeof(UIPanel))]
-	public class AskFriendPanel : MonoBehaviour, IPanel, IGameObject
+	public class AskFriendPanel : BasePanel<AskFriendPanel.InitData>, IGameObject
 	{
 		public class InitData
 		{
@@ -64,49 +64,15 @@ namespace Veltafen
 
 		public Controls controls;
 
-		DarkTextureManager dark = new DarkTextureManager();
-
-		public void Init (InitData initData)
+		public override string GetPanelName ()
 		{
+			return PANEL_NAME;
+		}
+
+		public override void Init (InitData initData)
+		{
+			base.Init(initData);
 			controls.Init(initData, this);
-		}
-
-		public void Show (System.Action completeAction)
-		{
-			Game.GetWindowState().AddWindow(PANEL_NAME);
-
-			dark.Create(StandardPositions.GetCenterVectorOnZ(transform.position.z + 1));
-
-			GetComponent<UIPanel>().AddTempTransitionDelegate(delegate(UIPanelBase p, EZTransition t) {
-				if(completeAction != null) completeAction();
-			});
-
-			if(SoundManager.GetSingleton(false))
-			{
-				SoundManager.GetSingleton(false).PlayPanelAppear();
-			}
-
-			GetComponent<UIPanel>().StartTransition("Bring In Forward");
-		}
-
-		public void Hide(Action<object> completeAction)
-		{
-			GetComponent<UIPanel>().AddTempTransitionDelegate(delegate(UIPanelBase p, EZTransition t) {
-				Game.GetWindowState().RemoveWindow(PANEL_NAME);
-
-				dark.Destroy();
-
-				if(completeAction != null) completeAction(null);
-
-				Destroy(gameObject);
-			});
-
-			if(SoundManager.GetSingleton(false))
-			{
-				SoundManager.GetSingleton(false).PlayPanelDisappear();
-			}
-
-			GetComponent<UIPanel>().StartTransition("Dismiss Forward");
 		}
 
 		public GameObject GetGameObject ()
