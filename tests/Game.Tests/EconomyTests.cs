@@ -17,7 +17,7 @@ namespace Game.Tests
 
         static void BuyT001InTheShop()
         {
-            Shop.Create(OpenedTabType.Tools);
+            PressHud(HUDPanel.HudButtonType.store);
             string name = Localization.GetText("T001_name");
             ToolsStoreView view = null;
             Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<ToolsStoreView>()
@@ -43,6 +43,10 @@ namespace Game.Tests
             BuyT001InTheShop();
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
             Assert.Equal(1, tools.GetItemCount("T001"));
+            // the food tab brings in the food page with its items
+            Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "foodTab").Tap());
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FoodStoreView>().Any(v => v.viewControls.nameText.Text == Localization.GetText("F0001_name")), 5));
+            Assert.Null(Find<ToolsStoreView>());
             Engine.Quit();
         }
 

@@ -251,10 +251,11 @@ namespace Game.Tests
         static void HealthRegeneratesWithGameTimeUpToTheMaximumBody()
         {
             StartGame();
+            WinSearch(4); // the HUD comes back after a search, its health timer with it
             PlayerStats stats = GameApi.GetPlayerStats();
             stats.AddHealth(-GamePlay.GetMaxHealth());
             stats.AddHealth(GamePlay.GetMaxHealth() - 2);
-            Assert.NotNull(Find<HealthTimer>()); // on the map's HUD
+            Assert.NotNull(Find<HealthTimer>()); // on the HUD
             Engine.RunSeconds(Settings.GetDisableInterval() + 2);
             Assert.Equal(GamePlay.GetMaxHealth() - 1, stats.GetHealth());
             Engine.RunSeconds(3 * Settings.GetDisableInterval());

@@ -48,6 +48,12 @@ namespace Game.Tests
             return Object.FindObjectsOfType<UIButton>().First(b => b.name == field && b.transform.parent == panel.transform);
         }
 
+        // a button of the HUD's list, as a player taps it
+        public static void PressHud(HUDPanel.HudButtonType type)
+        {
+            Press(Object.FindObjectsOfType<HudButton>().First(b => b.GetHudButtonType() == type).GetComponent<UIButton>());
+        }
+
         public static void Press(UIButton button)
         {
             Assert.True(button.Tap());

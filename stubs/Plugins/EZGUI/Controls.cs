@@ -77,9 +77,11 @@ public abstract class AutoSpriteControlBase : SpriteBase, IUIObject
 
 public class UIButton : AutoSpriteControlBase { }
 
+// A tab set on brings in its page (panel); the tabs beside it (under the same parent) are its group and put theirs away.
 public class UIPanelTab : AutoSpriteControlBase, IRadioButton
 {
 	[SerializeField] bool btnValue;
+	public UIPanelBase panel;
 
 	public bool Value
 	{
@@ -87,13 +89,29 @@ public class UIPanelTab : AutoSpriteControlBase, IRadioButton
 		set
 		{
 			bool prev = btnValue;
+			if (value)
+				Select();
 			btnValue = value;
 			if (prev != btnValue)
 				events.changed?.Invoke(this);
 		}
 	}
 
-	public override bool Tap() { return events.Tap(this, () => btnValue = true); }
+	public override bool Tap() { return events.Tap(this, Select); }
+
+	void Select()
+	{
+		btnValue = true;
+		foreach (UIPanelTab tab in FindObjectsOfType(typeof(UIPanelTab)))
+			if (tab != this && tab.transform.parent == transform.parent)
+			{
+				tab.btnValue = false;
+				if (tab.panel && tab.panel != panel)
+					tab.panel.gameObject.SetActive(false);
+			}
+		if (panel)
+			panel.StartTransition(UIPanelManager.SHOW_MODE.BringInForward);
+	}
 }
 
 public class UITextField : AutoSpriteControlBase, IKeyFocusable

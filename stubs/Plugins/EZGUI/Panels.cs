@@ -1,4 +1,4 @@
-// Stand-in for EZ GUI (AnBSoft) panels: UIPanelBase, UIPanel, UIPanelManager, UIManager, EZTransition; a transition ends at once and runs its end delegates (bring-in activates the panel, dismiss deactivates it).
+// Stand-in for EZ GUI (AnBSoft) panels: UIPanelBase, UIPanel, UIPanelManager, UIManager, EZTransition; a transition ends at once and runs its end delegates (bring-in activates the panel; dismiss deactivates it only where the panel asks, deactivateAllOnDismiss).
 using System;
 using UnityEngine;
 
@@ -42,6 +42,8 @@ public abstract class UIPanelBase : MonoBehaviour
 
 	// Indexed by UIPanelManager.SHOW_MODE.
 	public EZTransitionList Transitions = new EZTransitionList("Bring In Forward", "Bring In Back", "Dismiss Forward", "Dismiss Back");
+	// Set on a panel that is put away (deactivated) when dismissed.
+	public bool deactivateAllOnDismiss;
 	TransitionCompleteDelegate tempTransCompleteDel;
 	int transitionCount;
 
@@ -76,8 +78,8 @@ public abstract class UIPanelBase : MonoBehaviour
 		TransitionCompleteDelegate temp = tempTransCompleteDel;
 		tempTransCompleteDel = null;
 		temp?.Invoke(this, t);
-		// A dismissed panel is deactivated, unless its delegates started another transition.
-		if (!bringIn && this && serial == transitionCount)
+		// A dismissed panel that asks for it is deactivated, unless its delegates started another transition.
+		if (!bringIn && deactivateAllOnDismiss && this && serial == transitionCount)
 			gameObject.SetActive(false);
 	}
 }

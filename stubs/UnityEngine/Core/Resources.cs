@@ -111,8 +111,10 @@ namespace UnityEngine
         }
 
         // A plain prefab: one component class name a line for the root object; "field = resource/path" sets a serialized field
-        // (a path "a.b.c" walks [Serializable] objects and filled child components); an array/List of components or GameObjects
-        // takes comma-separated paths, each instantiated as a child of the root; "field += Class" adds a class to the filled child.
+        // (a path "a.b.c" walks [Serializable] objects and filled child components; a value that names a child of the root,
+        // a filled one or a child prefab's, takes that child); an array/List of components or GameObjects takes comma-separated
+        // paths, each instantiated as a child of the root; "field += Class" adds a class to the filled child;
+        // "child: resource/path" instantiates a prefab as a child that no field points to, named as the prefab.
         static GameObject LoadPrefab(string path, string file)
         {
             var go = new GameObject(Path.GetFileName(path), true);
@@ -120,6 +122,13 @@ namespace UnityEngine
             var lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#") && !l.StartsWith("//")).ToList();
             foreach (var l in lines.Where(l => !l.Contains('=')))
             {
+                if (l.StartsWith("child:"))
+                {
+                    var child = Load(l.Substring(6).Trim(), typeof(GameObject)) as GameObject;
+                    if (child == null) Debug.LogError("Prefab " + path + ": no prefab " + l.Substring(6).Trim());
+                    else Cloner.Clone(child, go.transform, null, null, true);
+                    continue;
+                }
                 var t = Engine.FindType(l);
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) Debug.LogError("Prefab " + path + ": no component class " + l);
                 else if (go.GetComponent(t) == null) Engine.AddComponent(go, t, 0);
@@ -157,6 +166,12 @@ namespace UnityEngine
                     var list = ft.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(ft);
                     for (int i = 0; i < items.Count; i++) if (ft.IsArray) list[i] = items[i]; else list.Add(items[i]);
                     hit.f.SetValue(hit.target, list);
+                    continue;
+                }
+                var named = go.transform.Find(value);
+                if (named != null && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
+                {
+                    hit.f.SetValue(hit.target, ft == typeof(GameObject) ? (object)named.gameObject : named.GetComponent(ft));
                     continue;
                 }
                 // the child filled for this field gives way to the prefab or art named
