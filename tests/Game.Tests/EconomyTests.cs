@@ -136,9 +136,9 @@ namespace Game.Tests
                 GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
             GameApi.GetInventoryManager().GetOtherManager().AddItem(set.GetChargeItem().GetId(), 1);
 
-            Famehall.Create();
-            Engine.Step();
-            Engine.Tap(Camera.main.WorldToScreenPoint(Find<FamehallElement>().transform.position));
+            PressHud(HUDPanel.HudButtonType.famehall); // the hall: an element per story set, each tapped where it stands
+            Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<FamehallElement>().Select(e => e.transform.position).Distinct().Count());
+            Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == "SC0001").transform.position));
             Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.chargeButton);
 
             Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet("SC0001"));
@@ -180,7 +180,10 @@ namespace Game.Tests
         {
             StartPastTutorial(Isolated.NewDataPath());
             HourBonusNotifier notifier = Singleton<HourBonusNotifier>.GetSingleton(false);
-            Assert.False(notifier.silverBonusButton.Tap()); // not before its hour
+            Assert.False(notifier.silverBonusButton.Tap()); // not before its hour; the timer button shows the time left
+            Press(notifier.timerBonusButton);
+            Assert.Equal("59", Find<HourBonusTimerPanel>().timerText2.Text);
+            Press(Button(Find<HourBonusTimerPanel>(), "closeButton"));
             Engine.FrameTime = 1;
             Engine.RunSeconds(3601);
             int silver = GameApi.GetPlayerStats().GetSilver();

@@ -1,5 +1,6 @@
 // The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
 // an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
+using System.Linq;
 using MIVIZA;
 using UnityEngine;
 using Veltafen;
@@ -29,8 +30,11 @@ namespace Game.Tests
         {
             Play.StartPastTutorial(Isolated.NewDataPath());
             Assert.True(Engine.RunUntil(() => Singleton<GameStoreManager>.GetSingleton(false).GetProducts() != null, 5));
-            Bank.ShowBank(); // the bank panel, its gold pack's buy button
-            LocalBankDollarView view = Play.Find<LocalBankDollarView>();
+            Play.Press(HUDPanel.GetSingleton().playerInfo.addButtons.addGold); // the HUD's "+" by the gold opens the bank
+            // a view per product: the gold and silver packs, the offer pack
+            Assert.Equal(new[] { "gold_1", "gold_2", "gold_3", "offer_1", "silver_1", "silver_2", "silver_3" },
+                Object.FindObjectsOfType<BankView>().Where(v => v.gameObject.activeInHierarchy).Select(v => v.ID).OrderBy(id => id));
+            BankView view = Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == "gold_1");
             DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById(view.ID);
             int gold = GameApi.GetPlayerStats().GetGold();
 

@@ -42,10 +42,15 @@ namespace Game.Tests
         static void MusicSliderBody(string dir)
         {
             StartPastTutorial(dir);
-            SettingsPanel.Create();
+            Press(HUDPanel.GetSingleton().buttonsInfo.settingsButton);
             Engine.RunSeconds(0.5f); // the panel reads the volumes, then listens to its sliders
             Child<UISlider>(Find<SettingsPanel>(), "musicSlider").Value = 0.2f;
             Assert.Equal(0.2f, MusicManager.GetSingleton().GetVolume());
+            // the credits, from the panel's about button; once faded in, a tap on their back closes them
+            Press(Child<UIButton>(Find<SettingsPanel>(), "aboutButton"));
+            Engine.RunSeconds(5);
+            Engine.Tap(Camera.main.WorldToScreenPoint(Find<CreditsPanel>().transform.Find("CreditsBack").position));
+            Assert.True(Engine.RunUntil(() => Find<CreditsPanel>() == null && !GameApi.GetWindowState().ExistWindows(), 10));
             GameApi.Save();
             Engine.Quit();
         }
@@ -72,7 +77,7 @@ namespace Game.Tests
             string scene = Application.loadedLevelName;
             SceneManager sceneObject = SceneManager.GetSingleton(false);
 
-            SettingsPanel.Create();
+            Press(HUDPanel.GetSingleton().buttonsInfo.settingsButton);
             Engine.RunSeconds(0.5f);
             Assert.True(Child<UIButton>(Find<SettingsPanel>(), "switchModeButton").Tap());
 

@@ -114,7 +114,8 @@ namespace UnityEngine
         // (a path "a.b.c" walks [Serializable] objects and filled child components; a value that names a child of the root,
         // a filled one or a child prefab's, takes that child); an array/List of components or GameObjects takes comma-separated
         // paths, each instantiated as a child of the root; "field += Class" adds a class to the filled child;
-        // "child: resource/path" instantiates a prefab as a child that no field points to, named as the prefab.
+        // "child: resource/path" instantiates a prefab as a child that no field points to, named as the prefab;
+        // "position: x, y, z" places the object in its parent (a child that the player taps where the art put it).
         static GameObject LoadPrefab(string path, string file)
         {
             var go = new GameObject(Path.GetFileName(path), true);
@@ -127,6 +128,12 @@ namespace UnityEngine
                     var child = Load(l.Substring(6).Trim(), typeof(GameObject)) as GameObject;
                     if (child == null) Debug.LogError("Prefab " + path + ": no prefab " + l.Substring(6).Trim());
                     else Cloner.Clone(child, go.transform, null, null, true);
+                    continue;
+                }
+                if (l.StartsWith("position:"))
+                {
+                    var xyz = l.Substring(9).Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    go.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                     continue;
                 }
                 var t = Engine.FindType(l);
