@@ -104,14 +104,22 @@ namespace Game.Tests
             foreach (CollectionElementData e in collection.GetCollectionElementDatas())
                 GameApi.GetPlayerCollectionManager().AddCollectionElement(e.GetId(), 1);
             Assert.True(GameApi.GetPlayerCollectionManager().HasAllElementsForCollection("C00001"));
-            GameApi.GetInventoryManager().GetOtherManager().AddItem(ChargeCollectionFrame.CHARGE_ITEM_1, 1);
-            GameApi.GetInventoryManager().GetOtherManager().AddItem(ChargeCollectionFrame.CHARGE_ITEM_2, 1);
             Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
-            int silver = GameApi.GetPlayerStats().GetSilver();
 
-            CollectionPanel.Create();
-            Engine.Step();
+            PressHud(HUDPanel.HudButtonType.collections);
             ChargeCollectionFrame frame = UnityEngine.Object.FindObjectsOfType<ChargeCollectionFrame>().First(f => f.GetCollection() == collection);
+            // without the charge items the charge opens their info, whose buy pans buy them
+            Press(frame.GetChargeButton());
+            ChargeElementInfoPanel info = Find<ChargeElementInfoPanel>();
+            foreach (ChargeElementInfoView view in new[] { info.controls.view1, info.controls.view2 })
+            {
+                Press(view.controls.selectView.controls.chargeBuyPanView.controls.buyButton);
+                Press(Button(Find<StoreBuyUseDialog>(), "buyButton"));
+                Press(Button(Find<StoreBuyUseDialog>(), "closeButton"));
+            }
+            Assert.Equal(1, GameApi.GetInventoryManager().GetOtherManager().GetItemCount(ChargeCollectionFrame.CHARGE_ITEM_2));
+            Press(info.controls.closeButton);
+            int silver = GameApi.GetPlayerStats().GetSilver();
             Press(frame.GetChargeButton());
 
             Assert.Equal(1, GameApi.GetPlayerCollectionManager().GetCollectionsCount("C00001"));

@@ -47,15 +47,26 @@ namespace Game.Tests
             Engine.RunFrames(5);
         }
 
+        // the HUD's gifts button: the gifts read from the server, then their panel
         static void OpenGifts()
         {
-            NetworkSystem.Instance.GetGifts(PlayerId());
-            Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetGiftManager().GetGifts().Count > 0, 10));
-            GiftPanel.Create(NetworkSystem.Instance.GetGiftManager().GetGifts());
+            PressHud(HUDPanel.HudButtonType.gifts);
+            Assert.True(Engine.RunUntil(() => Find<GiftPanel>() != null, 10));
             Engine.Step();
         }
 
-        [Fact] // job 26: friend by code, wall message, gift sent and taken
+        static void Tab(string name) => Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == name).Tap());
+
+        // the players tab's code button, a code typed into its dialog
+        static void EnterFriendCode(string code)
+        {
+            Press(Find<PlayersPanel>().controls.inputCodeButton);
+            TextFieldDialog dialog = Find<TextFieldDialog>();
+            dialog.controls.textField.Type(code);
+            Press(dialog.controls.positiveButton);
+        }
+
+        [Fact] // job 26: a wall message; a friend by code; a gift of the friend's wish from the friends tab, which the friend takes
         public void PlayerAddsAFriendByCodeWritesOnTheWallAndSendsAGiftTheFriendTakes()
         {
             string a = Isolated.NewDataPath(), b = Isolated.NewDataPath();
@@ -67,9 +78,13 @@ namespace Game.Tests
             });
         }
 
+        // a player who wishes for CE0001 (a player wishes only for charge items and ingredients, which the wishlist can't hold yet: issue 19)
         static void FirstStartBody(string dir)
         {
             StartOnline(dir);
+            NetworkSystem.Instance.GetWishlistManager().Add(PlayerId(), "CE0001");
+            NetworkSystem.Instance.WriteWishlist(PlayerId());
+            Engine.RunFrames(2);
             File.WriteAllText(Path.Combine(dir, "code"), GameApi.StorageManager.GetUserManager().GetUser(PlayerId()).GetHexIdString());
             Engine.Quit();
         }
@@ -78,29 +93,30 @@ namespace Game.Tests
         {
             StartOnline(dir);
             long friend = Convert.ToInt64(code, 16);
+            GameApi.GetPlayerCollectionManager().AddCollectionElement("CE0001", 1); // found in a room
 
-            NetworkPanel.Create(NetworkPanel.OpenedTab.Players);
-            // shown, the players tab opened and the panel moved in place (10 frames after)
+            PressHud(HUDPanel.HudButtonType.wall);
+            // shown, the wall tab opened and the panel moved in place (10 frames after)
             Assert.True(Engine.RunUntil(() => NetworkPanel.GetSingleton(false) && NetworkPanel.GetSingleton(false).transform.localPosition.y == 120f, 10));
-            Press(Find<PlayersPanel>().controls.inputCodeButton);
-            TextFieldDialog dialog = Find<TextFieldDialog>();
-            dialog.controls.textField.Type(code);
-            Press(dialog.controls.positiveButton);
+            Press(Find<WallPanel>().controls.writeMessageButton);
+            SendMessagePanel send = Find<SendMessagePanel>();
+            send.controls.inputField.Type("Hello, Holmes");
+            Press(send.controls.sendButton);
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<WallEntryView>().Any(v => v.controls.message.Text == "Hello, Holmes"), 10));
+
+            Tab("playersTab");
+            EnterFriendCode("not a code");
+            Press(Find<MessageBoxPanel>().controls.positiveButton);
+            EnterFriendCode(code);
             Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetFriendsManager().IsFriend(friend), 10));
-            NetworkPanel.GetSingleton(false).Hide(null);
-            Engine.RunFrames(2);
 
-            GameObject panel = (GameObject)UnityEngine.Object.Instantiate(PrefabsHolder.GetSendMessagePanelPrefab());
-            panel.GetComponent<SendMessagePanel>().Init(NetworkSystem.Instance.GetFriendsManager().GetFriend(friend));
-            panel.GetComponent<SendMessagePanel>().Show(null);
-            panel.GetComponent<SendMessagePanel>().controls.inputField.Type("Hello, Holmes");
-            Press(panel.GetComponent<SendMessagePanel>().controls.sendButton);
+            // the friends tab, brought in, lists the new friend with its wish
+            Tab("friendsTab");
+            FriendViewContainer view = UnityEngine.Object.FindObjectsOfType<FriendViewContainer>().First(v => v.GetData().GetId() == friend);
+            Press(view.wishFrames[0].controls.giftButton);
+            Press(Button(Find<InfoIconDialogYesNo>(), "positiveButton"));
+            Assert.Equal(0, GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001"));
             Engine.RunFrames(5);
-
-            int sent = 0;
-            new GameObject("wait").AddComponent<GiftSendedHandler>().RegisterAction(d => sent++, code => { });
-            NetworkSystem.Instance.SendGift(PlayerId(), friend, "CE0001", 1);
-            Assert.True(Engine.RunUntil(() => sent == 1, 10));
             Engine.Quit();
         }
 
@@ -108,13 +124,6 @@ namespace Game.Tests
         {
             StartOnline(dir);
             int count = GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001");
-
-            NetworkSystem.Instance.ReadWall(PlayerId());
-            Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetWallManager().GetPlayerWall() != null, 10));
-            Wall wall = NetworkSystem.Instance.GetWallManager().GetPlayerWall();
-            IWallEntry entry = Assert.Single(wall.GetEntries());
-            Assert.Equal("Hello, Holmes", entry.GetMessage().GetText());
-            Assert.True(NetworkSystem.Instance.GetFriendsManager().IsFriend(entry.GetSenderId()));
 
             OpenGifts();
             GiftView view = UnityEngine.Object.FindObjectsOfType<GiftView>().First(v => v.controls.giftName.Text != "");

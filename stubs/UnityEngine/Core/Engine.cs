@@ -382,7 +382,7 @@ namespace UnityEngine
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (IsList(ft)) f.SetValue(target, Activator.CreateInstance(ft));
-                    else if (depth > 4 || (ft != typeof(GameObject) && fillPath.Any(p => ft.IsAssignableFrom(p) || p.IsAssignableFrom(ft)))) continue;
+                    else if (ft != typeof(GameObject) && fillPath.Any(p => ft.IsAssignableFrom(p) || p.IsAssignableFrom(ft))) continue; // a type already on the path: a cycle
                     else if (IsPlainSerializable(ft))
                     {
                         var o = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
