@@ -68,8 +68,12 @@ namespace Host
                 Set(list, "slots", slots);
             }
 
+            if (id == 9) BuildTutorialGroup();
+
             Add(new GameObject("SearchTimer"), "Veltafen.SearchTimer");
-            foreach (var tool in new[] { "Veltafen.MagnifierToolButton", "Veltafen.DynamiteToolButton", "Veltafen.ClockToolButton", "Veltafen.CloverToolButton" })
+            // the tool buttons, pause, the way out (it asks first) and the screenshot
+            foreach (var tool in new[] { "Veltafen.MagnifierToolButton", "Veltafen.DynamiteToolButton", "Veltafen.ClockToolButton", "Veltafen.CloverToolButton",
+                "Veltafen.SearchPauseButton", "Veltafen.ExitSearchRoomButton", "Veltafen.ScreenshotButton" })
             {
                 var button = new GameObject(tool.Substring(tool.IndexOf('.') + 1));
                 Add(button, "UIButton");
@@ -78,6 +82,29 @@ namespace Host
 
             int exitTo = LinkedHallway(id);
             Marker("ExitMarker" + exitTo, "Veltafen.ExitMarker", "exitToRoomId", exitTo, new Vector3(900, -650, 0));
+        }
+
+        // the tutorial's room (9): the group its first search (step ms_103) plays, four objects that the tutorial activates by their number
+        static void BuildTutorialGroup()
+        {
+            var groupGo = new GameObject("TutorialSearchGroup");
+            var group = Add(groupGo, "Veltafen.SearchGroup");
+            Add(groupGo, "TutorialSearchGroup");
+            Type soType = Engine.FindType("Veltafen.SearchableObject");
+            var objects = Array.CreateInstance(soType, 4);
+            var positions = new[] { new Vector3(-850, -225, 0), new Vector3(-475, 225, 0), new Vector3(475, 225, 0), new Vector3(0, -225, 0) };
+            for (int i = 0; i < 4; i++)
+            {
+                var so = Box("TutorialObject" + i, positions[i], new Vector3(120, 120, 1));
+                so.transform.parent = groupGo.transform;
+                Add(so, "InputHandler");
+                Add(so, "UnityEngine.Renderer");
+                var c = Add(so, "Veltafen.SearchableObject");
+                Set(c, "elementId", "SO" + (i + 1).ToString("0000"));
+                Set(Add(so, "TutorialSearchObject"), "objectId", i);
+                objects.SetValue(c, i);
+            }
+            Set(group, "searchableObjects", objects);
         }
 
         // cameras (the GUI camera and the room's pinch camera, as PinchManager sets it), the scene's id, input

@@ -50,8 +50,9 @@ namespace Host
             foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
                 "InputManager", "GameStoreManager", "MSManager", "StockManager", "TimerController",
                 "BankBonusController", "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
-                "AchievmentRewardController" })
+                "AchievmentRewardController", "FacebookController" })
                 yield return new Root(name, "Veltafen." + name);
+            yield return new Root("RotateManager", "RotateManager");
             // where the enemies' and patients' icons stand on the plan, one spot for each hallway
             yield return new Root("EnemyManager", "Veltafen.EnemyManager") { Setup = go => PlanPaths(go, "Veltafen.EnemyManager", -550) };
             yield return new Root("PatientManager", "Veltafen.PatientManager") { Setup = go => PlanPaths(go, "Veltafen.PatientManager", -250) };
@@ -78,11 +79,21 @@ namespace Host
                     if (Engine.FindType("Veltafen.HealthTimer") is Type t) timer.AddComponent(t);
                 }
             };
+            // the running quests' list (the tutorial's quest icons are tapped there): its controller hears the quests, its items a plain prefab
+            yield return new Root("QuestListPanel", "UIPanel", "Veltafen.QuestListPanel")
+            {
+                Setup = go =>
+                {
+                    foreach (var handler in new[] { "QuestStartedHandler", "QuestCompletedHandler", "QuestAcceptedStateChangedHandler", "QuestResettedHandler" })
+                        AddAt(go, "Veltafen.QuestListPanel", "questListController", handler);
+                    Set(go.transform.Find("questListController").gameObject, "Veltafen.StartedQuestListController", "listItemPrefab", Resources.Load("Prefabs/UI/QuestListItem"));
+                }
+            };
             if (Veltafen.GameSettings.EnableCheets) yield return new Root("Cheets", "Veltafen.Cheets");
         }
 
         // the main map: its id, the cameras (GUI and the pinch camera the markers are tapped through), input,
-        // and a marker on each search room the map opens
+        // a marker on each search room the map opens, and a door to each hallway it links to (locations.xml)
         static IEnumerable<Root> Map()
         {
             yield return new Root("Main Camera", "Camera") { Setup = go => { go.tag = "MainCamera"; go.transform.position = new Vector3(0, 0, -1000); go.GetComponent<Camera>().orthographicSize = 384; } };
@@ -92,22 +103,24 @@ namespace Host
             yield return new Root("InputManager", "Veltafen.InputManager");
             yield return new Root("PinchManager", "Veltafen.PinchManager");
             int[] rooms = { 4, 6, 7, 9, 12, 13, 14 };
-            for (int i = 0; i < rooms.Length; i++)
-            {
-                int id = rooms[i];
-                var position = new Vector3(-900 + i * 300, 400, 0);   // a row above the plan's middle, where patients' icons stand
-                yield return new Root("SearchRoomMarker" + id, "BoxCollider", "InputHandler", "Veltafen.SearchRoomMarker")
-                {
-                    Setup = go =>
-                    {
-                        go.layer = LayerMask.NameToLayer("Pinch");
-                        go.transform.position = position;
-                        go.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
-                        Set(go, "Veltafen.SearchRoomMarker", "locationId", id);
-                    }
-                };
-            }
+            for (int i = 0; i < rooms.Length; i++)   // a row above the plan's middle, where patients' icons stand
+                yield return PinchMarker("SearchRoomMarker" + rooms[i], "Veltafen.SearchRoomMarker", "locationId", rooms[i], new Vector3(-900 + i * 300, 400, 0));
+            int[] hallways = { 1, 2, 3, 5, 8 };
+            for (int i = 0; i < hallways.Length; i++)   // a row between the rooms' markers and the patients' icons
+                yield return PinchMarker("ExitMarker" + hallways[i], "Veltafen.ExitMarker", "exitToRoomId", hallways[i], new Vector3(-800 + i * 400, 100, 0));
         }
+
+        // a marker tapped through the pinch camera: its collider on the pinch layer, the id it leads to
+        static Root PinchMarker(string name, string type, string field, int id, Vector3 position) => new Root(name, "BoxCollider", "InputHandler", type)
+        {
+            Setup = go =>
+            {
+                go.layer = LayerMask.NameToLayer("Pinch");
+                go.transform.position = position;
+                go.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+                Set(go, type, field, id);
+            }
+        };
 
         static void PlanPaths(GameObject go, string type, float y)
         {

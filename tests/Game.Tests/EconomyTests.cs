@@ -143,6 +143,8 @@ namespace Game.Tests
 
             Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet("SC0001"));
             Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ0001")); // the quest to charge it
+            Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.closeButton);
+            Assert.Null(Find<StoryCollectionPanel>());
         }
 
         [Fact] // job 20

@@ -1,6 +1,5 @@
-// Rooms, the search, enemies, patients, health, levels, alchemy, mini-story, blocks, screenshot (issue 10): jobs 4-11, 14, 30-32.
+// Rooms, the search, enemies, patients, health, levels, alchemy, mini-story, blocks (issue 10): jobs 4-11, 14, 30, 31.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
@@ -58,14 +57,16 @@ namespace Game.Tests
             }, 30));
         }
 
-        // a tap on an object of a room (pinch layer), through the pinch camera
-        static void TapPinch(GameObject go)
+        // a tap on a door (a marker through the pinch camera) until the scene it leads to is up
+        static void Walk(string marker, string scene)
         {
-            Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
+            TapPinch(GameObject.Find(marker));
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == scene && Find<LoadLevelPanel>() == null, 20));
+            TakeRewards();
         }
 
         // from the room's hallway: a tap on the room's door, then the enter button of its panel
-        static void EnterRoom(int id = 4)
+        internal static void EnterRoom(int id = 4)
         {
             GameApi.GetPlayerLocationsManager().Open(id);
             string hallway = Res.GetLocationManager().GetScene(Res.GetLocationManager().GetLocation(id).GetLinkedLocations()[0]);
@@ -75,7 +76,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
             Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_" + id && SearchManager.GetSingleton(false)
-                && SearchManager.GetSingleton(false).GetProcessor() != null, 20));
+                && SearchManager.GetSingleton(false).GetProcessor() != null && Find<LoadLevelPanel>() == null, 20));
         }
 
         // waits for a panel (taking the achievement rewards that come first) and presses its button
@@ -110,7 +111,9 @@ namespace Game.Tests
             int req = room.GetReqHealth(GameApi.GetPlayerLocationsManager().GetLocationRank(4));
 
             GameApi.GetPlayerLocationsManager().Open(4);
-            Load("hallway_1");
+            Walk("ExitMarker1", "hallway_1"); // the map's door to hallway 1, and back
+            Walk("ExitMarker15", Res.GetLocationManager().GetScene(15));
+            Walk("ExitMarker1", "hallway_1");
             stats.AddHealth(-stats.GetHealth() + req - 1);
             TapPinch(GameObject.Find("SearchRoomMarker4"));
             Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
@@ -127,6 +130,13 @@ namespace Game.Tests
             Assert.Equal(health - req, stats.GetHealth());
         }
 
+        static void PutExitPanelAway()
+        {
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 5));
+            Find<ExitRoomPanel>().Hide(null);
+            TakeRewards();
+        }
+
         [Fact] // job 5
         public void SearchFindsEveryObjectAndATimeOutFails() => Isolated.Run(typeof(GameplayTests), nameof(SearchFindsEveryObjectAndATimeOutFailsBody));
 
@@ -139,11 +149,23 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 10));
             Assert.Equal(SearchResultStatus.success, GameApi.GetGameState().GetLastSearchResultStatus());
 
-            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 5));
-            Find<ExitRoomPanel>().Hide(null);
-            TakeRewards();
+            PutExitPanelAway();
             EnterRoom();
+            // paused, the time stands; resumed, it runs out
+            Play.Press(Find<SearchPauseButton>().GetComponent<UIButton>());
+            float time = SearchTimer.GetSingleton(false).GetValue();
+            Engine.RunSeconds(5);
+            Assert.Equal(time, SearchTimer.GetSingleton(false).GetValue());
+            Play.Press(Find<PausedPanel>().closeButton);
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", Res.GetGamePlayResourceManager().GetBaseSearchTime() + 20));
+            Assert.Equal(SearchResultStatus.fail, GameApi.GetGameState().GetLastSearchResultStatus());
+
+            // the exit button asks first; confirmed, the search ends as lost
+            PutExitPanelAway();
+            EnterRoom();
+            Play.Press(Find<ExitSearchRoomButton>().GetComponent<UIButton>());
+            Play.Press(Button(Find<ActionMessageBoxPanel>(), "positiveButton"));
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 10));
             Assert.Equal(SearchResultStatus.fail, GameApi.GetGameState().GetLastSearchResultStatus());
         }
 
@@ -392,17 +414,6 @@ namespace Game.Tests
             FindAll();
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
             Find<ExitRoomPanel>().Hide(null);
-        }
-
-        [Fact] // job 32
-        public void ScreenshotIsWritten() => Isolated.Run(typeof(GameplayTests), nameof(ScreenshotIsWrittenBody));
-
-        static void ScreenshotIsWrittenBody()
-        {
-            string dir = StartGame();
-            ScreenShotController.GetSingleton(false).TakeScreenShot();
-            Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() != null, 10));
-            Assert.True(File.Exists(Path.Combine(dir, "ScreenShot0.png")));
         }
     }
 }

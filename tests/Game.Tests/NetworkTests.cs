@@ -1,4 +1,4 @@
-// The game's server and its client NetworkSystem (issue 11): job 26, with the stand-in server (stubs/Server) on a free loopback port.
+// The game's server and its client NetworkSystem (issue 11): job 26, and the screenshot (job 32, which needs the internet), with the stand-in server (stubs/Server) on a free loopback port.
 using System;
 using System.IO;
 using System.Linq;
@@ -190,6 +190,21 @@ namespace Game.Tests
             Assert.True(error > 0);
             Engine.RunSeconds(2);
             Assert.True(Singleton<GameController>.GetSingleton(false).GameInitialized);
+        }
+
+        [Fact] // job 32: the room's screenshot button (it needs the internet), the panel's Facebook button
+        public void ScreenshotIsWritten() => WithServer(true, map => Isolated.Run(typeof(NetworkTests), nameof(ScreenshotBody), Isolated.NewDataPath()));
+
+        static void ScreenshotBody(string dir)
+        {
+            StartOnline(dir);
+            GameApi.GetPlayerStats().AddHealth(100);
+            GameplayTests.EnterRoom();
+            Press(Find<ScreenshotButton>().GetComponent<UIButton>());
+            Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() != null, 10));
+            Assert.True(File.Exists(Path.Combine(dir, "ScreenShot0.png")));
+            Press(Button(Find<ScreenshotPanel>(), "facebookButton"));
+            Assert.Null(Find<ScreenshotPanel>());
         }
     }
 }

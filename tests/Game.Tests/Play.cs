@@ -54,6 +54,12 @@ namespace Game.Tests
             Press(Object.FindObjectsOfType<HudButton>().First(b => b.GetHudButtonType() == type).GetComponent<UIButton>());
         }
 
+        // a tap on an object of a scene (pinch layer), through the pinch camera
+        public static void TapPinch(GameObject go)
+        {
+            Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
+        }
+
         public static void Press(UIButton button)
         {
             Assert.True(button.Tap());

@@ -28,6 +28,7 @@ namespace Game.Tests
 
             SkipTutorial(); // the MQ chain completed; GameController.UpdateGame runs the quests whose conditions hold
             Assert.True(Engine.RunUntil(() => quest.IsRunning(), 5));
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<StartQuestListContainer>(), c => c.GetData().QuestId == "KQ0001"); // listed on the HUD
 
             // each kill of E0001 as ActiveEnemyProcessor reports it
             qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
@@ -68,6 +69,24 @@ namespace Game.Tests
             Assert.Equal("ms_102", manual.GetCurrentStep());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<ManualArrow>());
 
+            // ms_103: room 9's door on the map, the tutorial's search: each object as the tutorial shows it, the magnifier at ms_106
+            TapPinch(GameObject.Find("SearchRoomMarker9"));
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_9" && Find<LoadLevelPanel>() == null, 20));
+            CloseLearningPanel();
+            Assert.Equal("ms_104", manual.GetCurrentStep());
+            TakeTutorialObject(0);
+            CloseLearningPanel();
+            Assert.Equal("ms_106", manual.GetCurrentStep());
+            Press(Find<MagnifierToolButton>().GetComponent<UIButton>());
+            TakeTutorialObject(1);
+            CloseLearningPanel();
+            TakeTutorialObject(2);
+            TakeTutorialObject(3);
+            Assert.Equal(SearchResultStatus.success, GameApi.GetGameState().GetLastSearchResultStatus());
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 20));
+            Press(Find<ExitRoomPanel>().controls.closeBigButton);
+            Assert.Equal("ms_108", manual.GetCurrentStep());
+
             SkipTutorial();
             foreach (string id in new[] { "MQ0001", "MQ0002", "MQ0003", "MQ0004", "MQ0005", "MQ0006", "MQ0007", "MQ0008", "MQ00010", "MQ00012" })
                 Assert.True(GameApi.GetQuestManager().IsCompleted(id), id);
@@ -75,6 +94,19 @@ namespace Game.Tests
             Assert.False(GameApi.GetGameState().IsInputLocked());
             Engine.RunFrames(2);
             Assert.Null(UnityEngine.Object.FindObjectOfType<Spot>());
+        }
+
+        static void CloseLearningPanel()
+        {
+            Assert.True(Engine.RunUntil(() => Find<LearningPanel>() != null, 5));
+            Press(Button(Find<LearningPanel>(), "closeButton"));
+        }
+
+        static void TakeTutorialObject(int number)
+        {
+            TutorialSearchObject so = UnityEngine.Object.FindObjectsOfType<TutorialSearchObject>().First(o => o.GetObjectId() == number);
+            TapPinch(so.gameObject);
+            Assert.True(Engine.RunUntil(() => !so, 5));
         }
 
         [Fact] // job 19
