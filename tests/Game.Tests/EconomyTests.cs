@@ -76,7 +76,10 @@ namespace Game.Tests
             food.AddItem("F0001", 1);
             int apples = food.GetItemCount("F0001");
             FoodData apple = Res.GetStoreResourceManager().GetFoodManager().GetFood("F0001");
-            Inventory.Create(OpenedTabType.Foods);
+            PressHud(HUDPanel.HudButtonType.inventory); // it opens on the bonus page
+            Assert.True(Engine.RunUntil(() => Find<BonusInventoryView>() != null, 5));
+            Assert.Null(Find<FoodInventoryView>());
+            Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "foodsTab").Tap());
             FoodInventoryView view = null;
             Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<FoodInventoryView>()
                 .FirstOrDefault(v => v.controls.nameText.Text == apple.GetName())) != null, 10));
@@ -86,6 +89,8 @@ namespace Game.Tests
             Assert.Equal(apples - 1, food.GetItemCount("F0001"));
 
             GameApi.GetInventoryManager().GetBonusManager().AddItem("BON001", 1);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "bonusesTab").Tap());
+            Assert.Null(Find<FoodInventoryView>());
             Press(UnityEngine.Object.FindObjectsOfType<BonusInventoryView>().First(v => v.GetData() != null && v.GetData().GetId() == "BON001").controls.useButton);
             Press(Find<ConfirmDialog>().controls.useButton);
             Engine.FrameTime = 1;

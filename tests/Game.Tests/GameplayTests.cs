@@ -308,8 +308,8 @@ namespace Game.Tests
             var ingredients = GameApi.GetInventoryManager().GetIngredientManager();
             foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) ingredients.AddItem(fe.GetIngredientId(), fe.GetIngredientCount());
             int bonuses = GameApi.GetInventoryManager().GetBonusManager().GetItemCount(bonus.GetId());
-            AlchemyPanel.Create();
-            Assert.True(Engine.RunUntil(() => Find<AlchemyPanel>() != null, 5));
+            PressHud(HUDPanel.HudButtonType.alchemy);
+            Assert.NotNull(Find<AlchemyPanel>());
             Assert.True(Find<AlchemyPanel>().combineButton.Tap());
             Assert.True(Engine.RunUntil(() => GameApi.GetInventoryManager().GetBonusManager().GetItemCount(bonus.GetId()) == bonuses + 1, 10));
             foreach (BonusFormulaEntry fe in bonus.GetFormula().GetEntries()) Assert.Equal(0, ingredients.GetItemCount(fe.GetIngredientId()));
@@ -351,6 +351,7 @@ namespace Game.Tests
 
             EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1(); // stage 7: the enemy killed
             GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
+            GameApi.GetInventoryManager().GetOtherManager().AddItem("W002", 1); // E0002 may have come to hallway 1 too
             Load("hallway_1");
             TapPinch(Find<EnemyGameObject>().gameObject);
             Assert.True(Engine.RunUntil(() => Find<KillEnemyPanel>() != null, 5));
@@ -367,7 +368,19 @@ namespace Game.Tests
             Assert.Equal(10, Singleton<MSManager>.GetSingleton(false).GetStage(MSManager.MS001));
             Assert.True(Engine.RunUntil(() => stats.GetSilver() >= silver + 10, 5));
             // the journal holds the twelve records in the order met
-            Assert.Equal(Enumerable.Range(1, 12).Select(n => "MS001_REC_" + n), GameApi.GetMSJournalManager().GetEntry(MSManager.MS001).GetRecords());
+            var entry = GameApi.GetMSJournalManager().GetEntry(MSManager.MS001);
+            Assert.Equal(Enumerable.Range(1, 12).Select(n => "MS001_REC_" + n), entry.GetRecords());
+            // seen in the mini-story tab of the journal (the HUD's journal button), a record a page
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 5));
+            PressHud(HUDPanel.HudButtonType.journal);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "miniStoryTab").Tap());
+            Engine.Step();
+            MSJournalDetailView page = Find<MSJournalDetailView>();
+            foreach (string record in entry.GetRecords())
+            {
+                Assert.Equal(entry.GetRecordData(record).GetText(), page.transform.Find("textContainer").GetComponent<UIListItemContainer>().Text);
+                Press<MSJournalDetailView>("nextButton");
+            }
         }
 
         // the player's thought closed: the stage it completes

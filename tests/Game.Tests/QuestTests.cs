@@ -33,6 +33,12 @@ namespace Game.Tests
             qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
             qm.CompleteQuests(QuestType.side_kill_enemy);
             Assert.True(quest.IsRunning());
+            // the journal (the HUD's journal button): its quest tab shows the running quest's entry
+            PressHud(HUDPanel.HudButtonType.journal);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "questTab").Tap());
+            Engine.Step();
+            Assert.Equal(Res.GetQuestInfoResourceManager().GetJournalEntry(quest.GetData().GetJournalEntry().GetId()).GetName(), Find<SideQuestPanel>().detailQuestName.Text);
+            Press(Find<Journal>().closeButton);
             qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
             qm.CompleteQuests(QuestType.side_kill_enemy);
             Assert.True(qm.IsCompleted("KQ0001"));
@@ -99,6 +105,14 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<AchievmentRankRewardPanel>() != null, 20));
             Assert.True(Button(UnityEngine.Object.FindObjectOfType<AchievmentRankRewardPanel>(), "getRewardButton").Tap());
             Assert.Equal(tools + 1, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
+
+            // the HUD's achievments button: A0001 shown at its next rank, 0 of 10 patients
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 5));
+            PressHud(HUDPanel.HudButtonType.achievments);
+            System.Func<Component, string, string> text = (c, field) => c.transform.Find(field).GetComponent<SpriteText>().Text;
+            AchievmentDataContainer view = null;
+            Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<AchievmentDataContainer>().FirstOrDefault(v => text(v, "rankNameText") == a.Data.Name)) != null, 5));
+            Assert.Equal("0/10", text(view, "rankProgressText"));
         }
 
         [Fact] // job 17: quest states survive a save and a reload
