@@ -28,7 +28,11 @@ namespace Game.Tests
 
             SkipTutorial(); // the MQ chain completed; GameController.UpdateGame runs the quests whose conditions hold
             Assert.True(Engine.RunUntil(() => quest.IsRunning(), 5));
-            Assert.Contains(UnityEngine.Object.FindObjectsOfType<StartQuestListContainer>(), c => c.GetData().QuestId == "KQ0001"); // listed on the HUD
+            // its icon in the HUD's quest list opens StartQuestPanel, where it is accepted
+            Press(UnityEngine.Object.FindObjectsOfType<StartQuestListContainer>().First(c => c.GetData().QuestId == "KQ0001").transform.Find("questInfoButton").GetComponent<UIButton>());
+            Press(Button(Find<StartQuestPanel>(), "acceptButton"));
+            Assert.True(quest.GetState().IsAccepted());
+            Assert.Null(Find<StartQuestPanel>());
 
             // each kill of E0001 as ActiveEnemyProcessor reports it
             qm.IncreaseEnemyCounterOnRunningSideKillEnemyQuests("E0001", 1);
