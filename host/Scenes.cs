@@ -49,15 +49,22 @@ namespace Host
             yield return new Root("NetworkSystem", "Veltafen.NetworkSystem");
             foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
                 "InputManager", "GameStoreManager", "MSManager", "StockManager", "TimerController",
-                "BankBonusController", "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
+                "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
                 "AchievmentRewardController" })
                 yield return new Root(name, "Veltafen." + name);
             // where the enemies' and patients' icons stand on the plan, one spot for each hallway
             yield return new Root("EnemyManager", "Veltafen.EnemyManager") { Setup = go => PlanPaths(go, "Veltafen.EnemyManager", -550) };
             yield return new Root("PatientManager", "Veltafen.PatientManager") { Setup = go => PlanPaths(go, "Veltafen.PatientManager", -250) };
-            // the notifiers' buttons pulse (a LoopPulse on each btnAction)
-            yield return new Root("DiscountController", "Veltafen.DiscountController") { Setup = go => AddAt(go, "Veltafen.DiscountController", "discountIcon.btnAction", "LoopPulse") };
-            yield return new Root("FirstPurchaseBonusController", "Veltafen.FirstPurchaseBonusController") { Setup = go => AddAt(go, "Veltafen.FirstPurchaseBonusController", "notifierIcon.btnAction", "LoopPulse") };
+            // the notifiers' buttons pulse (a LoopPulse on each btnAction); the bonus icons are panels brought in and out
+            yield return new Root("BankBonusController", "Veltafen.BankBonusController") { Setup = go => AddAt(go, "Veltafen.BankBonusController", "bankBonusIcon", "UIPanel") };
+            yield return new Root("DiscountController", "Veltafen.DiscountController")
+            {
+                Setup = go => { AddAt(go, "Veltafen.DiscountController", "discountIcon", "UIPanel"); AddAt(go, "Veltafen.DiscountController", "discountIcon.btnAction", "LoopPulse"); }
+            };
+            yield return new Root("FirstPurchaseBonusController", "Veltafen.FirstPurchaseBonusController")
+            {
+                Setup = go => { AddAt(go, "Veltafen.FirstPurchaseBonusController", "notifierIcon", "UIPanel"); AddAt(go, "Veltafen.FirstPurchaseBonusController", "notifierIcon.btnAction", "LoopPulse"); }
+            };
             yield return new Root("HealthToolsNotifier", "Veltafen.HealthToolsNotifier")
             {
                 Setup = go => { foreach (var icon in new[] { "healthIcon", "toolsIcon" }) AddAt(go, "Veltafen.HealthToolsNotifier", icon + ".btnAction", "LoopPulse"); }

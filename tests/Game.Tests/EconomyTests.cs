@@ -189,38 +189,72 @@ namespace Game.Tests
             Assert.Equal(silver + 250, GameApi.GetPlayerStats().GetSilver());
         }
 
-        [Fact] // job 23
-        public void ValidFirstPurchaseBonusGivesItsGiftWithAPurchase()
+        // job 23 with the server stand-in (its bank bonus and discount dates), in the network tests' collection (UNITY_HOST_MAP)
+        [Collection("network")]
+        public class Online
         {
-            string dir = Isolated.NewDataPath();
-            Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusStartsBody), dir);
-            Isolated.Run(typeof(EconomyTests), nameof(FirstPurchaseBonusBody), dir);
-        }
+            [Fact] // job 23
+            public void FirstPurchaseBonusAtLevelFiveThenTheDiscountAtLevelSix() =>
+                NetworkTests.WithServer(true, map => Isolated.Run(typeof(Online), nameof(BonusesBody), Isolated.NewDataPath()));
 
-        // the bonus starts (its date saved) for a player of level 5
-        static void FirstPurchaseBonusStartsBody(string dir)
-        {
-            StartPastTutorial(dir);
-            Assert.False(Singleton<FirstPurchaseBonusController>.GetSingleton(false).FirstPurchaseBonusIsValid());
-            while (GameApi.GetPlayerStats().GetLevel() < 5) GameApi.GetPlayerStats().AddExp(100, false);
-            SaveManager.SetString("FIRST_PURCHASE_BONUS_START_DATE", DateTime.Now.ToString(), true);
-            GameApi.Save();
-            Engine.Quit();
-        }
+            // the player reaches the level (each level-up panel put away), then enters a hallway: what pops up there is taken until the panel T comes
+            static T ReachLevelInAHallway<T>(int level, string hallway) where T : Component
+            {
+                while (GameApi.GetPlayerStats().GetLevel() < level)
+                {
+                    GameApi.GetPlayerStats().AddExp(100, false);
+                    foreach (LevelUpPanel p in UnityEngine.Object.FindObjectsOfType<LevelUpPanel>()) Press(Button(p, "okButton"));
+                }
+                Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null, 10));
+                ObjectUtils.LoadLevel(hallway);
+                T panel = null;
+                Assert.True(Engine.RunUntil(() =>
+                {
+                    foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Button(p, "getRewardButton").Tap();
+                    foreach (DailyBonusPanel p in UnityEngine.Object.FindObjectsOfType<DailyBonusPanel>()) p.closeButton.Tap();
+                    return (panel = Find<T>()) != null;
+                }, 60));
+                Assert.Equal(hallway, Application.loadedLevelName);
+                return panel;
+            }
 
-        static void FirstPurchaseBonusBody(string dir)
-        {
-            StartPastTutorial(dir);
-            FirstPurchaseBonusController controller = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
-            Assert.True(controller.FirstPurchaseBonusIsValid());
-            int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
-            GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(true);
-            Assert.True(Engine.RunUntil(() => store.GetProducts() != null, 5));
-            OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
-            store.PurchaseItem((DollarStoreItem)store.GetDataById("gold_1"));
-            Engine.RunFrames(5);
-            Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
-            Assert.False(controller.FirstPurchaseBonusIsValid());
+            static void BonusesBody(string dir)
+            {
+                StartPastTutorial(dir);
+                GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(false);
+                FirstPurchaseBonusController bonus = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
+                Assert.False(bonus.FirstPurchaseBonusIsValid());
+
+                // level 5: the first-purchase bonus panel; its button opens the bank, where only a paid purchase gives its gift
+                Press(Button(ReachLevelInAHallway<FirstPurchaseBonusPanel>(5, "hallway_1"), "getNowButton"));
+                Assert.True(bonus.FirstPurchaseBonusIsValid());
+                Assert.False(((DollarStoreItem)store.GetDataById("gold_3")).IsDiscount()); // no discount before level 6
+                UIButton buy = Button(Find<LocalBankDollarView>(), "buyButton");
+                int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
+                Press(buy);
+                Engine.RunFrames(5);
+                Assert.Equal(food, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
+                OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
+                Press(buy);
+                Engine.RunFrames(5);
+                Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
+                Assert.False(bonus.FirstPurchaseBonusIsValid());
+                Press(Find<LocalBank>().closeButton);
+
+                // level 6: the server's discount (before the bank bonus): its icon and panel in the hallway, the bank's pack on discount
+                DiscountPanel discount = ReachLevelInAHallway<DiscountPanel>(6, "hallway_2");
+                Assert.True(Find<DiscountNotifierPanel>().IsVisible());
+                Assert.False(Find<BankBonusNotifier>().IsVisible());
+                Press(Button(discount, "getNowButton"));
+                NetBankDollarView view = Find<NetBankDollarView>();
+                DollarStoreItem pack = (DollarStoreItem)store.GetDataById(view.ID);
+                Assert.True(pack.IsDiscount());
+                int gold = GameApi.GetPlayerStats().GetGold();
+                OnePF.OpenIAB.SetNextPurchaseResult(true);
+                Press(Button(view, "buyButton"));
+                Engine.RunFrames(5);
+                Assert.Equal(gold + 2 * pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
+            }
         }
 
         [Fact] // job 25

@@ -43,6 +43,8 @@ namespace Game.Tests
                 if (taken.Add(p)) p.closeButton.Tap();
             foreach (SideQuestRewardPanel p in UnityEngine.Object.FindObjectsOfType<SideQuestRewardPanel>())
                 if (taken.Add(p)) p.controls.takeButton.Tap();
+            foreach (FirstPurchaseBonusPanel p in UnityEngine.Object.FindObjectsOfType<FirstPurchaseBonusPanel>()) // from level 5
+                if (taken.Add(p)) Button(p, "closeButton").Tap();
         }
 
         // takes every achievement reward that pops up (one after another), until none has come for a while

@@ -65,8 +65,14 @@ namespace Game.Tests
 
         static void InterstitialReportsNotShownBody()
         {
-            Engine.Reset(Isolated.NewDataPath());
-            Assert.True(Engine.RunUntil(() => MIVIZA_API.IsInitAsset, 10));
+            // a hallway loaded from the map: the settings' scene actions show the promo banner (and count towards an ad)
+            Play.StartPastTutorial(Isolated.NewDataPath());
+            Assert.Null(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>());
+            ObjectUtils.LoadLevel("hallway_1");
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 20));
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MIVIZA.Promo.BannerObject>() != null, 2));
+            Assert.True(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>().ActiveButton);
+            MIVIZA_API.hidePromoStatic();
 
             bool? shown = null;
             MIVIZA_API.showCommerceInterstutial(COMMERCE_SYSTEM.APP_LOVIN, result => shown = result);

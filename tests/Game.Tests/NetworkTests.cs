@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
+using Veltafen.DataResources;
 using Veltafen.Network;
 using Xunit;
 using GameApi = Veltafen.Game;
@@ -20,7 +21,7 @@ namespace Game.Tests
     public class NetworkTests
     {
         // runs the bodies with GameConst's hosts sent to a fresh server (or, stopped, to a closed port)
-        static void WithServer(bool running, Action<string> run)
+        internal static void WithServer(bool running, Action<string> run)
         {
             var server = new Server.GameServer();
             server.Start();
@@ -55,7 +56,18 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        [Fact] // job 26: friend by code, wall message, gift sent and taken
+        // a full collection without its charge items: its charge button opens the charge items' panel (CH0001 first)
+        static ChargeElementInfoView ChargeItemView()
+        {
+            foreach (CollectionElementData e in Res.GetCollectionDataManager().GetCollectionData("C00001").GetCollectionElementDatas())
+                GameApi.GetPlayerCollectionManager().AddCollectionElement(e.GetId(), 1);
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+            PressHud(HUDPanel.HudButtonType.collections);
+            Press(UnityEngine.Object.FindObjectsOfType<ChargeCollectionFrame>().First(f => f.GetCollection().GetId() == "C00001").GetChargeButton());
+            return Find<ChargeElementInfoPanel>().controls.view1;
+        }
+
+        [Fact] // job 26: friend by code, wall message, a wished charge item asked for and gifted, gifts taken
         public void PlayerAddsAFriendByCodeWritesOnTheWallAndSendsAGiftTheFriendTakes()
         {
             string a = Isolated.NewDataPath(), b = Isolated.NewDataPath();
@@ -70,6 +82,9 @@ namespace Game.Tests
         static void FirstStartBody(string dir)
         {
             StartOnline(dir);
+            Press(ChargeItemView().controls.addToWishlistButton); // wishes for CH0001
+            Assert.True(NetworkSystem.Instance.GetWishlistManager().ContainsElement(PlayerId(), "CH0001"));
+            Engine.RunFrames(3);
             File.WriteAllText(Path.Combine(dir, "code"), GameApi.StorageManager.GetUserManager().GetUser(PlayerId()).GetHexIdString());
             Engine.Quit();
         }
@@ -97,10 +112,18 @@ namespace Game.Tests
             Press(panel.GetComponent<SendMessagePanel>().controls.sendButton);
             Engine.RunFrames(5);
 
+            // asks the friends for a charge item (a message on their wall)
+            Press(ChargeItemView().controls.askToFriendsButton);
+            Press(Find<AskFriendPanel>().controls.askButton);
+
             int sent = 0;
             new GameObject("wait").AddComponent<GiftSendedHandler>().RegisterAction(d => sent++, code => { });
             NetworkSystem.Instance.SendGift(PlayerId(), friend, "CE0001", 1);
-            Assert.True(Engine.RunUntil(() => sent == 1, 10));
+            // the friend's wish (from the server) gifted
+            NetworkSystem.Instance.ReadWall(friend);
+            Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetWishlistManager().ContainsElement(friend, "CH0001"), 10));
+            NetworkSystem.Instance.SendGift(PlayerId(), friend, "CH0001", 1);
+            Assert.True(Engine.RunUntil(() => sent == 2, 10));
             Engine.Quit();
         }
 
@@ -112,15 +135,20 @@ namespace Game.Tests
             NetworkSystem.Instance.ReadWall(PlayerId());
             Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetWallManager().GetPlayerWall() != null, 10));
             Wall wall = NetworkSystem.Instance.GetWallManager().GetPlayerWall();
-            IWallEntry entry = Assert.Single(wall.GetEntries());
-            Assert.Equal("Hello, Holmes", entry.GetMessage().GetText());
+            Assert.Equal(2, wall.GetEntries().Count);
+            IWallEntry entry = wall.GetEntries().First(e => e.GetMessage().GetText() == "Hello, Holmes");
             Assert.True(NetworkSystem.Instance.GetFriendsManager().IsFriend(entry.GetSenderId()));
+            string item = Res.GetStoreResourceManager().GetDiffManager().GetData("CH0001").GetName();
+            Assert.Contains(wall.GetEntries(), e => e.GetMessage().GetText() == "Could you send me " + item + "? I need it!");
 
             OpenGifts();
-            GiftView view = UnityEngine.Object.FindObjectsOfType<GiftView>().First(v => v.controls.giftName.Text != "");
-            Press(view.controls.takeButton);
-            Confirm();
+            foreach (GiftView view in UnityEngine.Object.FindObjectsOfType<GiftView>().Where(v => v.controls.giftName.Text != "").ToList())
+            {
+                Press(view.controls.takeButton);
+                Confirm();
+            }
             Assert.Equal(count + 1, GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001"));
+            Assert.Equal(1, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("CH0001"));
             Assert.Empty(NetworkSystem.Instance.GetGiftManager().GetGifts());
             NetworkSystem.Instance.GetGifts(PlayerId());
             Engine.RunFrames(3);

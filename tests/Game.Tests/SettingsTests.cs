@@ -197,6 +197,14 @@ namespace Game.Tests
             GUI.PressedButtons.Add("+ 1 000 dollars");
             Engine.Step();
             Assert.Equal(gold + 1000, GameApi.GetPlayerStats().GetGold());
+
+            // the purchase item asks billing for its pack, which answers unpaid: nothing given
+            string asked = null;
+            OpenIABEventManager.purchaseFailedEvent += (code, message) => asked = message;
+            GUI.PressedButtons.Add("Purchares Item");
+            Engine.RunFrames(5);
+            Assert.Contains("bp007", asked);
+            Assert.Equal(gold + 1000, GameApi.GetPlayerStats().GetGold());
         }
     }
 }

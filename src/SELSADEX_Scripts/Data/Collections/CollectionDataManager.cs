@@ -73,7 +73,9 @@ namespace Veltafen.DataResources
 			{
 				return data;
 			}
-			return GetCollectionElementData(id);
+			// else a charge item, a story set's charge item or an ingredient
+			ICollectionInfo element = GetCollectionElementData(id);
+			return element != null ? element : ResUtils.GetCollectionInfo(id);
 		}
 
 		// the elements that can drop in this room at this rank

@@ -71,6 +71,24 @@ namespace Veltafen {
 			}
 		}
 
+		void OnLevelWasLoaded(int level) {
+			if(!IsValidLocationForIcons()) {
+				bankBonusIcon.Hide();
+				return;
+			}
+			startOfBankBonusDate = DateTime.Parse(SaveManager.GetString("START_OF_BANK_BONUS_DATE", "02/01/1900 19:30:00"));
+			endOfBankBonusDate = DateTime.Parse(SaveManager.GetString("END_OF_BANK_BONUS_DATE", "02/01/1900 19:30:00"));
+			if(!BankBonusIsValid()) {
+				bankBonusIcon.Hide();
+				return;
+			}
+			bankBonusIcon.Show();
+			if(DateTime.Parse(SaveManager.GetString("BANK_BONUS_LAST_DATE", "02/01/1900 19:30:00")).Date != DateTime.Now.Date) {
+				WriteLastDate();
+				StartCoroutine(CorShowBankBonusPanel());
+			}
+		}
+
 		private void WriteLastDate() {
 			SaveManager.SetString("BANK_BONUS_LAST_DATE", DateTime.Now.ToString(), true);
 		}

@@ -67,6 +67,24 @@ namespace Veltafen {
 			}
 		}
 
+		void OnLevelWasLoaded(int level){
+			if(!IsValidLocationForIcons()){
+				discountIcon.Hide();
+				return;
+			}
+			startOfDiscountDate = DateTime.Parse(SaveManager.GetString("START_OF_DISCOUNT_DATE", "02/01/1900 19:30:00"));
+			endOfDiscountDate = DateTime.Parse(SaveManager.GetString("END_OF_DISCOUNT_DATE", "02/01/1900 19:30:00"));
+			if(!DiscountIsValid()){
+				discountIcon.Hide();
+				return;
+			}
+			discountIcon.Show();
+			if(DateTime.Parse(SaveManager.GetString("DISCOUNT_LAST_DATE", "02/01/1900 19:30:00")).Date != DateTime.Now.Date){
+				WriteLastDate();
+				StartCoroutine(CorShowDiscountPanel());
+			}
+		}
+
 		void WriteLastDate(){
 			SaveManager.SetString("DISCOUNT_LAST_DATE", DateTime.Now.ToString(), true);
 		}

@@ -80,6 +80,23 @@ namespace Veltafen {
 			return false;
 		}
 		
+		void OnLevelWasLoaded(int level){
+			if(!IsValidLocationForIcons()){
+				notifierIcon.Hide();
+				return;
+			}
+			if(!SaveManager.HasKey("FIRST_PURCHASE_BONUS_START_DATE") && Game.GetPlayerStats().GetLevel() >= 5){
+				startOfBonusDate = System.DateTime.Now;
+				SaveManager.SetString("FIRST_PURCHASE_BONUS_START_DATE", startOfBonusDate.ToString(), true);
+				ShowPanel();
+			}
+			if(FirstPurchaseBonusIsValid()){
+				notifierIcon.Show();
+			}else{
+				notifierIcon.Hide();
+			}
+		}
+
 		public void ShowPanel(){
 			StartCoroutine(CorShowDiscountPanel());
 		}

@@ -82,9 +82,11 @@ namespace MIVIZA
 			}
 		}
 
-		private void OnLevelWasLoaded(int level)
+		// a coroutine: the actions run the frame after the load, once the managers have put away the last scene's banners
+		private IEnumerator OnLevelWasLoaded(int level)
 		{
-			if (!MIVIZA_API.IsInitAsset || !settings.Actions.ContainsKey(level)) return;
+			if (!MIVIZA_API.IsInitAsset || !settings.Actions.ContainsKey(level)) yield break;
+			yield return null;
 
 			foreach (ACTION action in settings.Actions[level])
 			{

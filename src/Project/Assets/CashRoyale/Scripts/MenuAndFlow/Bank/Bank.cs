@@ -32,6 +32,7 @@ namespace Veltafen
 			if (!Game.GetManualManager ().IsQuestsGenerationAllowed ())
 				return;
 			if (!Game.GetWindowState ().ExistWindow (PANEL_NAME)) {
+				Singleton<GameStoreManager>.GetSingleton (false).RefreshBonus ();
 				GameObject prefab = (GameObject)Instantiate (PrefabsHolder.GetBankPrefab ());
 				prefab.GetComponent<Bank> ().Init (null);
 				prefab.GetComponent<Bank> ().Show (null);
