@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
+using Veltafen.DataResources;
+using Veltafen.DataResources;
 using Veltafen.Network;
 using Xunit;
 using GameApi = Veltafen.Game;
@@ -20,7 +22,7 @@ namespace Game.Tests
     public class NetworkTests
     {
         // runs the bodies with GameConst's hosts sent to a fresh server (or, stopped, to a closed port)
-        static void WithServer(bool running, Action<string> run)
+        internal static void WithServer(bool running, Action<string> run)
         {
             var server = new Server.GameServer();
             server.Start();
@@ -66,7 +68,18 @@ namespace Game.Tests
             Press(dialog.controls.positiveButton);
         }
 
-        [Fact] // job 26: a wall message; a friend by code; a gift of the friend's wish from the friends tab, which the friend takes
+        // a full collection without its charge items: its charge button opens the charge items' panel (CH0001 first)
+        static ChargeElementInfoView ChargeItemView()
+        {
+            foreach (CollectionElementData e in Res.GetCollectionDataManager().GetCollectionData("C00001").GetCollectionElementDatas())
+                GameApi.GetPlayerCollectionManager().AddCollectionElement(e.GetId(), 1);
+            Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows(), 10));
+            PressHud(HUDPanel.HudButtonType.collections);
+            Press(UnityEngine.Object.FindObjectsOfType<ChargeCollectionFrame>().First(f => f.GetCollection().GetId() == "C00001").GetChargeButton());
+            return Find<ChargeElementInfoPanel>().controls.view1;
+        }
+
+        [Fact] // job 26: a wall message; a friend by code; a wished charge item asked for and gifted from the friends tab, which the friend takes
         public void PlayerAddsAFriendByCodeWritesOnTheWallAndSendsAGiftTheFriendTakes()
         {
             string a = Isolated.NewDataPath(), b = Isolated.NewDataPath();
@@ -78,13 +91,13 @@ namespace Game.Tests
             });
         }
 
-        // a player who wishes for CE0001 (a player wishes only for charge items and ingredients, which the wishlist can't hold yet: issue 19)
+        // a player who wishes for a charge item from the charge items panel
         static void FirstStartBody(string dir)
         {
             StartOnline(dir);
-            NetworkSystem.Instance.GetWishlistManager().Add(PlayerId(), "CE0001");
-            NetworkSystem.Instance.WriteWishlist(PlayerId());
-            Engine.RunFrames(2);
+            Press(ChargeItemView().controls.addToWishlistButton); // wishes for CH0001
+            Assert.True(NetworkSystem.Instance.GetWishlistManager().ContainsElement(PlayerId(), "CH0001"));
+            Engine.RunFrames(3);
             File.WriteAllText(Path.Combine(dir, "code"), GameApi.StorageManager.GetUserManager().GetUser(PlayerId()).GetHexIdString());
             Engine.Quit();
         }
@@ -93,7 +106,7 @@ namespace Game.Tests
         {
             StartOnline(dir);
             long friend = Convert.ToInt64(code, 16);
-            GameApi.GetPlayerCollectionManager().AddCollectionElement("CE0001", 1); // found in a room
+            GameApi.GetInventoryManager().GetOtherManager().AddItem("CH0001", 1); // bought in the store
 
             PressHud(HUDPanel.HudButtonType.wall);
             // shown, the wall tab opened and the panel moved in place (10 frames after)
@@ -115,7 +128,12 @@ namespace Game.Tests
             FriendViewContainer view = UnityEngine.Object.FindObjectsOfType<FriendViewContainer>().First(v => v.GetData().GetId() == friend);
             Press(view.wishFrames[0].controls.giftButton);
             Press(Button(Find<InfoIconDialogYesNo>(), "positiveButton"));
-            Assert.Equal(0, GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001"));
+            Assert.Equal(0, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("CH0001"));
+            Press(Find<FriendsPanel>().closePanelButton);
+
+            // asks the friends for a charge item (a message on their wall)
+            Press(ChargeItemView().controls.askToFriendsButton);
+            Press(Find<AskFriendPanel>().controls.askButton);
             Engine.RunFrames(5);
             Engine.Quit();
         }
@@ -123,13 +141,16 @@ namespace Game.Tests
         static void TakeGiftBody(string dir)
         {
             StartOnline(dir);
-            int count = GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001");
+            NetworkSystem.Instance.ReadWall(PlayerId());
+            Assert.True(Engine.RunUntil(() => NetworkSystem.Instance.GetWallManager().GetPlayerWall() != null, 10));
+            string item = Res.GetStoreResourceManager().GetDiffManager().GetData("CH0001").GetName();
+            Assert.Contains(NetworkSystem.Instance.GetWallManager().GetPlayerWall().GetEntries(), e => e.GetMessage().GetText() == "Could you send me " + item + "? I need it!");
 
             OpenGifts();
             GiftView view = UnityEngine.Object.FindObjectsOfType<GiftView>().First(v => v.controls.giftName.Text != "");
             Press(view.controls.takeButton);
             Confirm();
-            Assert.Equal(count + 1, GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001"));
+            Assert.Equal(1, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("CH0001"));
             Assert.Empty(NetworkSystem.Instance.GetGiftManager().GetGifts());
             NetworkSystem.Instance.GetGifts(PlayerId());
             Engine.RunFrames(3);
