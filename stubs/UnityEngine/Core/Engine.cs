@@ -99,19 +99,19 @@ namespace UnityEngine
                 .SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        internal static Component AddComponent(GameObject g, Type t, int depth)
+        internal static Component AddComponent(GameObject g, Type t)
         {
             if (t == null) { Debug.LogError("AddComponent: no such script"); return null; }
             if (t == typeof(Transform)) return g.transform;
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && !need.IsAbstract && g.GetComponent(need) == null) AddComponent(g, need, depth);
+                    if (need != null && !need.IsAbstract && g.GetComponent(need) == null) AddComponent(g, need);
             Component c;
             try { c = (Component)Activator.CreateInstance(t, true); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
             c.go = g;
             g.components.Add(c);
-            FillReferences(c, depth);
+            FillReferences(c);
             if (!g.isAsset) Activate(c);
             return c;
         }
@@ -363,10 +363,10 @@ namespace UnityEngine
         static bool Fillable(Type t) => t == typeof(GameObject) || t == typeof(string) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
             || IsPlainSerializable(t) || ((t.IsArray || IsList(t)) && Serializes(t));
 
-        static void FillReferences(Component c, int depth) => Fill(c, c.go, depth);
+        static void FillReferences(Component c) => Fill(c, c.go);
         // Null serialized fields of a component or of a [Serializable] object it holds, as Unity's deserialization leaves them:
         // "" for a string, an empty array/List, a new [Serializable] object (filled in turn), a child object for a component or GameObject.
-        static void Fill(object target, GameObject g, int depth)
+        static void Fill(object target, GameObject g)
         {
             var type = target.GetType();
             if (!refFields.TryGetValue(type, out var fields))
@@ -388,13 +388,13 @@ namespace UnityEngine
                         var o = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                             ? Activator.CreateInstance(ft, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
                         f.SetValue(target, o);
-                        Fill(o, g, depth + 1);
+                        Fill(o, g);
                     }
                     else
                     {
                         var child = new GameObject(f.Name, g.isAsset);
                         child.transform.SetParent(g.transform, false);
-                        f.SetValue(target, ft == typeof(GameObject) ? child : (object)AddComponent(child, ft, depth + 1));
+                        f.SetValue(target, ft == typeof(GameObject) ? child : (object)AddComponent(child, ft));
                     }
                 }
             }

@@ -54,7 +54,7 @@ namespace UnityEngine
             foreach (var c in g.tr.children) SetFlagTree(c.go, state);
         }
 
-        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType, 0);
+        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component GetComponent(Type type)

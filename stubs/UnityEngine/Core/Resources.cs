@@ -138,7 +138,7 @@ namespace UnityEngine
                 }
                 var t = Engine.FindType(l);
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) Debug.LogError("Prefab " + path + ": no component class " + l);
-                else if (go.GetComponent(t) == null) Engine.AddComponent(go, t, 0);
+                else if (go.GetComponent(t) == null) Engine.AddComponent(go, t);
             }
             foreach (var l in lines.Where(l => l.Contains('=')))
             {
@@ -160,7 +160,7 @@ namespace UnityEngine
                     var at = hit.f.GetValue(hit.target) as Component;
                     var ct = Engine.FindType(value);
                     if (at == null || ct == null) Debug.LogError("Prefab " + path + ": cannot add " + value + " to " + field);
-                    else if (at.GetComponent(ct) == null) Engine.AddComponent(at.gameObject, ct, 0);
+                    else if (at.GetComponent(ct) == null) Engine.AddComponent(at.gameObject, ct);
                     continue;
                 }
                 var ft = hit.f.FieldType;
