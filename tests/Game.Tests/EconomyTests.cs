@@ -281,7 +281,7 @@ namespace Game.Tests
         static void AvatarBody()
         {
             StartPastTutorial(Isolated.NewDataPath());
-            AvatarPanel.Create();
+            Engine.Tap(Camera.main.WorldToScreenPoint(Find<HUDAvatar>().transform.position)); // the HUD's picture
             AvatarPanel panel = UnityEngine.Object.FindObjectOfType<AvatarPanel>();
             Press(panel.elements.First(e => e.GetAvatarId() == 2).GetComponent<UIButton>());
             Press(panel.acceptButton);

@@ -122,7 +122,7 @@ namespace Game.Tests
             Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
             Assert.True(Engine.RunUntil(() => Find<Shop>() != null, 5)); // too little health: the shop's food tab
             Assert.Equal("hallway_1", Application.loadedLevelName);
-            Find<Shop>().Hide(null);
+            Play.Press(Find<Shop>().closeButton);
             Engine.RunFrames(2);
 
             stats.AddHealth(10);
@@ -135,7 +135,7 @@ namespace Game.Tests
         static void PutExitPanelAway()
         {
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 5));
-            Find<ExitRoomPanel>().Hide(null);
+            Play.Press(Find<ExitRoomPanel>().controls.closeBigButton);
             TakeRewards();
         }
 
@@ -428,7 +428,8 @@ namespace Game.Tests
             EnterRoom(id);
             FindAll();
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
-            Find<ExitRoomPanel>().Hide(null);
+            Play.Press(Find<ExitRoomPanel>().controls.closeBigButton);
+            TakeRewards(); // the room's rewards and the search counters' achievements
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Game.Tests
         public static void CloseWindows()
         {
             foreach (LearningPanel p in Object.FindObjectsOfType<LearningPanel>()) p.Hide(null);
-            foreach (InputNameDialog d in Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+            foreach (InputNameDialog d in Object.FindObjectsOfType<InputNameDialog>()) Button(d, "okButton").Tap(); // the first start's name, as given
             Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null, 10));
         }
 

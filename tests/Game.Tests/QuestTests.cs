@@ -57,7 +57,27 @@ namespace Game.Tests
         }
 
         [Fact] // job 18
-        public void TutorialRunsFromMs100AndSkippingCompletesTheChain() => Isolated.Run(typeof(QuestTests), nameof(TutorialRunsFromMs100AndSkippingCompletesTheChainBody));
+        public void TutorialRunsFromMs100AndSkippingCompletesTheChain()
+        {
+            Isolated.Run(typeof(QuestTests), nameof(TutorialRunsFromMs100AndSkippingCompletesTheChainBody));
+            Isolated.Run(typeof(QuestTests), nameof(SkipButtonBody));
+        }
+
+        // the standalone build's tutorial panel has a skip button: it completes the chain
+        static void SkipButtonBody()
+        {
+            SettingsTests.BuildFlags(true, false);
+            StartGame(Isolated.NewDataPath());
+            Press(Button(Find<InputNameDialog>(), "okButton"));
+            Press(Button(Find<LearningPanel>(), "skipButton"));
+            foreach (string id in new[] { "MQ0001", "MQ0002", "MQ0003", "MQ0004", "MQ0005", "MQ0006", "MQ0007", "MQ0008", "MQ00010", "MQ00012" })
+                Assert.True(GameApi.GetQuestManager().IsCompleted(id), id);
+            Assert.True(GameApi.GetManualManager().IsManualCompleted());
+            Assert.False(GameApi.GetGameState().IsInputLocked());
+            Engine.RunFrames(2);
+            Assert.Null(Find<LearningPanel>());
+            Assert.Null(Find<Spot>());
+        }
 
         static void TutorialRunsFromMs100AndSkippingCompletesTheChainBody()
         {
@@ -65,7 +85,7 @@ namespace Game.Tests
             ManualManager manual = GameApi.GetManualManager();
             Assert.Equal("ms_100", manual.GetCurrentStep());
             Assert.Equal(15, GameApi.GetInventoryManager().GetToolManager().GetItemCount("T001"));
-            foreach (InputNameDialog d in UnityEngine.Object.FindObjectsOfType<InputNameDialog>()) d.Hide(null);
+            Press(Button(Find<InputNameDialog>(), "okButton"));
 
             Assert.True(Button(UnityEngine.Object.FindObjectOfType<LearningPanel>(), "closeButton").Tap());
             Engine.RunFrames(2);
@@ -96,14 +116,6 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 20));
             Press(Find<ExitRoomPanel>().controls.closeBigButton);
             Assert.Equal("ms_108", manual.GetCurrentStep());
-
-            SkipTutorial();
-            foreach (string id in new[] { "MQ0001", "MQ0002", "MQ0003", "MQ0004", "MQ0005", "MQ0006", "MQ0007", "MQ0008", "MQ00010", "MQ00012" })
-                Assert.True(GameApi.GetQuestManager().IsCompleted(id), id);
-            Assert.True(manual.IsManualCompleted());
-            Assert.False(GameApi.GetGameState().IsInputLocked());
-            Engine.RunFrames(2);
-            Assert.Null(UnityEngine.Object.FindObjectOfType<Spot>());
         }
 
         static void CloseLearningPanel()

@@ -16,7 +16,7 @@ namespace Game.Tests
     public class SettingsTests
     {
         // the build flags as the settings assets hold them (the editor's build settings): standalone platform, cheats
-        static void BuildFlags(bool standalone, bool cheats)
+        internal static void BuildFlags(bool standalone, bool cheats)
         {
             const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
             if (standalone)
@@ -100,9 +100,10 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<SimpleProfileView>().First(which);
         }
 
+        // a tap on the HUD's profile picture (the standalone build's)
         static ProfilePanel OpenProfiles()
         {
-            ProfilePanel.Create();
+            Engine.Tap(Camera.main.WorldToScreenPoint(Find<HUDProfile>().transform.position));
             return Find<ProfilePanel>();
         }
 
