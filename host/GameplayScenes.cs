@@ -41,13 +41,8 @@ namespace Host
                 var objects = Array.CreateInstance(soType, 12);
                 for (int i = 0; i < 12; i++)
                 {
-                    var so = Box("SO" + (i + 1).ToString("0000"), new Vector3(-750 + (i % 4) * 500, 450 - (i / 4) * 450, 0), new Vector3(120, 120, 1));
-                    so.transform.parent = groupGo.transform;
-                    Add(so, "InputHandler");
-                    Add(so, "UnityEngine.Renderer");
-                    var c = Add(so, "Veltafen.SearchableObject");
-                    Set(c, "elementId", "SO" + (i + 1).ToString("0000"));
-                    objects.SetValue(c, i);
+                    string elementId = "SO" + (i + 1).ToString("0000");
+                    objects.SetValue(SearchableObject(elementId, elementId, new Vector3(-750 + (i % 4) * 500, 450 - (i / 4) * 450, 0), groupGo), i);
                 }
                 Set(group, "searchableObjects", objects);
             }
@@ -95,16 +90,23 @@ namespace Host
             var positions = new[] { new Vector3(-850, -225, 0), new Vector3(-475, 225, 0), new Vector3(475, 225, 0), new Vector3(0, -225, 0) };
             for (int i = 0; i < 4; i++)
             {
-                var so = Box("TutorialObject" + i, positions[i], new Vector3(120, 120, 1));
-                so.transform.parent = groupGo.transform;
-                Add(so, "InputHandler");
-                Add(so, "UnityEngine.Renderer");
-                var c = Add(so, "Veltafen.SearchableObject");
-                Set(c, "elementId", "SO" + (i + 1).ToString("0000"));
-                Set(Add(so, "TutorialSearchObject"), "objectId", i);
+                var c = SearchableObject("TutorialObject" + i, "SO" + (i + 1).ToString("0000"), positions[i], groupGo);
+                Set(Add(c.gameObject, "TutorialSearchObject"), "objectId", i);
                 objects.SetValue(c, i);
             }
             Set(group, "searchableObjects", objects);
+        }
+
+        // an object of a search group: tapped through the pinch camera, shown, the element it stands for
+        static Component SearchableObject(string name, string elementId, Vector3 position, GameObject group)
+        {
+            var so = Box(name, position, new Vector3(120, 120, 1));
+            so.transform.parent = group.transform;
+            Add(so, "InputHandler");
+            Add(so, "UnityEngine.Renderer");
+            var c = Add(so, "Veltafen.SearchableObject");
+            Set(c, "elementId", elementId);
+            return c;
         }
 
         // cameras (the GUI camera and the room's pinch camera, as PinchManager sets it), the scene's id, input
