@@ -484,7 +484,7 @@ namespace Veltafen
 
         public static GameObject GetBankPrefab()
         {
-            Utils.LoadPrefab(ref bankPrefab, "Panels/Bank");
+            Utils.LoadPrefab(ref bankPrefab, GameSettings.LocalBank ? "Panels/LocalBank" : "Panels/Bank");
             return bankPrefab;
         }
 
