@@ -155,6 +155,7 @@ namespace Game.Tests
             EnterRoom();
             // paused, the time stands; resumed, it runs out
             Play.Press(Find<SearchPauseButton>().GetComponent<UIButton>());
+            Assert.Equal(Localization.GetText("offer_1_name"), Find<OfferViewCommon>().offerName.Text); // the store's offer pack shows
             float time = SearchTimer.GetSingleton(false).GetValue();
             Engine.RunSeconds(5);
             Assert.Equal(time, SearchTimer.GetSingleton(false).GetValue());
@@ -195,6 +196,7 @@ namespace Game.Tests
             int silver = GameApi.GetPlayerStats().GetSilver();
             Assert.True(MagnifierToolButton.GetSingleton(false).GetComponent<UIButton>().Tap());
             Assert.True(Engine.RunUntil(() => Find<BuyToolPanel>() != null, 5));
+            Assert.Equal(Localization.GetText("offer_1_name"), Find<OfferViewCommon>().offerName.Text); // and the offer pack
             Button(Find<BuyToolPanel>(), "buyButton").Tap();
             Assert.True(Engine.RunUntil(() => tools.GetItemCount("T001") == 1, 5));
             Assert.True(GameApi.GetPlayerStats().GetSilver() < silver);
@@ -214,6 +216,7 @@ namespace Game.Tests
             TakeRewards();
             Assert.True(GameApi.GetPlayerLocationsManager().GetRecord(4) > 0);
             Assert.True(GameApi.GetPlayerLocationsManager().GetProgress(4) > 0);
+            BuyFromMarketView(stats);
 
             int exp = stats.GetExp(), silver = stats.GetSilver(), health = stats.GetHealth();
             GamePlay.RoomRewardData reward = GamePlay.GetRoomRewardData();
@@ -222,6 +225,29 @@ namespace Game.Tests
             Assert.Equal(silver + reward.AffectedSilver + reward.BonusSilverAddition, stats.GetSilver());
             Assert.True(stats.GetExp() > exp || stats.GetLevel() > 1);
             Assert.True(stats.GetHealth() < health);
+        }
+
+        // the market view on the won room's panel tapped: its element bought with money enough, then with none the bank opens
+        static void BuyFromMarketView(PlayerStats stats)
+        {
+            Engine.Tap(Camera.main.WorldToScreenPoint(Find<ExitRoomPanel>().controls.marketView.transform.Find("clickCollider").position));
+            Assert.True(Engine.RunUntil(() => Find<BuyElementPanel>() != null, 5));
+            IStoreElementData item = Find<BuyElementPanel>().GetPanelData();
+            Func<int> count = () => item.GetStoreDataType() == StoreDataType.tool ? GameApi.GetInventoryManager().GetToolManager().GetItemCount(item.GetId())
+                : GameApi.GetInventoryManager().GetBonusManager().GetItemCount(item.GetId());
+            int had = count(), gold = stats.GetGold(), silver = stats.GetSilver();
+            stats.AddGold(item.GetPrice()); stats.AddSilver(item.GetPrice());
+            Play.Press(Button(Find<BuyElementPanel>(), "buyButton"));
+            Play.Press(Button(Find<StoreBuyUseDialog>(), "buyButton"));
+            Assert.Equal(had + 1, count());
+            Assert.Equal(gold + silver + item.GetPrice(), stats.GetGold() + stats.GetSilver());
+            stats.AddGold(-stats.GetGold()); stats.AddSilver(-stats.GetSilver());
+            Play.Press(Button(Find<StoreBuyUseDialog>(), "buyButton"));
+            Assert.Equal(had + 1, count());
+            Assert.True(GameApi.GetWindowState().ExistWindow(Bank.PANEL_NAME));
+            Play.Press(Find<NetBank>().closeButton);
+            Play.Press(Button(Find<StoreBuyUseDialog>(), "closeButton"));
+            Play.Press(Button(Find<BuyElementPanel>(), "closeButton"));
         }
 
         [Fact] // job 8

@@ -1,9 +1,11 @@
 // The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
 // an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
 using System.Linq;
+using System.Reflection;
 using MIVIZA;
 using UnityEngine;
 using Veltafen;
+using Veltafen.PlayerAPI;
 using Veltafen.Quests;
 using Xunit;
 using GameApi = Veltafen.Game;
@@ -46,6 +48,76 @@ namespace Game.Tests
             Play.Press(Play.Button(view, "buyButton"));
             Engine.RunFrames(5);
             Assert.Equal(gold + pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
+
+            // the offer pack in a search's pause panel: unpaid, then paid
+            Play.Press(Play.Find<NetBank>().closeButton);
+            UIButton offer = PausedSearchOffer<OfferViewCommon>();
+            var tools = GameApi.GetInventoryManager().GetToolManager();
+            int t001 = tools.GetItemCount("T001");
+            Play.Press(offer);
+            Engine.RunFrames(5);
+            Assert.Equal(t001, tools.GetItemCount("T001"));
+            OnePF.OpenIAB.SetNextPurchaseResult(true);
+            Play.Press(offer);
+            Engine.RunFrames(5);
+            Assert.Equal(t001 + 3, tools.GetItemCount("T001"));
+        }
+
+        // a search entered and paused: the buy button of the pause panel's offer view
+        static UIButton PausedSearchOffer<T>() where T : OfferView
+        {
+            GameApi.GetPlayerStats().AddHealth(100);
+            GameplayTests.EnterRoom();
+            Play.Press(Play.Find<SearchPauseButton>().GetComponent<UIButton>());
+            return Play.Find<T>().buyOfferButton;
+        }
+
+        // a settings asset of the build (CrSettings: the platform; GameSettings: the local bank), as the editor's build settings set it
+        static T Settings<T>() where T : ScriptableObject
+        {
+            return (T)typeof(T).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        [Fact] // job 22: the Amazon Underground build's offer pack is bought for gold, through its confirm dialog; with too little gold the bank opens
+        public void AmazonOfferPackIsBoughtForGold() => Isolated.Run(typeof(MivizaTests), nameof(AmazonOfferPackIsBoughtForGoldBody));
+
+        static void AmazonOfferPackIsBoughtForGoldBody()
+        {
+            Settings<CrSettings>().SetPlatformIndex((int)Veltafen.PLATFORM.AMAZON_UNDERGROUND);
+            Play.StartPastTutorial(Isolated.NewDataPath());
+            PlayerStats stats = GameApi.GetPlayerStats();
+            stats.AddGold((int)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("offer_1").getPriceValue() - stats.GetGold()); // its price in gold
+            UIButton offer = PausedSearchOffer<OfferViewAmazon>();
+            var tools = GameApi.GetInventoryManager().GetToolManager();
+            int t001 = tools.GetItemCount("T001");
+            Play.Press(offer);
+            Play.Press(Play.Button(Play.Find<InfoIconDialogYesNo>(), "positiveButton"));
+            Assert.Equal(t001 + 3, tools.GetItemCount("T001"));
+            Assert.Equal(0, stats.GetGold());
+
+            Play.Press(offer);
+            Play.Press(Play.Button(Play.Find<InfoIconDialogYesNo>(), "positiveButton"));
+            Assert.Equal(t001 + 3, tools.GetItemCount("T001"));
+            Assert.True(GameApi.GetWindowState().ExistWindow(Bank.PANEL_NAME));
+        }
+
+        [Fact] // job 22: the local-bank build opens its own bank, where a gold pack is bought for silver
+        public void LocalBankSellsAPackForSilver() => Isolated.Run(typeof(MivizaTests), nameof(LocalBankSellsAPackForSilverBody));
+
+        static void LocalBankSellsAPackForSilverBody()
+        {
+            Settings<GameSettings>().IsLocalBank = true; // the local build: its own bank, and no network (its store data holds the bank's collection items)
+            Settings<GameSettings>().IsNetworkFeature = false;
+            Play.StartPastTutorial(Isolated.NewDataPath());
+            PlayerStats stats = GameApi.GetPlayerStats();
+            stats.AddSilver(1000);
+            int gold = stats.GetGold(), silver = stats.GetSilver();
+            Play.Press(HUDPanel.GetSingleton().playerInfo.addButtons.addGold);
+            BankView view = Object.FindObjectsOfType<LocalBankDollarView>().First(v => v.ID == "gold_1");
+            DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById(view.ID);
+            Play.Press(Play.Button(view, "buyButton"));
+            Assert.Equal(gold + pack.GetTotalCount(), stats.GetGold());
+            Assert.Equal((int)(silver - pack.getPriceValue()), stats.GetSilver());
         }
 
         [Fact] // job 27
