@@ -50,9 +50,10 @@ namespace Host
             foreach (var name in new[] { "GameModeController", "PushController", "MemoryManager", "ScreenShotController", "GameStateAgent",
                 "InputManager", "GameStoreManager", "MSManager", "StockManager", "TimerController",
                 "DailyBonusController", "HourBonusNotifier", "QuestTargetManager", "SideQuestCompletedController",
-                "AchievmentRewardController", "FacebookController" })
+                "AchievmentRewardController", "FacebookController", "InventoryNotifier", "ActiveEnemiesPanel" })
                 yield return new Root(name, "Veltafen." + name);
             yield return new Root("RotateManager", "RotateManager");
+            yield return new Root("SystemButton", "SystemButton");   // the back key quits
             // where the enemies' and patients' icons stand on the plan, one spot for each hallway
             yield return new Root("EnemyManager", "Veltafen.EnemyManager") { Setup = go => PlanPaths(go, "Veltafen.EnemyManager", -550) };
             yield return new Root("PatientManager", "Veltafen.PatientManager") { Setup = go => PlanPaths(go, "Veltafen.PatientManager", -250) };
@@ -109,6 +110,8 @@ namespace Host
             yield return new Root("PlanBackground", "PlanBackground");
             yield return new Root("InputManager", "Veltafen.InputManager");
             yield return new Root("PinchManager", "Veltafen.PinchManager");
+            // the WP8 build's trial step: the first scene after the game is created (the store's trial known, Game's window state up)
+            yield return new Root("TrialHandler", "Veltafen.TrialHandler");
             int[] rooms = { 4, 6, 7, 9, 12, 13, 14 };
             for (int i = 0; i < rooms.Length; i++)   // a row above the plan's middle, where patients' icons stand
                 yield return PinchMarker("SearchRoomMarker" + rooms[i], "Veltafen.SearchRoomMarker", "locationId", rooms[i], new Vector3(-900 + i * 300, 400, 0));

@@ -26,6 +26,9 @@ namespace Game.Tests
             Press(Button(UnityEngine.Object.FindObjectOfType<StoreBuyUseDialog>(), "buyButton"));
         }
 
+        static InventoryNotifierText Note(string text) =>
+            UnityEngine.Object.FindObjectsOfType<InventoryNotifierText>().FirstOrDefault(n => n.GetComponent<SpriteText>().Text == text);
+
         [Fact] // job 12
         public void ToolBoughtWithSilverInTheShopElseTheBankOpens()
         {
@@ -43,6 +46,11 @@ namespace Game.Tests
             BuyT001InTheShop();
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
             Assert.Equal(1, tools.GetItemCount("T001"));
+            // a note of the gain, gone after its time
+            InventoryNotifierText note = null;
+            Assert.True(Engine.RunUntil(() => (note = Note(Localization.GetText("T001_name") + " added")) != null, 1));
+            Engine.RunSeconds(5.5f);
+            Assert.False(note);
             // the food tab brings in the food page with its items
             Assert.True(UnityEngine.Object.FindObjectsOfType<UIPanelTab>().First(t => t.name == "foodTab").Tap());
             Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FoodStoreView>().Any(v => v.viewControls.nameText.Text == Localization.GetText("F0001_name")), 5));
@@ -174,7 +182,9 @@ namespace Game.Tests
             }, 60));
             int silver = GameApi.GetPlayerStats().GetSilver();
             Press(panel.closeButton);
-            Assert.Equal(silver + Res.GetDailyBonusManager().GetDailyBonusData(day).GetCount(), GameApi.GetPlayerStats().GetSilver());
+            int count = Res.GetDailyBonusManager().GetDailyBonusData(day).GetCount();
+            Assert.Equal(silver + count, GameApi.GetPlayerStats().GetSilver());
+            Assert.True(Engine.RunUntil(() => Note(count + " silver added") != null, 1));
             Assert.Equal(day, SaveManager.GetInt("DAILY_BONUS_DAY", 0));
         }
 

@@ -218,6 +218,8 @@ namespace Game.Tests
             int exp = stats.GetExp(), silver = stats.GetSilver(), health = stats.GetHealth();
             GamePlay.RoomRewardData reward = GamePlay.GetRoomRewardData();
             Assert.True(Find<EnterAgainButton>().GetComponent<UIButton>().Tap());
+            string note = reward.AffectedSilver + reward.BonusSilverAddition + " silver added"; // its note, before the room loads
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<InventoryNotifierText>().Any(n => n.GetComponent<SpriteText>().Text == note), 1));
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4", 20));
             Assert.Equal(silver + reward.AffectedSilver + reward.BonusSilverAddition, stats.GetSilver());
             Assert.True(stats.GetExp() > exp || stats.GetLevel() > 1);
@@ -231,6 +233,12 @@ namespace Game.Tests
         {
             StartGame();
             EnemyManager.GetSingleton(false).GenerateEnemyE0001InLocation1();
+            // listed on the HUD: a press on its icon shows the enemy's info
+            EnemyMapIcon icon = Find<EnemyMapIcon>();
+            Assert.Equal(("E0001", 1), (icon.GetData().GetId(), icon.GetRoomId()));
+            Play.Press(icon.GetComponent<UIListItem>());
+            Assert.Equal(Localization.GetText("E0001_name"), Find<InfoIconDialog>().transform.Find("titleText").GetComponent<SpriteText>().Text);
+            Play.Press(Button(Find<InfoIconDialog>(), "closeBigButton"));
             GameApi.GetInventoryManager().GetOtherManager().AddItem("W001", 1);
             Load("hallway_1");
             Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() != null, 5));
@@ -242,7 +250,7 @@ namespace Game.Tests
             // the kill counters (the first kill completes their achievements' first rank)
             Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0002").State.Rank);
             Assert.Equal(1, GameApi.GetAchievmentManager().GetAchievment("A0003").State.Rank);
-            Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() == null, 2));
+            Assert.True(Engine.RunUntil(() => Find<EnemyGameObject>() == null && Find<EnemyMapIcon>() == null, 2)); // off the list too
         }
 
         [Fact] // job 9

@@ -96,18 +96,43 @@ namespace Game.Tests
             Assert.Equal(-1, MIVIZA_API.PromoInterstutialStep);
         }
 
-        [Fact] // job 29
-        public void TrialWindowStaysWhenTheFullVersionIsNotPaid() => Isolated.Run(typeof(MivizaTests), nameof(TrialWindowStaysWhenTheFullVersionIsNotPaidBody));
+        // the WP8 build, as the editor's build settings (CrSettings) choose it
+        static void WP8Build() => ((CrSettings)typeof(CrSettings).GetProperty("Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            .GetValue(null)).SetPlatformIndex((int)Veltafen.PLATFORM.WP8);
 
-        static void TrialWindowStaysWhenTheFullVersionIsNotPaidBody()
+        // the WP8 build from scene 0 to the map, where TrialHandler takes the start's trial step
+        static void StartWP8(string dir)
         {
-            StartGame();
-            Assert.True(MIVIZA_API.StoreIsTrial);
-            while (!MIVIZA_API.StoreReturnTrialPeriod) MIVIZA_API.StoreAddTrialStep(); // the trial's starts spent
+            WP8Build();
+            Play.StartGame(dir);
+            Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "map_FirstFloor" && Object.FindObjectOfType<TrialHandler>(), 20));
+            Engine.Step();
+        }
 
-            // what TrialHandler.LicenseStep opens, and its purchase button pressed
-            TrialWindow window = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Panels/TrialWindow"))).GetComponent<TrialWindow>();
-            Assert.True(window.button.Tap());
+        [Fact] // job 29
+        public void TrialWindowStaysWhenTheFullVersionIsNotPaid()
+        {
+            string dir = Isolated.NewDataPath();
+            for (int left = 2; left >= -1; left--) // the trial's starts (StoreSettings: 3), each a step
+                Isolated.Run(typeof(MivizaTests), nameof(TrialStartBody), dir, left);
+            Isolated.Run(typeof(MivizaTests), nameof(TrialWindowStaysWhenTheFullVersionIsNotPaidBody), dir);
+        }
+
+        static void TrialStartBody(string dir, int left)
+        {
+            StartWP8(dir);
+            Assert.Equal(left, PlayerPrefs.GetInt("STORE_TRIAL"));
+            Assert.Null(Object.FindObjectOfType<TrialWindow>());
+            Engine.Quit();
+        }
+
+        static void TrialWindowStaysWhenTheFullVersionIsNotPaidBody(string dir)
+        {
+            StartWP8(dir); // past the period: the window opens
+            Assert.True(MIVIZA_API.StoreIsTrial);
+            TrialWindow window = Object.FindObjectOfType<TrialWindow>();
+            Assert.NotNull(window);
+            Assert.True(window.button.Tap()); // the purchase answers unpaid
             Engine.RunFrames(5);
 
             Assert.True(window);

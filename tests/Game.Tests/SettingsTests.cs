@@ -52,6 +52,10 @@ namespace Game.Tests
             Engine.Tap(Camera.main.WorldToScreenPoint(Find<CreditsPanel>().transform.Find("CreditsBack").position));
             Assert.True(Engine.RunUntil(() => Find<CreditsPanel>() == null && !GameApi.GetWindowState().ExistWindows(), 10));
             GameApi.Save();
+            // the back key quits (SystemButton); the host then quits as Unity does (OnApplicationQuit, the saves written)
+            Engine.SetKey(KeyCode.Escape, true);
+            Engine.Step();
+            Assert.True(Engine.QuitRequested);
             Engine.Quit();
         }
 
