@@ -45,7 +45,8 @@ namespace Server
         // what the game's UNITY_HOST_MAP needs: GameConst's hosts sent here
         public string HostMap => $"game-server.example=127.0.0.1:{Port},stats.game-server.example=127.0.0.1:{Port}";
 
-        public GameServer()
+        // the discount's and the bank bonus's periods: days from now to each one's start and end
+        public GameServer(double[] discount, double[] bankBonus)
         {
             AddUser("Watson", 3, 2);
             AddUser("Hudson", 5, 3);
@@ -53,8 +54,10 @@ namespace Server
             DateTime now = DateTime.Now;
             news.Add(("New rooms", "The east wing is open.", now.AddDays(-7)));
             news.Add(("Gifts", "Send your friends the items they wish for.", now.AddDays(-1)));
-            bonusStart = discountStart = now.AddDays(-1);
-            bonusEnd = discountEnd = now.AddDays(3);
+            discountStart = now.AddDays(discount[0]);
+            discountEnd = now.AddDays(discount[1]);
+            bonusStart = now.AddDays(bankBonus[0]);
+            bonusEnd = now.AddDays(bankBonus[1]);
         }
 
         // port 0: a free loopback port

@@ -207,71 +207,130 @@ namespace Game.Tests
             Assert.Equal(silver + 250, GameApi.GetPlayerStats().GetSilver());
         }
 
-        // job 23 with the server stand-in (its bank bonus and discount dates), in the network tests' collection (UNITY_HOST_MAP)
+        // job 23 with the server stand-in (its bank bonus and discount periods), in the network tests' collection (UNITY_HOST_MAP)
         [Collection("network")]
         public class Online
         {
-            [Fact] // job 23
-            public void FirstPurchaseBonusAtLevelFiveThenTheDiscountAtLevelSix() =>
-                NetworkTests.WithServer(true, map => Isolated.Run(typeof(Online), nameof(BonusesBody), Isolated.NewDataPath()));
+            [Fact] // job 23: the server in its default periods (a discount, which comes before the bank bonus)
+            public void FirstPurchaseBonusAtLevelFiveThenTheDiscountAtLevelSix() => NetworkTests.WithServer(true, map =>
+            {
+                string dir = Isolated.NewDataPath();
+                Isolated.Run(typeof(Online), nameof(FirstPurchaseBonusBody), dir);
+                Isolated.Run(typeof(Online), nameof(DiscountBody), dir);
+            });
 
-            // the player reaches the level (each level-up panel put away), then enters a hallway: what pops up there is taken until the panel T comes
-            static T ReachLevelInAHallway<T>(int level, string hallway) where T : Component
+            // the player gains exp (each level-up panel put away) up to the level
+            static void LevelUp(int level)
             {
                 while (GameApi.GetPlayerStats().GetLevel() < level)
                 {
                     GameApi.GetPlayerStats().AddExp(100, false);
                     foreach (LevelUpPanel p in UnityEngine.Object.FindObjectsOfType<LevelUpPanel>()) Press(Button(p, "okButton"));
                 }
-                Assert.True(Engine.RunUntil(() => !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null, 10));
-                ObjectUtils.LoadLevel(hallway);
-                T panel = null;
-                Assert.True(Engine.RunUntil(() =>
+            }
+
+            // the player walks through the doors to the hallway (from a hallway, its door to the map first), taking what pops up on the way,
+            // and stays until the panel T comes there (null if it doesn't)
+            static T Walk<T>(int hallway) where T : Component
+            {
+                void TakePopUps()
                 {
                     foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Button(p, "getRewardButton").Tap();
                     foreach (DailyBonusPanel p in UnityEngine.Object.FindObjectsOfType<DailyBonusPanel>()) p.closeButton.Tap();
-                    return (panel = Find<T>()) != null;
-                }, 60));
-                Assert.Equal(hallway, Application.loadedLevelName);
-                return panel;
+                }
+                foreach (int to in Application.loadedLevelName.StartsWith("hallway") ? new[] { 15, hallway } : new[] { hallway })
+                {
+                    Assert.True(Engine.RunUntil(() => { TakePopUps(); return !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null; }, 10));
+                    TapPinch(GameObject.Find("ExitMarker" + to));
+                    Assert.True(Engine.RunUntil(() => Application.loadedLevelName == Res.GetLocationManager().GetScene(to) && Find<LoadLevelPanel>() == null, 20));
+                }
+                Engine.RunUntil(() => { TakePopUps(); return Find<T>() != null; }, 20);
+                return Find<T>();
             }
 
-            static void BonusesBody(string dir)
+            static UIButton BuyButton(string pack) => Button(UnityEngine.Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == pack), "buyButton");
+
+            static void FirstPurchaseBonusBody(string dir)
             {
                 StartPastTutorial(dir);
-                GameStoreManager store = Singleton<GameStoreManager>.GetSingleton(false);
                 FirstPurchaseBonusController bonus = Singleton<FirstPurchaseBonusController>.GetSingleton(false);
                 Assert.False(bonus.FirstPurchaseBonusIsValid());
 
-                // level 5: the first-purchase bonus panel; its button opens the bank, where only a paid purchase gives its gift
-                Press(Button(ReachLevelInAHallway<FirstPurchaseBonusPanel>(5, "hallway_1"), "getNowButton"));
+                // level 5 in a hallway: the first-purchase bonus starts, its panel and its icon; the panel's button opens the bank, where an unpaid purchase gives nothing
+                LevelUp(5);
+                FirstPurchaseBonusPanel panel = Walk<FirstPurchaseBonusPanel>(1);
+                Assert.NotNull(panel);
+                Assert.True(Find<FirstPurchaseBonusNotifier>().IsVisible());
                 Assert.True(bonus.FirstPurchaseBonusIsValid());
-                Assert.False(((DollarStoreItem)store.GetDataById("gold_3")).IsDiscount()); // no discount before level 6
-                UIButton buy = Button(UnityEngine.Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == "gold_1"), "buyButton");
-                int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
-                Press(buy);
+                Press(Button(panel, "getNowButton"));
+                Assert.False(((DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("gold_3")).IsDiscount()); // no discount before level 6
+                int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"), gold = GameApi.GetPlayerStats().GetGold();
+                Press(BuyButton("gold_1"));
                 Engine.RunFrames(5);
                 Assert.Equal(food, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
-                OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
-                Press(buy);
-                Engine.RunFrames(5);
-                Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
-                Assert.False(bonus.FirstPurchaseBonusIsValid());
+                Assert.Equal(gold, GameApi.GetPlayerStats().GetGold());
                 Press(Find<NetBank>().closeButton);
 
-                // level 6: the server's discount (before the bank bonus): its icon and panel in the hallway, the bank's pack on discount
-                DiscountPanel discount = ReachLevelInAHallway<DiscountPanel>(6, "hallway_2");
+                SaveManager.SetString("FIRST_PURCHASE_BONUS_START_DATE", DateTime.Now.AddHours(-48).ToString()); // its 48 hours passed
+                Engine.Quit();
+            }
+
+            static void DiscountBody(string dir)
+            {
+                StartPastTutorial(dir);
+                Assert.False(Singleton<FirstPurchaseBonusController>.GetSingleton(false).FirstPurchaseBonusIsValid());
+
+                // level 6 in a hallway: the server's discount (not the bank bonus), its icon and its panel
+                LevelUp(6);
+                DiscountPanel panel = Walk<DiscountPanel>(2);
+                Assert.NotNull(panel);
                 Assert.True(Find<DiscountNotifierPanel>().IsVisible());
                 Assert.False(Find<BankBonusNotifier>().IsVisible());
-                Press(Button(discount, "getNowButton"));
-                NetBankDollarView view = UnityEngine.Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == "gold_3");
-                DollarStoreItem pack = (DollarStoreItem)store.GetDataById(view.ID);
+                Press(Button(panel, "closeButton"));
+
+                // the icon opens the bank, its pack on discount: a paid purchase gives twice its gold
+                Press(Button(Find<DiscountNotifierPanel>(), "btnAction"));
+                DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("gold_3");
                 Assert.True(pack.IsDiscount());
                 int gold = GameApi.GetPlayerStats().GetGold();
-                OnePF.OpenIAB.SetNextPurchaseResult(true);
-                Press(Button(view, "buyButton"));
+                OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
+                Press(BuyButton("gold_3"));
                 Engine.RunFrames(5);
                 Assert.Equal(gold + 2 * pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
+                Press(Find<NetBank>().closeButton);
+
+                // its panel once a day: the next hallway shows only the icon
+                Assert.Null(Walk<DiscountPanel>(1));
+                Assert.True(Find<DiscountNotifierPanel>().IsVisible());
+            }
+
+            [Fact] // job 23: the server in a bank bonus's period and no discount's
+            public void BankBonusOutsideADiscount() => NetworkTests.WithServer(true,
+                map => Isolated.Run(typeof(Online), nameof(BankBonusBody), Isolated.NewDataPath()), "--discount", "-3,-2", "--bank-bonus", "-1,1");
+
+            static void BankBonusBody(string dir)
+            {
+                StartPastTutorial(dir);
+                // the first-purchase bonus, ended by a paid purchase, which gives its food
+                LevelUp(5);
+                Press(Button(Walk<FirstPurchaseBonusPanel>(1), "getNowButton"));
+                int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002");
+                OnePF.OpenIAB.SetNextPurchaseResult(true);
+                Press(BuyButton("gold_1"));
+                Engine.RunFrames(5);
+                Assert.Equal(food + 7, GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"));
+                Assert.False(Singleton<FirstPurchaseBonusController>.GetSingleton(false).FirstPurchaseBonusIsValid());
+                Press(Find<NetBank>().closeButton);
+
+                // level 6 in a hallway: the bank bonus's icon and its panel, once a day
+                LevelUp(6);
+                BankBonusPanel panel = Walk<BankBonusPanel>(2);
+                Assert.NotNull(panel);
+                Assert.True(Find<BankBonusNotifier>().IsVisible());
+                Assert.False(Find<DiscountNotifierPanel>().IsVisible());
+                Press(Button(panel, "closeButton"));
+                Assert.Null(Walk<BankBonusPanel>(1));
+                Assert.True(Find<BankBonusNotifier>().IsVisible());
             }
         }
 

@@ -1,5 +1,6 @@
 // The game's server and its client NetworkSystem (issue 11): job 26, and the screenshot (job 32, which needs the internet), with the stand-in server (stubs/Server) on a free loopback port.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -21,15 +22,19 @@ namespace Game.Tests
     [Collection("network")]
     public class NetworkTests
     {
-        // runs the bodies with GameConst's hosts sent to a fresh server (or, stopped, to a closed port)
-        internal static void WithServer(bool running, Action<string> run)
+        // runs the bodies with GameConst's hosts sent to a fresh server, the stand-in as its own process on a free port, started with the options given (or, stopped, to a closed port)
+        internal static void WithServer(bool running, Action<string> run, params string[] options)
         {
-            var server = new Server.GameServer();
-            server.Start();
-            if (!running) server.Stop();
-            Environment.SetEnvironmentVariable("UNITY_HOST_MAP", server.HostMap);
-            try { run(server.HostMap); }
-            finally { server.Stop(); Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Server.dll"), "--port", "0" }.Concat(options)) start.ArgumentList.Add(arg);
+            using Process server = Process.Start(start);
+            string line;
+            while (!(line = server.StandardOutput.ReadLine()).StartsWith("UNITY_HOST_MAP=")) { }
+            string map = line.Substring("UNITY_HOST_MAP=".Length);
+            if (!running) { server.Kill(); server.WaitForExit(); }
+            Environment.SetEnvironmentVariable("UNITY_HOST_MAP", map);
+            try { run(map); }
+            finally { if (running) { server.Kill(); server.WaitForExit(); } Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null); }
         }
 
         static void StartOnline(string dir)
