@@ -21,6 +21,7 @@ public class TextScroller : MonoBehaviour
 	public void StartScroll(string text)
 	{
 		currentScrollPosition = 0;
+		container.Text = text;
 		
 		sList = GetComponent<UIScrollList>();
 		

@@ -119,6 +119,7 @@ namespace Game.Tests
             stats.AddHealth(-stats.GetHealth() + req - 1);
             TapPinch(GameObject.Find("SearchRoomMarker4"));
             Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
+            Assert.Equal(string.Empty, Find<EnterRoomPanel>().controls.roomInfo.transform.Find("recordText").GetComponent<SpriteText>().Text); // never searched: no record
             Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
             Assert.True(Engine.RunUntil(() => Find<Shop>() != null, 5)); // too little health: the shop's food tab
             Assert.Equal("hallway_1", Application.loadedLevelName);
@@ -211,6 +212,8 @@ namespace Game.Tests
             EnterRoom();
             FindAll();
             Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            int score = ShownScore();
+            Assert.Equal(GameApi.GetPlayerLocationsManager().GetRecord(4), score); // the panel shows the score recorded
             TakeRewards();
             Assert.True(GameApi.GetPlayerLocationsManager().GetRecord(4) > 0);
             Assert.True(GameApi.GetPlayerLocationsManager().GetProgress(4) > 0);
@@ -222,7 +225,16 @@ namespace Game.Tests
             Assert.Equal(silver + reward.AffectedSilver + reward.BonusSilverAddition, stats.GetSilver());
             Assert.True(stats.GetExp() > exp || stats.GetLevel() > 1);
             Assert.True(stats.GetHealth() < health);
+
+            // the second search raises the room's rank: the panel shows the score of the rank it was played at, as recorded
+            TakeRewards(); // the first search's achievement
+            FindAll();
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            Assert.Equal(LocationRank.Advanced, GameApi.GetPlayerLocationsManager().GetLocationRank(4));
+            Assert.Equal(GameApi.GetPlayerLocationsManager().GetRecord(4), Math.Max(score, ShownScore()));
         }
+
+        static int ShownScore() => int.Parse(Find<ExitRoomPanel>().controls.playerCurrentScoreView.transform.Find("currentScoreText").GetComponent<SpriteText>().Text);
 
         [Fact] // job 8
         public void EnemyIsKilledWithItsWeapon() => Isolated.Run(typeof(GameplayTests), nameof(EnemyIsKilledWithItsWeaponBody));

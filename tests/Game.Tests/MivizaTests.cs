@@ -76,6 +76,31 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "hallway_1", 20));
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MIVIZA.Promo.BannerObject>() != null, 2));
             Assert.True(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>().ActiveButton);
+
+            // the hallways entered again and again, 9 times in all: the banner shows each time; from the 5th on, every 3rd
+            // (commerce_data) asks the ad of AppLovin, which fails, and the next the promo interstitial, which the player closes
+            var log = new ThreadLog();
+            System.IO.TextWriter stdout = System.Console.Out;
+            System.Console.SetOut(log);
+            for (int entry = 2; entry <= 9; entry++)
+            {
+                string hallway = "hallway_" + new[] { 1, 2, 3, 5, 8 }[entry % 5];
+                Assert.True(Engine.RunUntil(() => // the walks' achievement taken, as its button takes it
+                {
+                    foreach (AchievmentRankRewardPanel p in Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Play.Button(p, "getRewardButton").Tap();
+                    return !GameApi.GetWindowState().ExistWindows() && Play.Find<LoadLevelPanel>() == null;
+                }, 5));
+                ObjectUtils.LoadLevel(hallway);
+                Assert.True(Engine.RunUntil(() => Application.loadedLevelName == hallway && Play.Find<LoadLevelPanel>() == null, 20));
+                Assert.True(Engine.RunUntil(() => Play.Find<MIVIZA.ZenvaRo.TranslateSample>() != null, 2), "static banner, entry " + entry);
+                MIVIZA.Promo.BannerObject interstitial = Object.FindObjectsOfType<MIVIZA.Promo.BannerObject>().FirstOrDefault(b => !b.GetComponent<MIVIZA.ZenvaRo.TranslateSample>());
+                Assert.Equal(entry == 6 || entry == 9, interstitial != null);
+                if (interstitial) interstitial.transform.Find("CloseUI(Clone)").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // its close
+            }
+            System.Console.SetOut(stdout);
+            string[] lines = log.ToString().Split('\n');
+            Assert.Equal(2, lines.Count(l => l.StartsWith("AppLovin: interstutial is not loaded")));
+            Assert.DoesNotContain(lines, l => l.StartsWith("Exception"));
             MIVIZA_API.hidePromoStatic();
 
             bool? shown = null;
@@ -94,6 +119,15 @@ namespace Game.Tests
             Engine.Step();
             Assert.False(banner);
             Assert.Equal(-1, MIVIZA_API.PromoInterstutialStep);
+        }
+
+        // the log lines that this test's own thread writes (other tests run beside it)
+        class ThreadLog : System.IO.StringWriter
+        {
+            readonly int thread = System.Environment.CurrentManagedThreadId;
+            public override void Write(char value) { if (System.Environment.CurrentManagedThreadId == thread) base.Write(value); }
+            public override void Write(string value) { if (System.Environment.CurrentManagedThreadId == thread) base.Write(value); }
+            public override void Write(char[] buffer, int index, int count) { if (System.Environment.CurrentManagedThreadId == thread) base.Write(buffer, index, count); }
         }
 
         [Fact] // job 29

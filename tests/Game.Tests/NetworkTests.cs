@@ -233,6 +233,15 @@ namespace Game.Tests
             Press(Find<ScreenshotButton>().GetComponent<UIButton>());
             Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() != null, 10));
             Assert.True(File.Exists(Path.Combine(dir, "ScreenShot0.png")));
+            // the save button writes the shot (the capture put aside first) and confirms; the confirm closed puts the panel away
+            File.Delete(Path.Combine(dir, "ScreenShot0.png"));
+            Press(Button(Find<ScreenshotPanel>(), "saveButton"));
+            Assert.True(File.Exists(Path.Combine(dir, "ScreenShot0.png")));
+            Press(Button(Find<InfoIconDialog>(), "closeBigButton"));
+            Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() == null, 2));
+            // a second shot, posted from the panel's Facebook button
+            Press(Find<ScreenshotButton>().GetComponent<UIButton>());
+            Assert.True(Engine.RunUntil(() => Find<ScreenshotPanel>() != null, 10));
             Press(Button(Find<ScreenshotPanel>(), "facebookButton"));
             Assert.Null(Find<ScreenshotPanel>());
         }

@@ -49,6 +49,7 @@ namespace Game.Tests
             // the credits, from the panel's about button; once faded in, a tap on their back closes them
             Press(Child<UIButton>(Find<SettingsPanel>(), "aboutButton"));
             Engine.RunSeconds(5);
+            Assert.Contains("Welvevel Games", Find<CreditsPanel>().GetComponentInChildren<UIListItemContainer>().Text); // the developers' names
             Engine.Tap(Camera.main.WorldToScreenPoint(Find<CreditsPanel>().transform.Find("CreditsBack").position));
             Assert.True(Engine.RunUntil(() => Find<CreditsPanel>() == null && !GameApi.GetWindowState().ExistWindows(), 10));
             GameApi.Save();

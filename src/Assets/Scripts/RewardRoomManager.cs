@@ -21,6 +21,7 @@ namespace Veltafen
 			if ( Game.GetGameState().GetSearchRewardFlag() ) {
 				Game.GetGameState().ResetSearchRewardFlag();
 
+				int score = Res.GetGamePlayResourceManager().GetRoomRecordPoints( Game.GetGameState().GetSearchTime(), Game.GetPlayerLocationsManager().GetLocationRank( Game.GetGameState().GetSearchLocation() ) );
 				UpdateStats();
 				
 				ExitRoomPanel.InitData data = new ExitRoomPanel.InitData()
@@ -35,7 +36,7 @@ namespace Veltafen
 					Manager = this,
 					NumberTotal = Game.GetGameState().GetTotalSearchObjects(),
 					NumberFounded = Game.GetGameState().GetFoundedSearchObjects(),
-					CurrentScore = Res.GetGamePlayResourceManager().GetRoomRecordPoints( Game.GetGameState().GetSearchTime(), Game.GetPlayerLocationsManager().GetLocationRank( Game.GetGameState().GetSearchLocation() ) ),
+					CurrentScore = score,
 					Ingredients = GenerateIngredients( Game.GetGameState().GetSearchLocation() )
 				};
 				ExitRoomPanel.Create( data );

@@ -77,8 +77,9 @@ namespace MIVIZA.Promo
                 {
                     currentInterstutialID = 0;
                 }
-                currentInterstutialID++;
-                return currentInterstutialID - 1;
+                int id = currentInterstutialID;
+                currentInterstutialID = (id + 1) % InterstutialBannerList.Count;
+                return id;
             }
         }
 

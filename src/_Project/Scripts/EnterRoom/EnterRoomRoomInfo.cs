@@ -29,7 +29,8 @@ namespace Veltafen
 			progressBar.Value = progress / 100f;
 			progressText.Text = ((int)progress).ToString() + "%";
 
-			recordText.Text = Game.GetPlayerLocationsManager().GetRecord(locationId).ToString();
+			int record = Game.GetPlayerLocationsManager().GetRecord(locationId);
+			recordText.Text = record == int.MinValue ? string.Empty : record.ToString();
 		}
 
 		public void ResetView()

@@ -43,6 +43,7 @@ namespace Veltafen
 			closeButton.SetValueChangedDelegate(OnClose);
 			facebookButton.gameObject.SetActive(true);
 			facebookButton.SetValueChangedDelegate(OnFacebookButton);
+			saveButton.SetValueChangedDelegate(OnSaveButton);
 		}
 		public void Show(Action completeAction)
 		{			
