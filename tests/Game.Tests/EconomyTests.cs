@@ -141,23 +141,46 @@ namespace Game.Tests
         [Fact] // job 16
         public void FullStorySetChargedInTheFameHall() => Isolated.Run(typeof(EconomyTests), nameof(ChargeStorySetBody));
 
-        static void ChargeStorySetBody()
+        // the set's elements and charge item given; its element in the hall (from the HUD) tapped where it stands, the set charged and the hall closed
+        static void ChargeInTheHall(string id)
         {
-            StartPastTutorial(Isolated.NewDataPath());
-            StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection("SC0001");
+            StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection(id);
             foreach (StoryCollectionElementData e in set.GetElements())
                 GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
             GameApi.GetInventoryManager().GetOtherManager().AddItem(set.GetChargeItem().GetId(), 1);
 
             PressHud(HUDPanel.HudButtonType.famehall); // the hall: an element per story set, each tapped where it stands
             Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<FamehallElement>().Select(e => e.transform.position).Distinct().Count());
-            Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == "SC0001").transform.position));
+            Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == id).transform.position));
             Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.chargeButton);
 
-            Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet("SC0001"));
-            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ0001")); // the quest to charge it
+            Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet(id));
+            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ000" + set.GetChapter())); // the quest to charge it
             Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.closeButton);
             Assert.Null(Find<StoryCollectionPanel>());
+            Press(Find<Famehall>().closeButton);
+        }
+
+        static void ChargeStorySetBody()
+        {
+            StartPastTutorial(Isolated.NewDataPath());
+            for (int chapter = 1; chapter <= 8; chapter++)
+            {
+                ChargeInTheHall("SC000" + chapter);
+                Assert.True(Engine.RunUntil(() => Find<SideQuestRewardPanel>() != null || Find<EndOfStoryMessagePanel>() != null, 10));
+                while (Find<SideQuestRewardPanel>() != null) Press(Find<SideQuestRewardPanel>().controls.takeButton);
+            }
+            EndOfStoryMessagePanel end = null; // the last set charged: the end of the story, once the windows are put away
+            Assert.True(Engine.RunUntil(() => (end = Find<EndOfStoryMessagePanel>()) != null, 10));
+            SpriteText text = end.transform.Find("spriteText").GetComponent<SpriteText>();
+            UIButton next = Button(end, "closeButton");
+            foreach (int i in new[] { 1, 2, 3 })
+            {
+                Assert.Equal(Localization.GetText("end_of_story_message_panel_text_" + i), text.Text);
+                Press(next);
+            }
+            Assert.Null(Find<EndOfStoryMessagePanel>());
+            Assert.NotNull(Find<SettingsPanel>()); // then the settings, where the story restarts
         }
 
         [Fact] // job 20
