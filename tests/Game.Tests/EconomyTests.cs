@@ -139,39 +139,88 @@ namespace Game.Tests
         }
 
         [Fact] // job 16
-        public void FullStorySetChargedInTheFameHall() => Isolated.Run(typeof(EconomyTests), nameof(ChargeStorySetBody));
+        public void StorySetsFilledBySearchesAndChargedToTheEnd() => Isolated.Run(typeof(EconomyTests), nameof(ChargeStorySetBody));
 
-        // the set's elements and charge item given; its element in the hall (from the HUD) tapped where it stands, the set charged and the hall closed
-        static void ChargeInTheHall(string id)
+        // runs until the condition holds, the rewards, level-ups and bonuses that pop up put away
+        static void PutAwayUntil(Func<bool> done, string what)
         {
-            StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection(id);
+            Assert.True(Engine.RunUntil(() =>
+            {
+                foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Button(p, "getRewardButton").Tap();
+                foreach (SideQuestRewardPanel p in UnityEngine.Object.FindObjectsOfType<SideQuestRewardPanel>()) p.controls.takeButton.Tap();
+                foreach (LevelUpPanel p in UnityEngine.Object.FindObjectsOfType<LevelUpPanel>()) Button(p, "okButton").Tap();
+                foreach (DailyBonusPanel p in UnityEngine.Object.FindObjectsOfType<DailyBonusPanel>()) p.closeButton.Tap();
+                foreach (FirstPurchaseBonusPanel p in UnityEngine.Object.FindObjectsOfType<FirstPurchaseBonusPanel>()) Button(p, "closeButton").Tap(); // from level 5
+                return done();
+            }, 30), what + ", windows: " + GameApi.GetWindowState().GetWindowsString());
+        }
+
+        // the panel T, once it shows
+        static T Await<T>() where T : Component
+        {
+            T panel = null;
+            PutAwayUntil(() => (panel = Find<T>()) != null, typeof(T).Name);
+            return panel;
+        }
+
+        // a search won in room 4 (what pops up before put away, each listed object tapped), its exit panel closed
+        static void WinSearch()
+        {
+            float quiet = 0;
+            PutAwayUntil(() => (quiet = GameApi.GetWindowState().ExistWindows() ? 0 : quiet + Time.deltaTime) > 1.5f, "no window");
+            GameApi.GetPlayerStats().AddHealth(100);
+            GameplayTests.EnterRoom();
+            var processor = SearchManager.GetSingleton(false).GetProcessor();
+            while (processor.NumberFounded() < processor.NumberTotal())
+            {
+                int found = processor.NumberFounded();
+                SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
+                TapPinch(so.gameObject);
+                Assert.True(Engine.RunUntil(() => processor.NumberFounded() == found + 1 && !so, 5)); // taken, flown to the list
+            }
+            Press(Await<ExitRoomPanel>().controls.closeBigButton);
+        }
+
+        // a chapter played: the won searches that its story quests ask complete them; each one's objective panel gives its
+        // element, the set made full shows its panel, whose OK opens the set's panel, where its charge item is bought and it is charged
+        static void PlayChapter(int chapter)
+        {
+            StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection("SC000" + chapter);
+            for (int i = GameApi.GetQuestManager().GetQuest("STQ000" + chapter + "_1").GetMaxCounter(); i > 0; i--)
+                WinSearch();
             foreach (StoryCollectionElementData e in set.GetElements())
-                GameApi.GetPlayerStoryCollectionManager().AddElement(e.GetId());
-            GameApi.GetInventoryManager().GetOtherManager().AddItem(set.GetChargeItem().GetId(), 1);
+            {
+                ObjectivePanel objective = Await<ObjectivePanel>();
+                Assert.Contains(e.GetName(), objective.controls.objectiveDescription.Text);
+                Assert.False(GameApi.GetPlayerStoryCollectionManager().Contains(e.GetId()));
+                Press(objective.controls.takeButton);
+                Assert.True(GameApi.GetPlayerStoryCollectionManager().Contains(e.GetId()));
+            }
+            Press(Await<FullStoryCollectionPanel>().controls.okButton);
 
-            PressHud(HUDPanel.HudButtonType.famehall); // the hall: an element per story set, each tapped where it stands
-            Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<FamehallElement>().Select(e => e.transform.position).Distinct().Count());
-            Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == id).transform.position));
-            Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.chargeButton);
-
-            Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet(id));
-            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ000" + set.GetChapter())); // the quest to charge it
-            Press(UnityEngine.Object.FindObjectOfType<StoryCollectionPanel>().controls.closeButton);
+            StoryCollectionPanel panel = Await<StoryCollectionPanel>();
+            Press(Button(panel.controls.chargeView.controls.buyChargeFrame, "buyButton"));
+            Press(Button(Find<StoreBuyUseDialog>(), "buyButton"));
+            Press(Button(Find<StoreBuyUseDialog>(), "closeButton"));
+            Press(panel.controls.chargeButton);
+            Assert.True(GameApi.GetPlayerStoryCollectionManager().IsCollectedSet(set.GetId()));
+            Assert.True(GameApi.GetQuestManager().IsCompleted("CHQ000" + chapter)); // the quest to charge it
+            Press(Find<StoryCollectionPanel>().controls.closeButton);
             Assert.Null(Find<StoryCollectionPanel>());
-            Press(Find<Famehall>().closeButton);
         }
 
         static void ChargeStorySetBody()
         {
             StartPastTutorial(Isolated.NewDataPath());
+            PressHud(HUDPanel.HudButtonType.famehall); // the hall: an element per story set, each tapped where it stands
+            Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<FamehallElement>().Select(e => e.transform.position).Distinct().Count());
+            Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == "SC0001").transform.position));
+            Assert.Equal("SC0001", Find<StoryCollectionPanel>().GetStoryCollectionId());
+            Press(Find<StoryCollectionPanel>().controls.closeButton);
+            Press(Find<Famehall>().closeButton);
             for (int chapter = 1; chapter <= 8; chapter++)
-            {
-                ChargeInTheHall("SC000" + chapter);
-                Assert.True(Engine.RunUntil(() => Find<SideQuestRewardPanel>() != null || Find<EndOfStoryMessagePanel>() != null, 10));
-                while (Find<SideQuestRewardPanel>() != null) Press(Find<SideQuestRewardPanel>().controls.takeButton);
-            }
-            EndOfStoryMessagePanel end = null; // the last set charged: the end of the story, once the windows are put away
-            Assert.True(Engine.RunUntil(() => (end = Find<EndOfStoryMessagePanel>()) != null, 10));
+                PlayChapter(chapter);
+            EndOfStoryMessagePanel end = Await<EndOfStoryMessagePanel>(); // the last set charged: the end of the story, once the windows are put away
             SpriteText text = end.transform.Find("spriteText").GetComponent<SpriteText>();
             UIButton next = Button(end, "closeButton");
             foreach (int i in new[] { 1, 2, 3 })

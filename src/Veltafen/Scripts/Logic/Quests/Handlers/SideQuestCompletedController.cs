@@ -109,6 +109,9 @@ namespace Veltafen
 				case QuestType.charge_story_collection:
 					StartCoroutine(CorCreateQuestRewardWindow(q));
 					break;
+				case QuestType.story:
+					StartCoroutine(CorCreateObjectivePanel(q));
+					break;
 			}
 		}
 		
@@ -119,6 +122,15 @@ namespace Veltafen
 				yield return new WaitForEndOfFrame();
 			}
 			SideQuestRewardPanel.Create(q); 
+		}
+		
+		IEnumerator CorCreateObjectivePanel(Quest q)
+		{
+			while (Game.GetWindowState().ExistWindows())
+			{
+				yield return new WaitForEndOfFrame();
+			}
+			ObjectivePanel.Create(q);
 		}
 		
 		IEnumerator CorCreateFindCollectionElementRewardWindow(Quest q)
