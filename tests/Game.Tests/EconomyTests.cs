@@ -154,11 +154,8 @@ namespace Game.Tests
         {
             Assert.True(Engine.RunUntil(() =>
             {
-                foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Button(p, "getRewardButton").Tap();
-                foreach (SideQuestRewardPanel p in UnityEngine.Object.FindObjectsOfType<SideQuestRewardPanel>()) p.controls.takeButton.Tap();
+                GameplayTests.TapRewards();
                 foreach (LevelUpPanel p in UnityEngine.Object.FindObjectsOfType<LevelUpPanel>()) Button(p, "okButton").Tap();
-                foreach (DailyBonusPanel p in UnityEngine.Object.FindObjectsOfType<DailyBonusPanel>()) p.closeButton.Tap();
-                foreach (FirstPurchaseBonusPanel p in UnityEngine.Object.FindObjectsOfType<FirstPurchaseBonusPanel>()) Button(p, "closeButton").Tap(); // from level 5
                 return done();
             }, 30), what + ", windows: " + GameApi.GetWindowState().GetWindowsString());
         }
@@ -178,14 +175,7 @@ namespace Game.Tests
             PutAwayUntil(() => (quiet = GameApi.GetWindowState().ExistWindows() ? 0 : quiet + Time.deltaTime) > 1.5f, "no window");
             GameApi.GetPlayerStats().AddHealth(100);
             GameplayTests.EnterRoom();
-            var processor = SearchManager.GetSingleton(false).GetProcessor();
-            while (processor.NumberFounded() < processor.NumberTotal())
-            {
-                int found = processor.NumberFounded();
-                SearchableObject so = SearchManager.GetSingleton(false).GetFirstActiveObject();
-                TapPinch(so.gameObject);
-                Assert.True(Engine.RunUntil(() => processor.NumberFounded() == found + 1 && !so, 5)); // taken, flown to the list
-            }
+            GameplayTests.FindAll();
             Press(Await<ExitRoomPanel>().controls.closeBigButton);
         }
 

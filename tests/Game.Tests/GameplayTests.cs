@@ -34,7 +34,7 @@ namespace Game.Tests
         static readonly System.Collections.Generic.HashSet<Component> taken = new System.Collections.Generic.HashSet<Component>();
 
         // the achievement and side quest rewards and the daily bonus that pop up, taken
-        static void TapRewards()
+        internal static void TapRewards()
         {
             foreach (AchievmentRankRewardPanel p in UnityEngine.Object.FindObjectsOfType<AchievmentRankRewardPanel>())
                 if (taken.Add(p)) Button(p, "getRewardButton").Tap();
@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         // every listed object found by tapping it
-        static void FindAll()
+        internal static void FindAll()
         {
             var processor = SearchManager.GetSingleton(false).GetProcessor();
             while (processor.NumberFounded() < processor.NumberTotal())

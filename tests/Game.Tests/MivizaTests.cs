@@ -1,7 +1,6 @@
 // The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
 // an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
 using System.Linq;
-using System.Reflection;
 using MIVIZA;
 using UnityEngine;
 using Veltafen;
@@ -72,18 +71,12 @@ namespace Game.Tests
             return Play.Find<T>().buyOfferButton;
         }
 
-        // a settings asset of the build (CrSettings: the platform; GameSettings: the local bank), as the editor's build settings set it
-        static T Settings<T>() where T : ScriptableObject
-        {
-            return (T)typeof(T).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        }
-
         [Fact] // job 22: the Amazon Underground build's offer pack is bought for gold, through its confirm dialog; with too little gold the bank opens
         public void AmazonOfferPackIsBoughtForGold() => Isolated.Run(typeof(MivizaTests), nameof(AmazonOfferPackIsBoughtForGoldBody));
 
         static void AmazonOfferPackIsBoughtForGoldBody()
         {
-            Settings<CrSettings>().SetPlatformIndex((int)Veltafen.PLATFORM.AMAZON_UNDERGROUND);
+            Play.BuildSettings<CrSettings>().SetPlatformIndex((int)Veltafen.PLATFORM.AMAZON_UNDERGROUND);
             Play.StartPastTutorial(Isolated.NewDataPath());
             PlayerStats stats = GameApi.GetPlayerStats();
             stats.AddGold((int)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("offer_1").getPriceValue() - stats.GetGold()); // its price in gold
@@ -106,8 +99,8 @@ namespace Game.Tests
 
         static void LocalBankSellsAPackForSilverBody()
         {
-            Settings<GameSettings>().IsLocalBank = true; // the local build: its own bank, and no network (its store data holds the bank's collection items)
-            Settings<GameSettings>().IsNetworkFeature = false;
+            Play.BuildSettings<GameSettings>().IsLocalBank = true; // the local build: its own bank, and no network (its store data holds the bank's collection items)
+            Play.BuildSettings<GameSettings>().IsNetworkFeature = false;
             Play.StartPastTutorial(Isolated.NewDataPath());
             PlayerStats stats = GameApi.GetPlayerStats();
             stats.AddSilver(1000);
@@ -194,8 +187,7 @@ namespace Game.Tests
         }
 
         // the WP8 build, as the editor's build settings (CrSettings) choose it
-        static void WP8Build() => ((CrSettings)typeof(CrSettings).GetProperty("Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-            .GetValue(null)).SetPlatformIndex((int)Veltafen.PLATFORM.WP8);
+        static void WP8Build() => Play.BuildSettings<CrSettings>().SetPlatformIndex((int)Veltafen.PLATFORM.WP8);
 
         // the log lines that this test's own thread writes (other tests run beside it)
         class ThreadLog : System.IO.StringWriter

@@ -96,16 +96,13 @@ namespace Game.Tests
             });
         }
 
-        // the texture a sprite shows, which the stand-in sprite keeps (a wish view with no wish shows the transparent one)
-        static string Icon(SpriteBase sprite) => ((Texture)typeof(SpriteRoot).GetField("texture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sprite)).name;
-
         // a player who wishes for a charge item from the charge items panel
         static void FirstStartBody(string dir)
         {
             StartOnline(dir);
             Press(ChargeItemView().controls.addToWishlistButton); // wishes for CH0001
             Assert.True(NetworkSystem.Instance.GetWishlistManager().ContainsElement(PlayerId(), "CH0001"));
-            // the wish shows on the collection panel's wishlist, then on the wall's (the HUD's wall button)
+            // the wish shows on the collection panel's wishlist, then on the wall's (the HUD's wall button); a view with no wish shows the transparent texture
             string[] shown = { ResUtils.GetCollectionInfo("CH0001").GetTexture().name, "Textures/transparent", "Textures/transparent", "Textures/transparent", "Textures/transparent" };
             Assert.Equal(shown, Find<CollectionWishlist>().controls.views.Select(v => Icon(v.controls.icon)));
             Press(Find<ChargeElementInfoPanel>().controls.closeButton);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Veltafen;
 using Xunit;
@@ -58,6 +59,18 @@ namespace Game.Tests
         public static void TapPinch(GameObject go)
         {
             Engine.Tap(PinchCamera.GetSingleton(false).GetComponent<Camera>().WorldToScreenPoint(go.transform.position));
+        }
+
+        // a settings asset of the build (CrSettings: the platform; GameSettings: cheats, the local bank), as the editor's build settings set it
+        public static T BuildSettings<T>() where T : ScriptableObject
+        {
+            return (T)typeof(T).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        // the texture's name that a sprite shows, which the stand-in sprite keeps
+        public static string Icon(SpriteBase sprite)
+        {
+            return ((Texture)typeof(SpriteRoot).GetField("texture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sprite)).name;
         }
 
         public static void Press(UIButton button)

@@ -162,9 +162,8 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => (view = UnityEngine.Object.FindObjectsOfType<AchievmentDataContainer>().FirstOrDefault(v => text(v, "rankNameText") == a.Data.Name)) != null, 5));
             Assert.Equal("0/10", text(view, "rankProgressText"));
             // its medals, one per rank: the reached rank's medal, the others' blank (medal_0); the stand-in sprite keeps the texture set on it
-            var texture = typeof(SpriteRoot).GetField("texture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             Assert.Equal(new[] { 1, 0, 0, 0, 0 }.Select(r => "Textures/Achievments/medal_" + r), UnityEngine.Object.FindObjectsOfType<AchievmentMedalView>()
-                .Where(m => m.transform.parent == view.transform).OrderBy(m => m.name).Select(m => ((Texture)texture.GetValue(m.GetComponent<SpriteBase>())).name));
+                .Where(m => m.transform.parent == view.transform).OrderBy(m => m.name).Select(m => Play.Icon(m.GetComponent<SpriteBase>())));
         }
 
         [Fact] // job 17: quest states survive a save and a reload

@@ -1,7 +1,6 @@
 // Settings, profiles, loading tips and cheats (issue 12): jobs 2, 24, 33, 34.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;
@@ -18,11 +17,10 @@ namespace Game.Tests
         // the build flags as the settings assets hold them (the editor's build settings): standalone platform, cheats
         internal static void BuildFlags(bool standalone, bool cheats)
         {
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
             if (standalone)
-                ((CrSettings)typeof(CrSettings).GetProperty("Instance", flags).GetValue(null)).SetPlatformIndex((int)PLATFORM.STANDALONE);
+                Play.BuildSettings<CrSettings>().SetPlatformIndex((int)PLATFORM.STANDALONE);
             if (cheats)
-                ((GameSettings)typeof(GameSettings).GetProperty("Instance", flags).GetValue(null)).IsCheets = true;
+                Play.BuildSettings<GameSettings>().IsCheets = true;
         }
 
         // a control the engine made as the child named after its field
