@@ -197,6 +197,7 @@ namespace Game.Tests
             Press(Await<FullStoryCollectionPanel>().controls.okButton);
 
             StoryCollectionPanel panel = Await<StoryCollectionPanel>();
+            AssertElementsShown(panel, "Textures/check");
             Press(Button(panel.controls.chargeView.controls.buyChargeFrame, "buyButton"));
             Press(Button(Find<StoreBuyUseDialog>(), "buyButton"));
             Press(Button(Find<StoreBuyUseDialog>(), "closeButton"));
@@ -207,6 +208,14 @@ namespace Game.Tests
             Assert.Null(Find<StoryCollectionPanel>());
         }
 
+        // the set's panel shows its three elements by name, each marked found (check) or not (cross)
+        static void AssertElementsShown(StoryCollectionPanel panel, string mark)
+        {
+            StoryCollectionData set = Res.GetStoryCollectionManager().GetCollection(panel.GetStoryCollectionId());
+            Assert.Equal(set.GetElements().Select(e => e.GetName()), panel.controls.views.Select(v => v.controls.name.Text));
+            Assert.All(panel.controls.views, v => Assert.Equal(mark, Icon(v.controls.checkIcon)));
+        }
+
         static void ChargeStorySetBody()
         {
             StartPastTutorial(Isolated.NewDataPath());
@@ -214,6 +223,7 @@ namespace Game.Tests
             Assert.Equal(8, UnityEngine.Object.FindObjectsOfType<FamehallElement>().Select(e => e.transform.position).Distinct().Count());
             Engine.Tap(Camera.main.WorldToScreenPoint(UnityEngine.Object.FindObjectsOfType<FamehallElement>().First(e => e.GetSetId() == "SC0001").transform.position));
             Assert.Equal("SC0001", Find<StoryCollectionPanel>().GetStoryCollectionId());
+            AssertElementsShown(Find<StoryCollectionPanel>(), "Textures/cross");
             Press(Find<StoryCollectionPanel>().controls.closeButton);
             Press(Find<Famehall>().closeButton);
             for (int chapter = 1; chapter <= 8; chapter++)
@@ -283,13 +293,13 @@ namespace Game.Tests
         [Collection("network")]
         public class Online
         {
-            [Fact] // job 23: the server in its default periods (a discount, which comes before the bank bonus)
+            [Fact] // job 23: the server in its default discount period, out of a bank bonus's
             public void FirstPurchaseBonusAtLevelFiveThenTheDiscountAtLevelSix() => NetworkTests.WithServer(true, map =>
             {
                 string dir = Isolated.NewDataPath();
                 Isolated.Run(typeof(Online), nameof(FirstPurchaseBonusBody), dir);
                 Isolated.Run(typeof(Online), nameof(DiscountBody), dir);
-            });
+            }, "--bank-bonus", "-10,-9");
 
             // the player gains exp (each level-up panel put away) up to the level
             static void LevelUp(int level)
@@ -312,7 +322,12 @@ namespace Game.Tests
                 }
                 foreach (int to in Application.loadedLevelName.StartsWith("hallway") ? new[] { 15, hallway } : new[] { hallway })
                 {
-                    Assert.True(Engine.RunUntil(() => { TakePopUps(); return !GameApi.GetWindowState().ExistWindows() && Find<LoadLevelPanel>() == null; }, 10));
+                    float quiet = 0; // what pops up a little after (a purchase's achievement) taken too
+                    Assert.True(Engine.RunUntil(() =>
+                    {
+                        TakePopUps();
+                        return (quiet = GameApi.GetWindowState().ExistWindows() || Find<LoadLevelPanel>() != null ? 0 : quiet + Time.deltaTime) > 1f;
+                    }, 10));
                     TapPinch(GameObject.Find("ExitMarker" + to));
                     Assert.True(Engine.RunUntil(() => Application.loadedLevelName == Res.GetLocationManager().GetScene(to) && Find<LoadLevelPanel>() == null, 20));
                 }
@@ -321,6 +336,22 @@ namespace Game.Tests
             }
 
             static UIButton BuyButton(string pack) => Button(UnityEngine.Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == pack), "buyButton");
+
+            // the bank's packs' signs: the discount label only on the pack marked discount (gold_3) in a discount, the flags only on the
+            // packs marked best choice (gold_3, silver_3) and most popular (gold_2, silver_2), "+ N" on every pack in a bank bonus
+            static void AssertSigns(bool discount, bool bankBonus)
+            {
+                BankView[] packs = UnityEngine.Object.FindObjectsOfType<BankView>().Where(v => v is NetBankDollarView || v is NetBankCoinView).ToArray();
+                Assert.Equal(6, packs.Length);
+                foreach (BankView v in packs)
+                {
+                    Func<string, bool> shown = sign => v.transform.Find(sign).gameObject.activeInHierarchy;
+                    Assert.Equal(discount && v.ID == "gold_3", shown("stockLabel"));
+                    Assert.Equal(v.ID.EndsWith("_3"), shown("flagBest"));
+                    Assert.Equal(v.ID.EndsWith("_2"), shown("flagPopular"));
+                    Assert.Equal(bankBonus, shown("stockBonus"));
+                }
+            }
 
             static void FirstPurchaseBonusBody(string dir)
             {
@@ -335,7 +366,7 @@ namespace Game.Tests
                 Assert.True(Find<FirstPurchaseBonusNotifier>().IsVisible());
                 Assert.True(bonus.FirstPurchaseBonusIsValid());
                 Press(Button(panel, "getNowButton"));
-                Assert.False(((DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("gold_3")).IsDiscount()); // no discount before level 6
+                AssertSigns(false, false); // no discount before level 6
                 int food = GameApi.GetInventoryManager().GetFoodManager().GetItemCount("F0002"), gold = GameApi.GetPlayerStats().GetGold();
                 Press(BuyButton("gold_1"));
                 Engine.RunFrames(5);
@@ -363,12 +394,13 @@ namespace Game.Tests
                 // the icon opens the bank, its pack on discount: a paid purchase gives twice its gold
                 Press(Button(Find<DiscountNotifierPanel>(), "btnAction"));
                 DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById("gold_3");
-                Assert.True(pack.IsDiscount());
-                int gold = GameApi.GetPlayerStats().GetGold();
+                AssertSigns(true, false);
+                int gold = GameApi.GetPlayerStats().GetGold(), silver = GameApi.GetPlayerStats().GetSilver();
                 OnePF.OpenIAB.SetNextPurchaseResult(true); // the billing stand-in answers unpaid unless the test makes it pay
                 Press(BuyButton("gold_3"));
                 Engine.RunFrames(5);
                 Assert.Equal(gold + 2 * pack.GetTotalCount(), GameApi.GetPlayerStats().GetGold());
+                Assert.Equal(silver, GameApi.GetPlayerStats().GetSilver()); // out of a bank bonus, no bonus silver
                 Press(Find<NetBank>().closeButton);
 
                 // its panel once a day: the next hallway shows only the icon
@@ -400,7 +432,18 @@ namespace Game.Tests
                 Assert.NotNull(panel);
                 Assert.True(Find<BankBonusNotifier>().IsVisible());
                 Assert.False(Find<DiscountNotifierPanel>().IsVisible());
-                Press(Button(panel, "closeButton"));
+                // its button opens the bank, each pack showing its bonus: a paid purchase gives the bonus silver beside the gold
+                Press(Button(panel, "getNowButton"));
+                AssertSigns(false, true);
+                NetBankDollarView view = UnityEngine.Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == "gold_1");
+                Assert.Equal("+ 100", view.transform.Find("stockBonus").GetComponent<SpriteText>().Text);
+                int gold = GameApi.GetPlayerStats().GetGold(), silver = GameApi.GetPlayerStats().GetSilver();
+                OnePF.OpenIAB.SetNextPurchaseResult(true);
+                Press(BuyButton("gold_1"));
+                Engine.RunFrames(5);
+                Assert.Equal(gold + 10, GameApi.GetPlayerStats().GetGold());
+                Assert.Equal(silver + 100, GameApi.GetPlayerStats().GetSilver());
+                Press(Find<NetBank>().closeButton);
                 Assert.Null(Walk<BankBonusPanel>(1));
                 Assert.True(Find<BankBonusNotifier>().IsVisible());
             }

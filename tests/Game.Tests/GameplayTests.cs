@@ -131,6 +131,22 @@ namespace Game.Tests
             Assert.True(Find<EnterRoomPanel>().controls.enterButton.Tap());
             Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "room_4", 20));
             Assert.Equal(health - req, stats.GetHealth());
+
+            // won once at Beginner (progress 50 in the data): half way to the next rank, on the exit panel and the enter panel
+            Assert.True(Engine.RunUntil(() => SearchManager.GetSingleton(false) && SearchManager.GetSingleton(false).GetProcessor() != null, 10));
+            FindAll();
+            Assert.True(Engine.RunUntil(() => Find<ExitRoomPanel>() != null, 15));
+            AssertHalfWay(Find<ExitRoomPanel>().controls.roomInfo);
+            PutExitPanelAway();
+            TapPinch(GameObject.Find("SearchRoomMarker4"));
+            Assert.True(Engine.RunUntil(() => Find<EnterRoomPanel>() != null, 5));
+            AssertHalfWay(Find<EnterRoomPanel>().controls.roomInfo);
+        }
+
+        static void AssertHalfWay(EnterRoomRoomInfo info)
+        {
+            Assert.Equal("50%", info.transform.Find("progressText").GetComponent<SpriteText>().Text);
+            Assert.Equal(0.5f, info.transform.Find("progressBar").GetComponent<UIProgressBar>().Value, 3);
         }
 
         static void PutExitPanelAway()
@@ -156,7 +172,7 @@ namespace Game.Tests
             EnterRoom();
             // paused, the time stands; resumed, it runs out
             Play.Press(Find<SearchPauseButton>().GetComponent<UIButton>());
-            Assert.Equal(Localization.GetText("offer_1_name"), Find<OfferViewCommon>().offerName.Text); // the store's offer pack shows
+            Assert.Equal(MivizaTests.OfferName, Find<OfferViewCommon>().offerName.Text); // the store's offer pack shows
             float time = SearchTimer.GetSingleton(false).GetValue();
             Engine.RunSeconds(5);
             Assert.Equal(time, SearchTimer.GetSingleton(false).GetValue());
@@ -197,7 +213,7 @@ namespace Game.Tests
             int silver = GameApi.GetPlayerStats().GetSilver();
             Assert.True(MagnifierToolButton.GetSingleton(false).GetComponent<UIButton>().Tap());
             Assert.True(Engine.RunUntil(() => Find<BuyToolPanel>() != null, 5));
-            Assert.Equal(Localization.GetText("offer_1_name"), Find<OfferViewCommon>().offerName.Text); // and the offer pack
+            Assert.Equal(MivizaTests.OfferName, Find<OfferViewCommon>().offerName.Text); // and the offer pack
             Button(Find<BuyToolPanel>(), "buyButton").Tap();
             Assert.True(Engine.RunUntil(() => tools.GetItemCount("T001") == 1, 5));
             Assert.True(GameApi.GetPlayerStats().GetSilver() < silver);

@@ -35,6 +35,7 @@ namespace Game.Tests
             // a view per product: the gold and silver packs, the offer pack
             Assert.Equal(new[] { "gold_1", "gold_2", "gold_3", "offer_1", "silver_1", "silver_2", "silver_3" },
                 Object.FindObjectsOfType<BankView>().Where(v => v.gameObject.activeInHierarchy).Select(v => v.ID).OrderBy(id => id));
+            Assert.Equal(OfferName, Play.Find<NetBankOfferView>().transform.Find("offerNameText").GetComponent<SpriteText>().Text);
             BankView view = Object.FindObjectsOfType<NetBankDollarView>().First(v => v.ID == "gold_1");
             DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById(view.ID);
             int gold = GameApi.GetPlayerStats().GetGold();
@@ -68,8 +69,12 @@ namespace Game.Tests
             GameApi.GetPlayerStats().AddHealth(100);
             GameplayTests.EnterRoom();
             Play.Press(Play.Find<SearchPauseButton>().GetComponent<UIButton>());
+            Assert.Equal(OfferName, Play.Find<T>().offerName.Text);
             return Play.Find<T>().buyOfferButton;
         }
+
+        // the offer pack's name, in words (Data/Strings_English)
+        internal const string OfferName = "Explorer's Pack";
 
         [Fact] // job 22: the Amazon Underground build's offer pack is bought for gold, through its confirm dialog; with too little gold the bank opens
         public void AmazonOfferPackIsBoughtForGold() => Isolated.Run(typeof(MivizaTests), nameof(AmazonOfferPackIsBoughtForGoldBody));
@@ -106,6 +111,7 @@ namespace Game.Tests
             stats.AddSilver(1000);
             int gold = stats.GetGold(), silver = stats.GetSilver();
             Play.Press(HUDPanel.GetSingleton().playerInfo.addButtons.addGold);
+            Assert.Equal(OfferName, Play.Find<LocalBankOfferView>().transform.Find("offerNameText").GetComponent<SpriteText>().Text);
             BankView view = Object.FindObjectsOfType<LocalBankDollarView>().First(v => v.ID == "gold_1");
             DollarStoreItem pack = (DollarStoreItem)Singleton<GameStoreManager>.GetSingleton(false).GetDataById(view.ID);
             Play.Press(Play.Button(view, "buyButton"));
@@ -142,29 +148,38 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MIVIZA.Promo.BannerObject>() != null, 2));
             Assert.True(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>().ActiveButton);
 
-            // the hallways entered again and again, 9 times in all: the banner shows each time; from the 5th on, every 3rd
-            // (commerce_data) asks the ad of AppLovin, which fails, and the next the promo interstitial, which the player closes
+            // the hallways entered again and again, 18 times in all: the banner shows each time; from the 5th on, every 3rd
+            // (commerce_data) asks the ad of AppLovin, which fails, and the next the promo interstitial: the player closes the
+            // first and presses the second, which opens its URL and spends the banner; the entries after go on with none to
+            // show, and the ad is still asked every 3rd
             var log = new ThreadLog();
             System.IO.TextWriter stdout = System.Console.Out;
             System.Console.SetOut(log);
-            for (int entry = 2; entry <= 9; entry++)
+            for (int entry = 2; entry <= 18; entry++)
             {
                 string hallway = "hallway_" + new[] { 1, 2, 3, 5, 8 }[entry % 5];
-                Assert.True(Engine.RunUntil(() => // the walks' achievement taken, as its button takes it
+                Assert.True(Engine.RunUntil(() => // the walks' achievement and the daily bonus taken, as their buttons take them
                 {
-                    foreach (AchievmentRankRewardPanel p in Object.FindObjectsOfType<AchievmentRankRewardPanel>()) Play.Button(p, "getRewardButton").Tap();
+                    GameplayTests.TapRewards();
                     return !GameApi.GetWindowState().ExistWindows() && Play.Find<LoadLevelPanel>() == null;
-                }, 5));
+                }, 5), "entry " + entry + ": " + GameApi.GetWindowState().GetWindowsString());
                 ObjectUtils.LoadLevel(hallway);
                 Assert.True(Engine.RunUntil(() => Application.loadedLevelName == hallway && Play.Find<LoadLevelPanel>() == null, 20));
-                Assert.True(Engine.RunUntil(() => Play.Find<MIVIZA.ZenvaRo.TranslateSample>() != null, 2), "static banner, entry " + entry);
+                Assert.Equal(entry <= 9, Engine.RunUntil(() => Play.Find<MIVIZA.ZenvaRo.TranslateSample>() != null, 2)); // the static banner, till spent
                 MIVIZA.Promo.BannerObject interstitial = Object.FindObjectsOfType<MIVIZA.Promo.BannerObject>().FirstOrDefault(b => !b.GetComponent<MIVIZA.ZenvaRo.TranslateSample>());
                 Assert.Equal(entry == 6 || entry == 9, interstitial != null);
-                if (interstitial) interstitial.transform.Find("CloseUI(Clone)").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // its close
+                if (entry == 6) interstitial.transform.Find("CloseUI(Clone)").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // its close
+                if (entry == 9)
+                {
+                    interstitial.button.onClick.Invoke(); // the banner itself
+                    Engine.Step();
+                    Assert.False(interstitial);
+                    Assert.Equal(-1, MIVIZA_API.PromoInterstutialStep);
+                }
             }
             System.Console.SetOut(stdout);
             string[] lines = log.ToString().Split('\n');
-            Assert.Equal(2, lines.Count(l => l.StartsWith("AppLovin: interstutial is not loaded")));
+            Assert.Equal(5, lines.Count(l => l.StartsWith("AppLovin: interstutial is not loaded")));
             Assert.DoesNotContain(lines, l => l.StartsWith("Exception"));
             MIVIZA_API.hidePromoStatic();
 
@@ -172,18 +187,6 @@ namespace Game.Tests
             MIVIZA_API.showCommerceInterstutial(COMMERCE_SYSTEM.APP_LOVIN, result => shown = result);
             Engine.RunFrames(5);
             Assert.False(shown.Value);
-
-            // the game's own promo banner (MIVIZA/Promotion/promo_data) comes up, static then interstitial; pressing it opens its URL and spends it
-            MIVIZA_API.showPromoStatic();
-            Assert.True(Object.FindObjectOfType<MIVIZA.Promo.BannerObject>().ActiveButton); // up (active) and pressable
-            MIVIZA_API.hidePromoStatic();
-            Assert.Equal(3, MIVIZA_API.PromoInterstutialStep);
-            MIVIZA_API.showPromoInterstutial();
-            MIVIZA.Promo.BannerObject banner = Object.FindObjectOfType<MIVIZA.Promo.BannerObject>();
-            banner.button.onClick.Invoke();
-            Engine.Step();
-            Assert.False(banner);
-            Assert.Equal(-1, MIVIZA_API.PromoInterstutialStep);
         }
 
         // the WP8 build, as the editor's build settings (CrSettings) choose it

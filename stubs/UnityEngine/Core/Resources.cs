@@ -115,7 +115,8 @@ namespace UnityEngine
         // a filled one or a child prefab's, takes that child); an array/List of components or GameObjects takes comma-separated
         // paths, each instantiated as a child of the root; "field += Class" adds a class to the filled child;
         // "child: resource/path" instantiates a prefab as a child that no field points to, named as the prefab;
-        // "position: x, y, z" places the object in its parent (a child that the player taps where the art put it).
+        // "position: x, y, z" places the object in its parent (a child that the player taps where the art put it);
+        // "inactive: child" holds the named child inactive until the code turns it on (a sign that shows only when it applies).
         static GameObject LoadPrefab(string path, string file)
         {
             var go = new GameObject(Path.GetFileName(path), true);
@@ -136,6 +137,7 @@ namespace UnityEngine
                     go.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                     continue;
                 }
+                if (l.StartsWith("inactive:")) continue;
                 var t = Engine.FindType(l);
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) Debug.LogError("Prefab " + path + ": no component class " + l);
                 else if (go.GetComponent(t) == null) Engine.AddComponent(go, t);
@@ -186,6 +188,12 @@ namespace UnityEngine
                 var oldGo = old as GameObject ?? (old as Component)?.gameObject;
                 if (oldGo != null && oldGo.name == names[names.Length - 1] && oldGo.transform.parent == holder.transform) Engine.DestroyNow(oldGo);
                 hit.f.SetValue(hit.target, ReadValue(ft, new XElement("v", value)));
+            }
+            foreach (var l in lines.Where(l => l.StartsWith("inactive:")))
+            {
+                var child = go.transform.Find(l.Substring(9).Trim());
+                if (child == null) Debug.LogError("Prefab " + path + ": no child " + l.Substring(9).Trim());
+                else child.gameObject.SetActive(false);
             }
             return go;
         }

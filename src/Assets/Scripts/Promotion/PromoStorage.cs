@@ -73,6 +73,8 @@ namespace MIVIZA.Promo
         {
             get
             {
+                if (InterstutialBannerList.Count == 0) return -1;
+
                 if (InterstutialBannerList.Count <= currentInterstutialID)
                 {
                     currentInterstutialID = 0;

@@ -26,8 +26,8 @@ namespace Veltafen
 
 			rankText.Text = Localization.GetText("Loc_rank_" + rank.ToString().ToLower());
 
-			progressBar.Value = progress / 100f;
-			progressText.Text = ((int)progress).ToString() + "%";
+			progressBar.Value = progress;
+			progressText.Text = Mathf.RoundToInt(progress * 100f).ToString() + "%";
 
 			int record = Game.GetPlayerLocationsManager().GetRecord(locationId);
 			recordText.Text = record == int.MinValue ? string.Empty : record.ToString();

@@ -177,6 +177,7 @@ namespace MIVIZA.Client.Melnonia
 			case MODULES.PROMO:
 				MIVIZA_API.showPromoInterstutial();
 				nextModule.Step = MIVIZA_API.PromoInterstutialStep;
+				if (nextModule.Step == -1) interstutialSyncModules.Remove(nextModule); // no banner left: as at the start, no promo module
 				break;
 			}
 		}
