@@ -11,46 +11,7 @@ namespace Veltafen
 
 		public void Transaction(ChargeElementData product)
 		{
-			var transaction = new Action(() =>
-			{
-				if (product.GetMoneyType() == MoneyType.silver)
-				{
-					if (Game.GetPlayerStats().GetSilver() >= product.GetPrice())
-					{
-						Game.GetPlayerStats().AddSilver(-1 * product.GetPrice(), false);
-						Game.GetInventoryManager().GetOtherManager().AddItem(product.GetId(), 1);
-						Singleton<StatsManager>.GetSingleton(false).SendPurchase(product.GetId(), product.GetPrice(), 0);
-					}
-					else
-					{
-						Bank.ShowBank();
-					}
-				}
-				else if (product.GetMoneyType() == MoneyType.gold)
-				{
-					if (Game.GetPlayerStats().GetGold() >= product.GetPrice())
-					{
-						Game.GetPlayerStats().AddGold(-1 * product.GetPrice(), false);
-						Game.GetInventoryManager().GetOtherManager().AddItem(product.GetId(), 1);
-						Singleton<StatsManager>.GetSingleton(false).SendPurchase(product.GetId(), 0, product.GetPrice());
-					}
-					else
-					{
-						Bank.ShowBank();
-					}
-				}
-			});
-
-			var dialogData = new StoreBuyUseDialog.StoreBuyUseDialogData()
-			{
-				Element = product,
-				BuyAction = transaction
-			};
-
-			if (!Game.GetWindowState().ExistWindow("STORE_BUY_USE_DIALOG"))
-			{
-				StoreBuyUseDialog.Create(dialogData);
-			}
+			StoreElementPurchase.ShowDialog(product, () => Game.GetInventoryManager().GetOtherManager().AddItem(product.GetId(), 1));
 		}
 	}
 }

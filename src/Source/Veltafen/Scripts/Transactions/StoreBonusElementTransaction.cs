@@ -11,54 +11,14 @@ namespace Veltafen
 
 		public void Transaction(IStoreElementData product)
 		{
-			var transaction = new Action(() =>
+			StoreElementPurchase.ShowDialog(product, () =>
 			{
-				if (product.GetMoneyType() == MoneyType.silver)
-				{
-					if (Game.GetPlayerStats().GetSilver() >= product.GetPrice())
-					{
-						Game.GetPlayerStats().AddSilver(-1 * product.GetPrice(), false);
-						Game.GetInventoryManager().GetBonusManager().AddItem(product.GetId(), 1);
-						Singleton<StatsManager>.GetSingleton(false).SendPurchase(product.GetId(), product.GetPrice(), 0);
-						Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_ITEMS", 1);
-						Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_BONUSES", 1);
+				Game.GetInventoryManager().GetBonusManager().AddItem(product.GetId(), 1);
+				Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_ITEMS", 1);
+				Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_BONUSES", 1);
 
-						Game.GetManualManager().bonus_bon002_buyed(product);
-					}
-					else
-					{
-						Bank.ShowBank();
-					}
-				}
-				else if (product.GetMoneyType() == MoneyType.gold)
-				{
-					if (Game.GetPlayerStats().GetGold() >= product.GetPrice())
-					{
-						Game.GetPlayerStats().AddGold(-1 * product.GetPrice(), false);
-						Game.GetInventoryManager().GetBonusManager().AddItem(product.GetId(), 1);
-						Singleton<StatsManager>.GetSingleton(false).SendPurchase(product.GetId(), 0, product.GetPrice());
-						Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_ITEMS", 1);
-						Game.GetGameCountersManager().IncreaseCounter("AC_BUY_N_STORE_BONUSES", 1);
-
-						Game.GetManualManager().bonus_bon002_buyed(product);
-					}
-					else
-					{
-						Bank.ShowBank();
-					}
-				}
+				Game.GetManualManager().bonus_bon002_buyed(product);
 			});
-
-			var dialogData = new StoreBuyUseDialog.StoreBuyUseDialogData()
-			{
-				Element = product,
-				BuyAction = transaction
-			};
-
-			if (!Game.GetWindowState().ExistWindow("STORE_BUY_USE_DIALOG"))
-			{
-				StoreBuyUseDialog.Create(dialogData);
-			}
 		}
 	}
 }
