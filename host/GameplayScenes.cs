@@ -50,7 +50,7 @@ namespace Host
 
             var list = Add(new GameObject("SearchableList"), "Veltafen.SearchableList");
             Type slotType = Engine.FindType("Veltafen.SearchableTextSlot");
-            if (list != null)
+            if (list != null && slotType != null)
             {
                 list.transform.position = new Vector3(0, -340, -10);
                 var slots = Array.CreateInstance(slotType, 4);
@@ -86,6 +86,7 @@ namespace Host
             var group = Add(groupGo, "Veltafen.SearchGroup");
             Add(groupGo, "TutorialSearchGroup");
             Type soType = Engine.FindType("Veltafen.SearchableObject");
+            if (soType == null) { Debug.LogWarning("[Host] no class Veltafen.SearchableObject in the build"); return; }
             var objects = Array.CreateInstance(soType, 4);
             var positions = new[] { new Vector3(-850, -225, 0), new Vector3(-475, 225, 0), new Vector3(475, 225, 0), new Vector3(0, -225, 0) };
             for (int i = 0; i < 4; i++)
