@@ -23,7 +23,8 @@ public class FieldCursor : MonoBehaviour {
         while (caret == null)
         {
             yield return new WaitForSeconds(0.2f);
-            caret = Field.transform.FindChild("TextField - caret").gameObject;
+            Transform caretTransform = Field.transform.FindChild("TextField - caret");
+            if (caretTransform != null) caret = caretTransform.gameObject;
         }
         isInit = true;
     }
