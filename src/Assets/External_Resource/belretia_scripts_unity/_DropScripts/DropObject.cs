@@ -46,6 +46,7 @@ namespace Veltafen {
 		private IEnumerator CorWaiting () {
 			yield return new WaitForSeconds(5);
 			if(!giveCompleted) {
+				giveCompleted = true;
 				GiveData ();
 			}
 			MoveOut();
