@@ -156,6 +156,10 @@ namespace MIVIZA.Client.Melnonia
 			case MODULES.PROMO:
 				MIVIZA_API.showPromoInterstutial();
 				nextModule.Step = MIVIZA_API.PromoInterstutialStep;
+				if (nextModule.Step == -1)
+				{
+					InterstutialSyncModules.Remove(nextModule);
+				}
 				break;
 			}
 		}
