@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
@@ -225,7 +226,7 @@ namespace Veltafen.Network
 
                                     Debug.Log(requestNode.Attributes["date"].Value);
 
-                                    DateTime date = DateTime.Parse(requestNode.Attributes["date"].Value);
+                                    DateTime date = DateTime.Parse(requestNode.Attributes["date"].Value, CultureInfo.InvariantCulture);
                                     int status = int.Parse(requestNode.Attributes["status"].Value);
 
                                     Message message = new Message(messageId, messageText);
