@@ -37,6 +37,9 @@ public class LoopByPathAnimatable : MonoBehaviour {
 	}
 	public void Animate (Vector3[] positions, float[] times) {
 		this.positions = positions;
+		if (currentPointIndex >= positions.Length) {
+			currentPointIndex = 0;
+		}
 		this.timer = 0;
 		this.times = times;
 		started = true;
