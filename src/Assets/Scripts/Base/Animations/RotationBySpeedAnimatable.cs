@@ -28,7 +28,7 @@ public class RotationBySpeedAnimatable : MonoBehaviour {
 			currentAngle += currentSpeed * Time.deltaTime;
 			timer += Time.deltaTime;
 			this.transform.localRotation = Quaternion.Euler (0, 0, currentAngle);
-			if (timer >= 1.0f) {
+			if (timer >= data.Time) {
 				started = false;
 			}
 		}
