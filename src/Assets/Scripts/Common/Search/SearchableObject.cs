@@ -21,6 +21,7 @@ namespace Veltafen {
             
             GetComponent<InputHandler>().RegisterAction(OnTouch);
             name += Guid.NewGuid().ToString();
+            pulseAnimatable = GetComponent<PulseAnimatable>();
             if (!GetComponent<PulseAnimatable>()) {
                 pulseAnimatable = gameObject.AddComponent<PulseAnimatable>();          
             }   
