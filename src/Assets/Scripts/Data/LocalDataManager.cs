@@ -24,7 +24,7 @@ namespace Veltafen.Data
 
     private bool playerInitialized = false;
 
-    private bool managerInitialized = false;
+    private static bool managerInitialized = false;
 
     private UserDataManager userDataManager = new UserDataManager();
 
@@ -55,6 +55,10 @@ namespace Veltafen.Data
 
         GetComponent<ExistUserHandler>().RegisterAction(OnExistUser, OnExistUserError);
         DontDestroyOnLoad(gameObject);
+      }
+      else
+      {
+        Destroy(gameObject);
       }
     }
 
