@@ -84,7 +84,7 @@ namespace Veltafen {
 		
 		void Update()
 		{
-			if(timerDuration < 1) Hide(null);
+			if(timerDuration < 1) { enabled = false; Hide(null); return; }
 			if(innerTimer < 0.1f)
 			{
 				ts = Singleton<BankBonusController>.GetSingleton(false).GetBankBonusEndDate() - DateTime.Now;
