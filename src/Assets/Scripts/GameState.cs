@@ -326,6 +326,7 @@ namespace Veltafen
 				currentChapter = data.chapter;
 				lastSearchResultStatus = data.lastSearchResultStatus;
 				searchCounter = data.searchCounter;
+				prevRoomId = data.prevRoom;
 				playersUpdateTime = DateTime.Parse( data.playersUpdateTime );
 			}
 		}
