@@ -45,12 +45,14 @@ namespace Veltafen {
 			if (CrSettings.EnableStandaloneBuild)
 			{
 	            closeButton.SetValueChangedDelegate(OnClose);
-	            nameTextField.Text = (initData as InputData).Name;
+	            if (initData is InputData)
+	                nameTextField.Text = ((InputData)initData).Name;
 			}
 			else
 			{
 				closeButton.SetValueChangedDelegate(OnClose);
-				nameTextField.Text = (initData as InputData).Name;
+				if (initData is InputData)
+					nameTextField.Text = ((InputData)initData).Name;
 	            nameTextField.maxLength = 8;
 			}
 
