@@ -29,7 +29,7 @@ public class PanelMover : MonoBehaviour {
 
 			if(end_time > 0)
 			{
-				transform.Translate((endPos - transform.position) / end_time * Time.deltaTime);
+				transform.localPosition += (endPos - transform.localPosition) / end_time * Time.deltaTime;
 			}
 			else
 			{
