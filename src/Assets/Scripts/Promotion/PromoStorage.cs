@@ -65,6 +65,10 @@ namespace MIVIZA.Promo
             {
                 if (InterstutialBannerList.Count == 0) return -1;
 
+                if (InterstutialBannerList.Count <= currentInterstutialID)
+                {
+                    currentInterstutialID = 0;
+                }
                 return InterstutialBannerList[currentInterstutialID].IntervalN;
             }
         }
