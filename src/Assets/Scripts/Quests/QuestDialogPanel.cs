@@ -66,7 +66,10 @@ namespace Veltafen
 		private void OnSkip(IUIObject btn)
 		{
 			StopAllCoroutines();
-			textIndex++;
+			if (stopped)
+				stopped = false;
+			else
+				textIndex++;
 			if (textIndex < initData.Count)
 			{
 				StartCoroutine(CorShowAllTexts(initData));	
