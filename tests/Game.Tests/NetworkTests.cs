@@ -84,14 +84,14 @@ namespace Game.Tests
             return Find<ChargeElementInfoPanel>().controls.view1;
         }
 
-        [Fact] // job 26: a wall message; a friend by code; a wished charge item asked for and gifted from the friends tab, which the friend takes
+        [Fact] // job 26: a wall message; a friend by code; a wished charge item asked for and gifted from the friends tab, and a wished ingredient, which the friend takes
         public void PlayerAddsAFriendByCodeWritesOnTheWallAndSendsAGiftTheFriendTakes()
         {
             string a = Isolated.NewDataPath(), b = Isolated.NewDataPath();
             WithServer(true, map =>
             {
                 Isolated.Run(typeof(NetworkTests), nameof(FirstStartBody), a);
-                Isolated.Run(typeof(NetworkTests), nameof(BefriendWriteAndGiftBody), b, File.ReadAllText(Path.Combine(a, "code")));
+                Isolated.Run(typeof(NetworkTests), nameof(BefriendWriteAndGiftBody), b, File.ReadAllText(Path.Combine(a, "code")), File.ReadAllText(Path.Combine(a, "ingredient")));
                 Isolated.Run(typeof(NetworkTests), nameof(TakeGiftBody), a);
             });
         }
@@ -110,16 +110,24 @@ namespace Game.Tests
             PressHud(HUDPanel.HudButtonType.wall);
             Assert.True(Engine.RunUntil(() => NetworkPanel.GetSingleton(false) && NetworkPanel.GetSingleton(false).transform.localPosition.y == 120f, 10));
             Assert.Equal(shown, Find<WallPanel>().controls.wishlistView.controls.views.Select(v => Icon(v.controls.icon)));
+            Press(Find<WallPanel>().controls.closeButton);
+            // and for an ingredient from the alchemy panel
+            PressHud(HUDPanel.HudButtonType.alchemy);
+            AlchemyPanelIngredientView ingredient = Find<AlchemyPanel>().views[0];
+            Press(ingredient.addButton);
+            Assert.True(NetworkSystem.Instance.GetWishlistManager().ContainsElement(PlayerId(), ingredient.GetData().Ingredient.GetId()));
+            File.WriteAllText(Path.Combine(dir, "ingredient"), ingredient.GetData().Ingredient.GetId());
             Engine.RunFrames(3);
             File.WriteAllText(Path.Combine(dir, "code"), GameApi.StorageManager.GetUserManager().GetUser(PlayerId()).GetHexIdString());
             Engine.Quit();
         }
 
-        static void BefriendWriteAndGiftBody(string dir, string code)
+        static void BefriendWriteAndGiftBody(string dir, string code, string ingredient)
         {
             StartOnline(dir);
             long friend = Convert.ToInt64(code, 16);
             GameApi.GetInventoryManager().GetOtherManager().AddItem("CH0001", 1); // bought in the store
+            GameApi.GetInventoryManager().GetIngredientManager().AddItem(ingredient, 1);
 
             PressHud(HUDPanel.HudButtonType.wall);
             // shown, the wall tab opened and the panel moved in place (10 frames after)
@@ -142,6 +150,9 @@ namespace Game.Tests
             Press(view.wishFrames[0].controls.giftButton);
             Press(Button(Find<InfoIconDialogYesNo>(), "positiveButton"));
             Assert.Equal(0, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("CH0001"));
+            Press(view.wishFrames[1].controls.giftButton); // the wished ingredient, which the player has
+            Press(Button(Find<InfoIconDialogYesNo>(), "positiveButton"));
+            Assert.Equal(0, GameApi.GetInventoryManager().GetIngredientManager().GetItemCount(ingredient));
             Press(Find<FriendsPanel>().closePanelButton);
 
             // asks the friends for a charge item (a message on their wall)
@@ -160,10 +171,14 @@ namespace Game.Tests
             Assert.Contains(NetworkSystem.Instance.GetWallManager().GetPlayerWall().GetEntries(), e => e.GetMessage().GetText() == "Could you send me " + item + "? I need it!");
 
             OpenGifts();
-            GiftView view = UnityEngine.Object.FindObjectsOfType<GiftView>().First(v => v.controls.giftName.Text != "");
-            Press(view.controls.takeButton);
-            Confirm();
+            for (int taken = 0; taken < 2; taken++)
+            {
+                GiftView view = UnityEngine.Object.FindObjectsOfType<GiftView>().First(v => v.controls.giftName.Text != "");
+                Press(view.controls.takeButton);
+                Confirm();
+            }
             Assert.Equal(1, GameApi.GetInventoryManager().GetOtherManager().GetItemCount("CH0001"));
+            Assert.Equal(1, GameApi.GetInventoryManager().GetIngredientManager().GetItemCount(File.ReadAllText(Path.Combine(dir, "ingredient"))));
             Assert.Empty(NetworkSystem.Instance.GetGiftManager().GetGifts());
             NetworkSystem.Instance.GetGifts(PlayerId());
             Engine.RunFrames(3);

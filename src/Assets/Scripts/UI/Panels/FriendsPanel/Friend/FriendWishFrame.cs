@@ -81,7 +81,8 @@ namespace Veltafen
 
 				if(Game.GetPlayerCollectionManager().HasCollectionElement(data.CollectionInfo.GetId()) || 
 				   Game.GetPlayerCollectionManager().HasCollection(data.CollectionInfo.GetId()) ||
-				   Game.GetInventoryManager().GetOtherManager().HasItem(data.CollectionInfo.GetId()))
+				   Game.GetInventoryManager().GetOtherManager().HasItem(data.CollectionInfo.GetId()) ||
+				   Game.GetInventoryManager().GetIngredientManager().GetItemCount(data.CollectionInfo.GetId()) > 0)
 				{
 					giftButton.EnableButton(OnGiftButton);
 				}
