@@ -51,7 +51,7 @@ namespace Veltafen
 		
 		private void OnLevelWasLoaded(int lvl)
 		{
-			if(Singleton<GameController>.GetSingleton(false).GameInitialized && Singleton<SceneManager>.GetSingleton(false) != null)
+			if(Singleton<GameController>.GetSingleton(false) != null && Singleton<GameController>.GetSingleton(false).GameInitialized && Singleton<SceneManager>.GetSingleton(false) != null)
 			{
 				UpdateTools();				
 				UpdateHealth();
