@@ -145,7 +145,7 @@ namespace Veltafen
 			if (list.Count < 2)
 				return list;
 			
-			for (int i = list.Count - 1; i > 0; i -= 2)
+			for (int i = list.Count - 1; i > 0; i--)
 			{
 				int ind = random.Next(i + 1);
 				
