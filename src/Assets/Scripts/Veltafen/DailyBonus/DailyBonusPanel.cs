@@ -13,6 +13,7 @@ namespace Veltafen {
 		public GameObject plancCurrentDay;
 
 		private int currentDayNumber;
+		private bool closed;
 		private DarkTextureManager dark = new DarkTextureManager();
 
 		public void Init(object initData) {
@@ -74,6 +75,11 @@ namespace Veltafen {
 		}
 
 		void OnClose(IUIObject btn) {
+			if (closed) {
+				return;
+			}
+			closed = true;
+
 			DataResources.DailyBonusData tmpItem = Veltafen.DataResources.Res.GetDailyBonusManager().GetDailyBonusData(currentDayNumber);
 
 			if (tmpItem.GetMoneyType() == DataResources.MoneyType.silver){
