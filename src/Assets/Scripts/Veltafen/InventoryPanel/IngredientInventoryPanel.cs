@@ -52,6 +52,9 @@ namespace Veltafen
 					return;
 				});
 				
+				this.moneyIcon.GetComponent<DisableSafeOnEnable>().SetNeedDisable(false);
+				this.priceText.GetComponent<DisableSafeOnEnable>().SetNeedDisable(false);
+				
 				this.moneyIcon.gameObject.SetActiveRecursively(true);
 				this.priceText.gameObject.SetActiveRecursively(true);
 				
