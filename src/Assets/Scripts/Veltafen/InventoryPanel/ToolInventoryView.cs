@@ -51,6 +51,8 @@ namespace Veltafen
 					return;
 				});
 				
+				this.moneyIcon.GetComponent<DisableSafeOnEnable>().SetNeedDisable(false);
+				this.priceText.GetComponent<DisableSafeOnEnable>().SetNeedDisable(false);
 				this.moneyIcon.gameObject.SetActiveRecursively(true);
 				this.priceText.gameObject.SetActiveRecursively(true);
 				
