@@ -46,6 +46,7 @@ namespace Veltafen
 			if (this.shareButton != null)
 			{
 				Debug.Log(2);
+				this.shareButton.Hide(false);
 				this.shareButton.controlIsEnabled = true;
 				this.shareButton.SetValueChangedDelegate(new EZValueChangedDelegate(this.OnShareButton));
 			}
