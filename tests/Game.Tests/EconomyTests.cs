@@ -46,9 +46,10 @@ namespace Game.Tests
             BuyT001InTheShop();
             Assert.Equal(900, GameApi.GetPlayerStats().GetSilver());
             Assert.Equal(1, tools.GetItemCount("T001"));
-            // a note of the gain, gone after its time
+            // a note of the gain, after the start's notes (they show one at a time), gone after its time
             InventoryNotifierText note = null;
-            Assert.True(Engine.RunUntil(() => (note = Note(Localization.GetText("T001_name") + " added")) != null, 1));
+            Assert.True(Engine.RunUntil(() => (note = Note(Localization.GetText("T001_name") + " added")) != null, 5));
+            Assert.InRange(UnityEngine.Object.FindObjectsOfType<InventoryNotifierText>().Length, 1, 4); // the last four notes, no more
             Engine.RunSeconds(5.5f);
             Assert.False(note);
             // the food tab brings in the food page with its items

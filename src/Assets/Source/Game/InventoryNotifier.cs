@@ -21,6 +21,7 @@ namespace Veltafen
 		};
 
 		List<InventoryNotifierText> nTexts = new List<InventoryNotifierText>();
+		bool settingText = false;
 
 		void Start()
 		{
@@ -137,12 +138,15 @@ namespace Veltafen
 
 		IEnumerator CorSetText(string msg)
 		{
+			while(settingText) yield return null;
+			settingText = true;
 			ShiftTexts();
 			yield return new WaitForSeconds(ANIM_TIME+0.1f);
 			InventoryNotifierText text = CreateText(msg);
 			text.transform.position = positions[0];
 			nTexts.Insert(0, text);
 			text.InitWithTime(System.Guid.NewGuid().ToString(), LIFE_TIME);
+			settingText = false;
 		}
 	}
 }
