@@ -39,6 +39,7 @@ namespace MIVIZA.Promo
 				callback.Invoke ("Complete");
 				return;
 			}
+			state = STATE.LOAD_FIRST;
 			updateCallback = callback;
 			urlRequest = PromoSettings.UpdateParams;
 			StartCoroutine (cor_getConnection ());
