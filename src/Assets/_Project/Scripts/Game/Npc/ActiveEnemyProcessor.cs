@@ -298,6 +298,8 @@ namespace Veltafen
                 Game.GetQuestManager().IncreaseEnemyCounterOnRunningSideKillEnemyQuests(enemy.EnemyId, 1);
             }
 
+            EnemyManager.GetSingleton().Save();
+
             foreach (var enemy in removes)
             {
                 MessageSender.SendKilledEnemyMessage(enemy.EnemyId);
