@@ -150,10 +150,9 @@ namespace MIVIZA.Common
 		// Инициализация отдельной системы
 		private void initSystem(AbstractSettingsSystem temp, bool force = false)
 		{
-			currentInitSystem = addSelectSystem(temp.TypeSystem);
-		
 			if (!systems.ContainsKey(temp.TypeSystem))
 			{
+				currentInitSystem = addSelectSystem(temp.TypeSystem);
 				currentInitSystem.SettingsSys = temp;
 				currentInitSystem.Storage = storage;
 				if (!force)
@@ -164,6 +163,14 @@ namespace MIVIZA.Common
 				{
 					currentInitSystem.Init(callbackForceInit);
 				}
+			}
+			else if (!force)
+			{
+				callbackInitSystem(false);
+			}
+			else
+			{
+				forceAct();
 			}
 
 			
