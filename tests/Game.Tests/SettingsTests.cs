@@ -147,6 +147,17 @@ namespace Game.Tests
             GameApi.GetPlayerStats().AddGold(222);
             int secondGold = GameApi.GetPlayerStats().GetGold();
 
+            // rename the other one: the player keeps the name he plays under
+            string playerName = GameApi.GetPlayerStats().GetName();
+            panel = OpenProfiles();
+            Assert.True(View(v => v.id == firstId).profileButton.Tap());
+            Assert.True(panel.renameButton.Tap());
+            EnterName("Other");
+            Assert.Equal("Other", SaveManager.ProfileList[firstId].Name);
+            Assert.Equal(playerName, GameApi.GetPlayerStats().GetName());
+            Assert.True(panel.closeButton.Tap());
+            Engine.Step();
+
             // rename the current one; its delete button stays hidden and the save manager refuses it
             panel = OpenProfiles();
             Assert.True(panel.renameButton.Tap());

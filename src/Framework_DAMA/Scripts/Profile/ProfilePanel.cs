@@ -200,7 +200,8 @@ namespace Veltafen
 
             SaveManager.renameProfile(currentView.id, newName);
 
-			Game.GetPlayerStats().SetName(newName);
+			if (currentView.id == SaveManager.CurrentProfile.ID)
+				Game.GetPlayerStats().SetName(newName);
 			currentView.refresh(currentView.id, newName);
 		}
 		
