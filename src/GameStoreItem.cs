@@ -75,7 +75,7 @@ public abstract class GameStoreItem {
 	}
 
     public float getPriceValue () {
-        return float.Parse (price);
+        return float.Parse (price, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public string getPrice () {
