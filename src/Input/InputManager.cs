@@ -17,7 +17,7 @@ namespace Veltafen {
 		
 		void Update () {
 			// this block for debug in editor
-			if (Input.GetMouseButtonUp(0)) {
+			if (Input.touchCount == 0 && Input.GetMouseButtonUp(0)) {
 				if(! inputLocked)
 				MessageSender.SendOnTapMessage(Input.mousePosition);
 				return;
