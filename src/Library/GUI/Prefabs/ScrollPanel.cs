@@ -47,7 +47,13 @@ namespace ZenvaRo
 
         public void SetElements(List<GameObject> elements)
         {
+            foreach (var old in listScrollOView)
+            {
+                if (old != null && !elements.Contains(old))
+                    Destroy(old);
+            }
             listScrollOView = new List<GameObject>();
+            scrollbar.numberOfSteps = 0;
             foreach (var i in elements)
             {
                 AddElementScroll(i);
