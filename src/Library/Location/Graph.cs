@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,7 +95,7 @@ namespace Veltafen.Graphs {
 			discovered = new bool[VMAX + 1];
 			parent = new int[VMAX + 1];
 
-			for (int i = 1; i <= graph.GetNodesCount(); i++) {
+			for (int i = 0; i < parent.Length; i++) {
 				processed[i] = discovered[i] = false;
 				parent[i] = -1;
 			}
@@ -106,6 +107,7 @@ namespace Veltafen.Graphs {
 			int y = 0; // for id of linked object
 			List<Node<T>> linkedNodes = null;
 
+			EnsureSize(start);
 			queuedObjects.Enqueue(start);
 			discovered[start] = true;
 			while (queuedObjects.Count != 0) {
@@ -114,6 +116,7 @@ namespace Veltafen.Graphs {
 				linkedNodes = graph.GetLinksFor(v);
 				foreach (var nd in linkedNodes) {
 					y = nd.Id;
+					EnsureSize(y);
 					if (!discovered [y]) {
 						queuedObjects.Enqueue (y);
 						discovered [y] = true;
@@ -127,6 +130,7 @@ namespace Veltafen.Graphs {
 			Init();
 			bfs(start);
 			Stack<int> pathStack = new Stack<int>();
+			EnsureSize(end);
 			int v = end;
 			while (v != -1)
 			{
@@ -137,6 +141,18 @@ namespace Veltafen.Graphs {
 			while (pathStack.Count > 0)
 				result.Add (pathStack.Pop());
 			return result;
+		}
+
+		private void EnsureSize(int id) {
+			if (id < parent.Length)
+				return;
+			int oldLen = parent.Length;
+			int newLen = Math.Max(id + 1, oldLen * 2);
+			Array.Resize(ref processed, newLen);
+			Array.Resize(ref discovered, newLen);
+			Array.Resize(ref parent, newLen);
+			for (int i = oldLen; i < newLen; i++)
+				parent[i] = -1;
 		}
 
 		private const int VMAX = 50;
