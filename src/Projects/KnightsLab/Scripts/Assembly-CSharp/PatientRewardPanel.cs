@@ -91,6 +91,7 @@ namespace Veltafen {
       private int cSilver;
       private bool hasExp;
       private bool hasSilver;
+      private bool taken;
 
       public override void Init(InitData data, IGameObject parent) {
         base.Init(data, parent);
@@ -159,6 +160,10 @@ namespace Veltafen {
       }
 
       private void OnTake(IUIObject btn) {
+        if (taken) {
+          return;
+        }
+        taken = true;
         Game.GetGameCountersManager().IncreaseCounter("AC_MEET_N_PATIENTS", 1);
 
         XCODE xcode = Singleton<XCODE>.GetSingleton(false);
