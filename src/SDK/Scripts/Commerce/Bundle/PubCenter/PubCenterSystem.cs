@@ -47,7 +47,7 @@ namespace MIVIZA.Commerce
         {
             callbackAction = result;
             Debug.Log("Pub Center Show Interstutial");
-            state = 2;
+            state = 3;
         }
 
         void Update()
