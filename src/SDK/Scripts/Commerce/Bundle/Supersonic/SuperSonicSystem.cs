@@ -146,7 +146,7 @@ namespace MIVIZA.Commerce
 
         public void fetchOfferWall()
         {
-            isFetchedOffer = true;
+            isFetchedOfferWall = true;
         }
 
         public void showOfferWall()
