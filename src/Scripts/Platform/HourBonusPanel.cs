@@ -14,6 +14,7 @@ namespace Veltafen
         private UIButton closeButton;
 
         private DarkTextureManager dark = new DarkTextureManager();
+        private bool taken;
 
         public void Init(object initData)
         {
@@ -67,6 +68,9 @@ namespace Veltafen
         }
 
         void OnTakeButton(IUIObject btn) {
+            if (taken)
+                return;
+            taken = true;
             Singleton<HourBonusNotifier>.GetSingleton(false).ResetTimer();
 
             Game.GetPlayerStats().AddSilver(250, false);

@@ -119,6 +119,9 @@ namespace Veltafen {
         }
         
         void OnClose(IUIObject btn) {
+            if(rewardReceived) {
+                return;
+            }
             PlayerReward();
 
             Hide(null);

@@ -36,6 +36,7 @@ namespace Veltafen {
 
         public SpriteText expModText;
         public SpriteText silverModText;
+        private bool taken;
 
         public override string GetPanelName() {
             return "EXP_SILVER_REWARD_PANEL";
@@ -81,6 +82,10 @@ namespace Veltafen {
 
 
             takeButton.SetValueChangedDelegate(delegate(IUIObject b) {
+                if (taken) {
+                    return;
+                }
+                taken = true;
                 Data data = GetPanelData();
                 if (data.SilverReward != null) {
                     data.SilverReward.Process();

@@ -24,6 +24,8 @@ namespace Veltafen
         [SerializeField]
         private UIButton btnCloseSmall;
 
+        private bool rewarded;
+
         public override void Init(Data initData)
         {
             base.Init(initData);
@@ -43,6 +45,9 @@ namespace Veltafen
 
         private void OnSmallClose(IUIObject btn)
         {            
+            if (rewarded)
+                return;
+            rewarded = true;
             Game.GetPlayerLocationsManager().UpdateLockedLocations();
             Game.GetPlayerStats().AddGold(5, false);
 

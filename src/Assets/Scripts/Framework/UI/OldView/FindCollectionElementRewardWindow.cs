@@ -28,6 +28,7 @@ namespace Veltafen {
       
       public SpriteText    expModText;
       public SpriteText    silverModText;
+      private bool         taken;
       
       
       public  override void  Init( Quest data, IGameObject parent ) {
@@ -96,6 +97,9 @@ namespace Veltafen {
       
       
       private void OnTake( IUIObject btn ) {
+        if ( taken )
+          return;
+        taken = true;
         data.GetRewardsManager().Process();
         
         parent.GetGameObject().GetComponent<FindCollectionElementRewardWindow>().Hide( null );

@@ -94,6 +94,7 @@ namespace Veltafen
             public UIButton takeButton;
 			public SpriteText expModText;
 			public SpriteText silverModText;
+			private bool taken;
 			
 
             public override void Init(Quest data, IGameObject parent)
@@ -144,6 +145,9 @@ namespace Veltafen
 
             private void OnTake(IUIObject btn)
 			{
+				if (taken)
+					return;
+				taken = true;
 				data.GetRewardsManager().Process();
 				if (data.GetId() == "MQ0001")
 				{
