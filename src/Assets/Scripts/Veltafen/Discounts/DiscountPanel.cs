@@ -103,6 +103,7 @@ namespace Veltafen {
 
 			if (curTime < 0) {
 				Hide(null);
+				enabled = false;
 			}
 
 			if (innerTimer < 0.1f) {		

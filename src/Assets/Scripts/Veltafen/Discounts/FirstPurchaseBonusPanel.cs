@@ -116,6 +116,7 @@ namespace Veltafen {
 				timerText_hours.Text = string.Empty;
 				timerText_minutes.Text = string.Empty;
 				Hide(null);
+				enabled = false;
 			}
 			
 			innerTimer += Time.deltaTime;
