@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Veltafen.DataResources;
 
@@ -21,7 +22,7 @@ namespace Veltafen.Network
             this.sender = sender;
             this.receiver = receiver;
             this.count = count;
-            this.date = DateTime.Parse(dateStr);
+            this.date = DateTime.Parse(dateStr, CultureInfo.InvariantCulture);
             this.item = Game.GetCollectionResourceManager().GetCollectionOrElement(itemId);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -30,7 +31,7 @@ namespace Veltafen.Network
                         {
                             string title = child.Attributes["title"].Value;
                             string content = child.Attributes["content"].Value;
-                            DateTime date = DateTime.Parse(child.Attributes["date"].Value);
+                            DateTime date = DateTime.Parse(child.Attributes["date"].Value, CultureInfo.InvariantCulture);
                             news.Add(new NewsData(title, content, date));
                         }
                     }
