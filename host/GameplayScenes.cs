@@ -1,5 +1,5 @@
 // The hallway and search room scenes (locations.xml: hallway_N, room_N): their root objects as the search needs them,
-// built by class name (a class not yet in the build is skipped with a warning, as in Scenes.Build) with the fields a scene file would set.
+// built by class name (a class missing from the build is skipped with a warning, as in Scenes.Build) with the fields a scene file would set.
 using System;
 using System.Reflection;
 using UnityEngine;

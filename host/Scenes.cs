@@ -18,7 +18,7 @@ namespace Host
             public Root(string name, params string[] components) { Name = name; Components = components; }
         }
 
-        // Index in this list = Application.loadedLevel. Classes are found by name, so one not yet in the build is skipped with a warning.
+        // Index in this list = Application.loadedLevel. Classes are found by name, so one missing from the build is skipped with a warning.
         public static readonly List<(string Name, Action<string> Build)> Table = new List<(string, Action<string>)>
         {
             ("PreInit", Roots(new Root("PreInit", "Veltafen.PreInit"))),

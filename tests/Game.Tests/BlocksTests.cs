@@ -1,4 +1,4 @@
-// Blocks puzzle (issue 10, job 31): the blocks in the red block's row dragged down out of its way, the red one to the exit.
+// Blocks puzzle (job 31): the blocks in the red block's row dragged down out of its way, the red one to the exit.
 using System.Linq;
 using UnityEngine;
 using Veltafen;

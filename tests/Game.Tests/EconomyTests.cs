@@ -1,4 +1,4 @@
-// Store, inventory, collections, story sets, bonuses and the HUD (issue 9): jobs 12, 13, 15, 16, 20, 21, 23, 25.
+// Store, inventory, collections, story sets, bonuses and the HUD: jobs 12, 13, 15, 16, 20, 21, 23, 25.
 using System;
 using System.Linq;
 using UnityEngine;

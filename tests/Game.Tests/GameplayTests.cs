@@ -1,4 +1,4 @@
-// Rooms, the search, enemies, patients, health, levels, alchemy, mini-story, blocks (issue 10): jobs 4-11, 14, 30, 31.
+// Rooms, the search, enemies, patients, health, levels, alchemy, mini-story, blocks: jobs 4-11, 14, 30, 31.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The MIVIZA framework (issue 7): bank purchase through the store module (job 22), Facebook post (job 27),
+// The MIVIZA framework: bank purchase through the store module (job 22), Facebook post (job 27),
 // an interstitial ad (job 28), the trial window (job 29). Billing, ads and sign-in are the SDK stand-ins.
 using System.Linq;
 using MIVIZA;

@@ -1,4 +1,4 @@
-// The game's server and its client NetworkSystem (issue 11): job 26, and the screenshot (job 32, which needs the internet), with the stand-in server (stubs/Server) on a free loopback port.
+// The game's server and its client NetworkSystem: job 26, and the screenshot (job 32, which needs the internet), with the stand-in server (stubs/Server) on a free loopback port.
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,4 +1,4 @@
-// Quests, the tutorial and achievements (issue 6): jobs 17, 18, 19 and quest states across a save.
+// Quests, the tutorial and achievements: jobs 17, 18, 19 and quest states across a save.
 using System.Linq;
 using UnityEngine;
 using Veltafen;

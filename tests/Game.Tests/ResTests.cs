@@ -1,4 +1,4 @@
-// The game-data rules (issue 5): levels, room records, exp/silver rewards with the player's bonuses.
+// The game-data rules: levels, room records, exp/silver rewards with the player's bonuses.
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;

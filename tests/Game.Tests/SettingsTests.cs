@@ -1,4 +1,4 @@
-// Settings, profiles, loading tips and cheats (issue 12): jobs 2, 24, 33, 34.
+// Settings, profiles, loading tips and cheats: jobs 2, 24, 33, 34.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Shared parts (issue 4): texts in the player's language, saves that outlive the process.
+// Shared parts: texts in the player's language, saves that outlive the process.
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;

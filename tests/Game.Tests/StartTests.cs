@@ -1,4 +1,4 @@
-// The start (issue 8): job 1 (scene 0 to the map, the player created, saved and loaded again) and job 3 (the first-start name).
+// The start: job 1 (scene 0 to the map, the player created, saved and loaded again) and job 3 (the first-start name).
 using UnityEngine;
 using Veltafen;
 using Xunit;
