@@ -1,4 +1,3 @@
-using AssetLibrary;
 using UnityEngine;
 using System;
 

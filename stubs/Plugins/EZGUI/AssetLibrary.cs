@@ -1,2 +1,0 @@
-// Stand-in for EZ GUI (AnBSoft): the AssetLibrary namespace that DelegatesCallBacks.cs imports.
-namespace AssetLibrary { }
