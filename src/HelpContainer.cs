@@ -4,7 +4,7 @@ using Veltafen.DataResources;
 namespace Veltafen
 {
     // one page of the help panel's list: a title and its text
-    public class HelpContainer1 : MonoBehaviour
+    public class HelpContainer : MonoBehaviour
     {
         #region Inspector
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Veltafen;
 
 [AddComponentMenu("Test/Select Test Window")]
-public class SelectTestWindow1 : Singleton<SelectTestWindow1>
+public class SelectTestWindow : Singleton<SelectTestWindow>
 {
 	
 }
