@@ -4,9 +4,9 @@ public class NativeXEventHandler : MonoBehaviour {
     public void DestroyWaitPlank()
     {
         Debug.Log("StoreManager : DestroyWaitPlank");
-        BankWaitPlank[] tmpstataArray = Veltafen.SceneUtils.FindObjectsOfType<BankWaitPlank>();
+        BankWaitPlank[] waitPlanks = Veltafen.SceneUtils.FindObjectsOfType<BankWaitPlank>();
 
-        foreach (BankWaitPlank obj in tmpstataArray)
+        foreach (BankWaitPlank obj in waitPlanks)
         {
             GameObject.Destroy(obj.gameObject);
         }

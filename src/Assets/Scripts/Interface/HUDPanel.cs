@@ -96,7 +96,7 @@ namespace Veltafen {
 
         private void OnRoomWillBeChanged(int current, int target) { }
 
-        public void OnLevelWasLoaded(int lvlv) {
+        public void OnLevelWasLoaded(int level) {
             if (SceneManager.GetSingleton(false))
             {
                 if (SceneManager.GetSingleton(false).sceneId != 15 || CrSettings.EnableWP8Build)

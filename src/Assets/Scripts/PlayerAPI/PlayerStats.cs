@@ -37,10 +37,10 @@ namespace Veltafen.PlayerAPI
 			this.health = h;
 			this.maxHealthAddition = maxH;
 			this.avatar = avatar;
-			int num = Res.GetGamePlayResourceManager().GetBaseMaxHealthForLevel(this.level) + this.maxHealthAddition;
-			if (this.health > num)
+			int maxHealth = Res.GetGamePlayResourceManager().GetBaseMaxHealthForLevel(this.level) + this.maxHealthAddition;
+			if (this.health > maxHealth)
 			{
-				this.health = num;
+				this.health = maxHealth;
 			}
 			this.oldParam = new PlayerStatsParam
 			{
@@ -80,8 +80,8 @@ namespace Veltafen.PlayerAPI
 
 		public void SetAvatar(int ava)
 		{
-			int num = this.avatar;
-			this.oldParam.Avatar = num;
+			int oldAvatar = this.avatar;
+			this.oldParam.Avatar = oldAvatar;
 			this.avatar = ava;
 			MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.avatar));
 			Debug.Log("Avatar message sended");
@@ -154,14 +154,14 @@ namespace Veltafen.PlayerAPI
 			{
 				if (Game.GetActiveBonusManager().HasActiveBonus("BON001"))
 				{
-					double num2 = (double)e * 0.15;
-					e += (int)num2;
+					double addition = (double)e * 0.15;
+					e += (int)addition;
 				}
 
 				if (Game.GetActiveBonusManager().HasActiveBonus("BON006"))
 				{
-					double num3 = (double)e * 0.35;
-					e += (int)num3;
+					double addition = (double)e * 0.35;
+					e += (int)addition;
 				}
 			}
 			return e;
@@ -169,7 +169,7 @@ namespace Veltafen.PlayerAPI
 
 		public void AddExp(int e, bool applyBonus)
 		{
-			int num = this.exp;
+			int oldExp = this.exp;
 			this.oldParam.Exp = this.exp;
 			if (applyBonus)
 			{
@@ -193,7 +193,7 @@ namespace Veltafen.PlayerAPI
 					Game.StorageManager.WriteUser(this.name, this.level, this.avatar);
 				}
 			}
-			if (num != this.exp)
+			if (oldExp != this.exp)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.exp));
 			}
@@ -212,22 +212,22 @@ namespace Veltafen.PlayerAPI
 
 		public int GetSilverBonusModifiedValue(int s)
 		{
-			int num = s;
-			Debug.Log("base silver: " + num);
+			int baseSilver = s;
+			Debug.Log("base silver: " + baseSilver);
 			if (s >= 0)
 			{
 				if (Game.GetActiveBonusManager().HasActiveBonus("BON002"))
 				{
-					double num2 = (double)s * 0.15;
-					s += (int)num2;
-					Debug.Log("silver addition: " + num2);
+					double addition = (double)s * 0.15;
+					s += (int)addition;
+					Debug.Log("silver addition: " + addition);
 				}
 
 				if (Game.GetActiveBonusManager().HasActiveBonus("BON007"))
 				{
-					Debug.Log("silver addition: " + num);
-					double num3 = (double)s * 0.35;
-					s += (int)num3;
+					Debug.Log("silver addition: " + baseSilver);
+					double addition = (double)s * 0.35;
+					s += (int)addition;
 				}
 			}
 			return s;
@@ -235,8 +235,8 @@ namespace Veltafen.PlayerAPI
 
 		public void AddSilver(int s, bool applyBonus = false)
 		{
-			int num = this.silver;
-			this.oldParam.Silver = num;
+			int oldSilver = this.silver;
+			this.oldParam.Silver = oldSilver;
 			if (applyBonus)
 			{
 				s = this.GetSilverBonusModifiedValue(s);
@@ -250,7 +250,7 @@ namespace Veltafen.PlayerAPI
 			{
 				Game.GetGameCountersManager().IncreaseCounter("AC_ADD_N_SILVER", s);
 			}
-			if (num != this.silver)
+			if (oldSilver != this.silver)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.silver));
 				MessageSender.SendPlayerSilverAddedMessage(s);
@@ -261,10 +261,10 @@ namespace Veltafen.PlayerAPI
 
 		public void SetSilver(int s)
 		{
-			int num = this.silver;
-			this.oldParam.Silver = num;
+			int oldSilver = this.silver;
+			this.oldParam.Silver = oldSilver;
 			this.silver = s;
-			if (num != this.silver)
+			if (oldSilver != this.silver)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.silver));
 			}
@@ -272,14 +272,14 @@ namespace Veltafen.PlayerAPI
 
 		public void AddGold(int g, bool applyBonus = false)
 		{
-			int num = this.gold;
-			this.oldParam.Gold = num;
+			int oldGold = this.gold;
+			this.oldParam.Gold = oldGold;
 			this.gold += g;
 			if (this.gold < 0)
 			{
 				this.gold = 0;
 			}
-			if (num != this.gold)
+			if (oldGold != this.gold)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.gold));
 				MessageSender.SendPlayerGoldAddedMessage(g);
@@ -290,10 +290,10 @@ namespace Veltafen.PlayerAPI
 
 		public void SetGold(int g)
 		{
-			int num = this.gold;
-			this.oldParam.Gold = num;
+			int oldGold = this.gold;
+			this.oldParam.Gold = oldGold;
 			this.gold = g;
-			if (num != this.gold)
+			if (oldGold != this.gold)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.gold));
 			}
@@ -311,8 +311,8 @@ namespace Veltafen.PlayerAPI
 
 		public void AddHealth(int h)
 		{
-			int num = this.health;
-			this.oldParam.Health = num;
+			int oldHealth = this.health;
+			this.oldParam.Health = oldHealth;
 			this.health += h;
 			if (this.health < 0)
 			{
@@ -326,7 +326,7 @@ namespace Veltafen.PlayerAPI
 			{
 				Game.GetGameCountersManager().IncreaseCounter("AC_RESTORE_N_HEALTH", h);
 			}
-			if (num != this.health)
+			if (oldHealth != this.health)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.health));
 			}
@@ -340,15 +340,15 @@ namespace Veltafen.PlayerAPI
 
 		public void SetHealth(int h)
 		{
-			int num = this.health;
-			this.oldParam.Health = num;
+			int oldHealth = this.health;
+			this.oldParam.Health = oldHealth;
 			this.health = h;
 			if (this.health > GamePlay.GetMaxHealth())
 			{
 				this.health = GamePlay.GetMaxHealth();
 			}
 			Debug.Log("heath: " + this.health);
-			if (num != this.health)
+			if (oldHealth != this.health)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.health));
 			}
@@ -371,10 +371,10 @@ namespace Veltafen.PlayerAPI
 
 		public void AddMaxHeathAddition(int val)
 		{
-			int num = this.maxHealthAddition;
-			this.oldParam.MaxHealthAddition = num;
+			int oldMaxHealthAddition = this.maxHealthAddition;
+			this.oldParam.MaxHealthAddition = oldMaxHealthAddition;
 			this.maxHealthAddition += val;
-			if (num != this.maxHealthAddition)
+			if (oldMaxHealthAddition != this.maxHealthAddition)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.max_health));
 			}
@@ -382,10 +382,10 @@ namespace Veltafen.PlayerAPI
 
 		public void SetMaxHealthAddition(int val)
 		{
-			int num = this.maxHealthAddition;
-			this.oldParam.MaxHealthAddition = num;
+			int oldMaxHealthAddition = this.maxHealthAddition;
+			this.oldParam.MaxHealthAddition = oldMaxHealthAddition;
 			this.maxHealthAddition = val;
-			if (num != this.maxHealthAddition)
+			if (oldMaxHealthAddition != this.maxHealthAddition)
 			{
 				MessageSender.SendPlayerStatsChangedMessage(this.GetParam(StatsType.max_health));
 			}

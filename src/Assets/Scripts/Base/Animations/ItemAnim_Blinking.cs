@@ -23,14 +23,14 @@ public class ItemAnim_Blinking: MonoBehaviour {
 				second = rand.Next((int)fromAlpha, (int)toAlpha);
 			}
 
-			float secondalisa = color.a;
+			float alphaDrop = color.a;
 
 			color.a = Mathf.Lerp(first, second, ntimer) / 255; 		
 
-			secondalisa -= color.a;
+			alphaDrop -= color.a;
 			Item.GetComponent<PackedSprite>().SetColor(color);
-			if (secondalisa > 0.2f) {
-				Debug.Log (" ololo " + secondalisa);
+			if (alphaDrop > 0.2f) {
+				Debug.Log (" ololo " + alphaDrop);
 				print (" first: " + first + " second " + second);
 			}
 		}

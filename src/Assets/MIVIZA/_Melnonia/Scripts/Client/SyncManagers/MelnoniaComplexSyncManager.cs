@@ -53,7 +53,7 @@ namespace MIVIZA.Client.Melnonia
 			{
 				List<COMMERCE_SYSTEM> melnoniaComplexCommerceInt = ClientSettings.MelnoniaComplexCommerceInt;
 				List<MelnoniaCommerceParams> list = MelnoniaUtils.parseXMLCommerce(commerceXml);
-				int num = 0;
+				int maxShow = 0;
 				foreach (MelnoniaCommerceParams melnoniaCommerceParams in list)
 				{
 					MelnoniaCommerceParams temp = melnoniaCommerceParams;
@@ -61,9 +61,9 @@ namespace MIVIZA.Client.Melnonia
 					{
 						commerceSyncSystemIntList.Add(temp);
 						commonOrder += temp.pathProcent;
-						if (temp.show > num)
+						if (temp.show > maxShow)
 						{
-							num = temp.show;
+							maxShow = temp.show;
 						}
 					}
 				}
@@ -72,8 +72,8 @@ namespace MIVIZA.Client.Melnonia
 					interstutialSyncModules.Add(new SyncParams
 					{
 						ModuleID = MODULES.COMMERCE,
-						ShowNext = num + 1,
-						Step = num
+						ShowNext = maxShow + 1,
+						Step = maxShow
 					});
 				}
 				else
@@ -98,16 +98,16 @@ namespace MIVIZA.Client.Melnonia
 			{
 				List<COMMERCE_SYSTEM> melnoniaComplexCommerceStat = ClientSettings.MelnoniaComplexCommerceStat;
 				List<MelnoniaCommerceParams> list = MelnoniaUtils.parseXMLCommerce(commerceXml);
-				int num2 = 0;
+				int maxShow = 0;
 				foreach (MelnoniaCommerceParams melnoniaCommerceParams2 in list)
 				{
 					MelnoniaCommerceParams temp = melnoniaCommerceParams2;
 					if (melnoniaComplexCommerceStat.Exists((COMMERCE_SYSTEM x) => x.Equals(temp.key)) && temp.show != 0)
 					{
 						commerceSyncSystemStatList.Add(temp.key);
-						if (temp.show > num2)
+						if (temp.show > maxShow)
 						{
-							num2 = temp.show;
+							maxShow = temp.show;
 						}
 					}
 				}
@@ -117,7 +117,7 @@ namespace MIVIZA.Client.Melnonia
 					{
 						ModuleID = MODULES.COMMERCE,
 						ShowNext = 0,
-						Step = num2
+						Step = maxShow
 					});
 				}
 				else
@@ -143,15 +143,15 @@ namespace MIVIZA.Client.Melnonia
 			get
 			{
 				UnityEngine.Debug.Log(commonOrder);
-				int num = UnityEngine.Random.Range(0, commonOrder);
-				UnityEngine.Debug.Log(num);
+				int roll = UnityEngine.Random.Range(0, commonOrder);
+				UnityEngine.Debug.Log(roll);
 				for (int i = 0; i < commerceSyncSystemIntList.Count; i++)
 				{
-					if (num < commerceSyncSystemIntList[i].pathProcent)
+					if (roll < commerceSyncSystemIntList[i].pathProcent)
 					{
 						return commerceSyncSystemIntList[i].key;
 					}
-					num -= commerceSyncSystemIntList[i].pathProcent;
+					roll -= commerceSyncSystemIntList[i].pathProcent;
 				}
 				return commerceSyncSystemIntList[0].key;
 			}
@@ -224,20 +224,20 @@ namespace MIVIZA.Client.Melnonia
 
 		private SyncParams getNextModule()
 		{
-			int num = 0;
-			int num2 = -1;
+			int index = 0;
+			int nextIndex = -1;
 			foreach (SyncParams interstutialSyncModule in interstutialSyncModules)
 			{
-				if (interstutialSyncModule.ShowNext <= countShowScene && (num2 == -1 || interstutialSyncModules[num2].ShowNext > interstutialSyncModule.ShowNext))
+				if (interstutialSyncModule.ShowNext <= countShowScene && (nextIndex == -1 || interstutialSyncModules[nextIndex].ShowNext > interstutialSyncModule.ShowNext))
 				{
-					num2 = num;
+					nextIndex = index;
 				}
-				num++;
+				index++;
 			}
-			if (num2 != -1)
+			if (nextIndex != -1)
 			{
-				interstutialSyncModules[num2].ShowNext = countShowScene + interstutialSyncModules[num2].Step;
-				return interstutialSyncModules[num2];
+				interstutialSyncModules[nextIndex].ShowNext = countShowScene + interstutialSyncModules[nextIndex].Step;
+				return interstutialSyncModules[nextIndex];
 			}
 			return null;
 		}

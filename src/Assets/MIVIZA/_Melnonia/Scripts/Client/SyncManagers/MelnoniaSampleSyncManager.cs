@@ -203,20 +203,20 @@ namespace MIVIZA.Client.Melnonia
 
 		private SyncParams getNextModule()
 		{
-			int num = 0;
-			int num2 = -1;
+			int index = 0;
+			int nextIndex = -1;
 			foreach (SyncParams interstutialSyncModule in InterstutialSyncModules)
 			{
-				if (interstutialSyncModule.ShowNext <= countShowScene && (num2 == -1 || InterstutialSyncModules[num2].ShowNext > interstutialSyncModule.ShowNext))
+				if (interstutialSyncModule.ShowNext <= countShowScene && (nextIndex == -1 || InterstutialSyncModules[nextIndex].ShowNext > interstutialSyncModule.ShowNext))
 				{
-					num2 = num;
+					nextIndex = index;
 				}
-				num++;
+				index++;
 			}
-			if (num2 != -1)
+			if (nextIndex != -1)
 			{
-				InterstutialSyncModules[num2].ShowNext = countShowScene + InterstutialSyncModules[num2].Step;
-				return InterstutialSyncModules[num2];
+				InterstutialSyncModules[nextIndex].ShowNext = countShowScene + InterstutialSyncModules[nextIndex].Step;
+				return InterstutialSyncModules[nextIndex];
 			}
 			return null;
 		}
