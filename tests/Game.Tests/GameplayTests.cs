@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Veltafen;
-using Veltafen.Achievments;
 using Veltafen.DataResources;
 using Veltafen.PlayerAPI;
 using Xunit;

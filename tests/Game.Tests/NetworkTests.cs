@@ -6,7 +6,6 @@ using System.Linq;
 using UnityEngine;
 using Veltafen;
 using Veltafen.DataResources;
-using Veltafen.DataResources;
 using Veltafen.Network;
 using Xunit;
 using GameApi = Veltafen.Game;

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine rendering (Unity engine): textures (blank, real PNG encoding), materials, shaders, renderers, meshes, gizmos, particles; state only, no output.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Camera (Unity engine): an orthographic camera mapping screen points to the world and back.
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Input (Unity engine): mouse, first touch and keys as the host or a test sets them through Engine.SetPointer/SetKey.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, ids, Instantiate (deep copy), Destroy, Find, the null test of a destroyed object.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Transform (Unity engine): the hierarchy (parent, children, Find) and local/world position, rotation and scale.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

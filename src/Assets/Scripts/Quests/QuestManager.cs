@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
-using Veltafen.DataResources;
 using Veltafen.Achievments;
 
 namespace Veltafen.Quests

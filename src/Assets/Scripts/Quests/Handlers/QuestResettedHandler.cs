@@ -1,6 +1,5 @@
 using UnityEngine;
 using Veltafen.Quests;
-using System;
 
 [AddComponentMenu("Quests/Quest Resetted Handler")]
 public class QuestResettedHandler : BaseHandler<System.Action<Quest>>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Veltafen.Quests;
-using System;
 
 [AddComponentMenu("Quests/Quest Started Handler")]
 public class QuestStartedHandler : BaseHandler<System.Action<Quest>>

@@ -1,5 +1,4 @@
 using Veltafen.DataResources;
-using System;
 
 namespace Veltafen
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Veltafen.Quests;
 using Veltafen.DataResources;
 using Veltafen.Achievments;
 
