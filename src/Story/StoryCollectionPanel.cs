@@ -107,7 +107,7 @@ namespace Veltafen
 				
 				if (Game.GetPlayerStoryCollectionManager().IsCollectedSet(d.GetId()))
 				{
-					if (Game.GetQuestManager().IsCompleted("CHQ000" + d.GetChapter().ToString()) && need_to_playVideo) 
+					if ((Game.GetQuestManager().IsCompleted("CHQ000" + d.GetChapter().ToString()) || Game.GetQuestManager().IsRunning("CHQ000" + d.GetChapter().ToString())) && need_to_playVideo) 
 					{
 						need_to_playVideo = false;
 						Debug.Log("Play " + d.GetId() + ".mp4");

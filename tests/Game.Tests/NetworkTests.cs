@@ -195,6 +195,14 @@ namespace Game.Tests
             Engine.RunFrames(3);
             GameApi.GetPlayerStats().AddSilver(1000 - GameApi.GetPlayerStats().GetSilver());
             int ce1 = GameApi.GetPlayerCollectionManager().GetCollectionElementsCount("CE0001");
+            // the journal opened while the gifts are on their way: no gift panel over it, and the game's input is free again
+            Assert.True(UnityEngine.Object.FindObjectsOfType<HudButton>().First(b => b.GetHudButtonType() == HUDPanel.HudButtonType.gifts).GetComponent<UIButton>().Tap());
+            PressHud(HUDPanel.HudButtonType.journal);
+            Assert.True(Engine.RunUntil(() => Find<WaitOperationObject>() == null, 10));
+            Assert.Null(Find<GiftPanel>());
+            Assert.False(GameApi.GetGameState().IsInputLocked());
+            Press(Find<Journal>().closeButton);
+            CloseWindows();
 
             OpenGifts();
             Press(Find<GiftPanel>().controls.takeAllButton);

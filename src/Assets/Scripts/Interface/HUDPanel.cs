@@ -530,9 +530,9 @@ namespace Veltafen {
                 GameObject waitObj = (GameObject)Instantiate(PrefabsHolder.GetWaitOperationObjectPrefab(), new Vector3(0f, 0f, -100f), Quaternion.identity);
                 waitObj.AddComponent<GiftsReceivedHandler>().RegisterAction(delegate (List<GiftData> lst) {
 
+                   Game.GetGameState().SetInputLocked(false);
                    if (!Game.GetWindowState().ExistWindows())
                     {
-                        Game.GetGameState().SetInputLocked(false);
                         GiftPanel.Create(lst);
                     }
                     waitObj.GetComponent<WaitOperationObject>().OnSuccess();

@@ -14,7 +14,7 @@ namespace Veltafen {
 		}
 
 		private DropObject GetGoldObject() {
-			var ext = (GameObject)Instantiate(PrefabsHolder.GetSilverIconPrefab());
+			var ext = (GameObject)Instantiate(PrefabsHolder.GetGoldIconPrefab());
 			return ext.AddComponent<DropObject>();
 		}
 

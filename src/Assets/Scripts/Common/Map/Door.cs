@@ -11,10 +11,10 @@ public class MapDoor : MonoBehaviour {
 	}
 	
 	public void Hide() {
-		GetComponent<SpriteBase>().Hide(false);
+		GetComponent<SpriteBase>().Hide(true);
 	}
 	
 	public void Show() {
-		GetComponent<SpriteBase>().Hide(true);
+		GetComponent<SpriteBase>().Hide(false);
 	}
 }

@@ -169,6 +169,13 @@ namespace MIVIZA.Commerce
                 SupersonicEvents.onInterstitialShowFailEvent += ISShowFail;
             }
 
+            if (isRV)
+            {
+                SupersonicEvents.onRewardedVideoInitSuccessEvent += RVInitSuccess;
+                SupersonicEvents.onRewardedVideoInitFailEvent += RVInitFail;
+                SupersonicEvents.onRewardedVideoAdRewardedEvent += RVAdRewarded;
+            }
+
             if (isOW)
             {
                 SupersonicEvents.onOfferwallInitSuccessEvent += OfferwallInitSuccessEvent;
@@ -208,6 +215,21 @@ namespace MIVIZA.Commerce
         void ISInitFail(SupersonicError error)
         {
             callbackInit();
+        }
+
+        void RVInitSuccess()
+        {
+            callbackInit();
+        }
+
+        void RVInitFail(SupersonicError error)
+        {
+            callbackInit();
+        }
+
+        void RVAdRewarded(int amount)
+        {
+            addMoney(amount);
         }
 
         void ISShowSuccess()
